@@ -6,8 +6,8 @@ using System.Xml;
 using System.Data;
 using System.Text;
 using System.Data.SqlClient;
-using WISHDB;
-using WISHCommonFunction;
+using BELVANO.WISHDB;
+using BELVANO.WISHCommonFunction;
 using System.Security.Cryptography;
 /// <summary>
 /// AP interface web service. Every web method first checks the SOAP Credentials header against

@@ -4,8 +4,8 @@ using System.Web;
 using System.Web.Services;
 using System.Web.Services.Protocols;
 using System.Xml;
-using WISHCommonFunction;
-using WISHDB; 
+using BELVANO.WISHCommonFunction;
+using BELVANO.WISHDB;
 
 
 [System.Web.Services.WebServiceBinding(ConformsTo = System.Web.Services.WsiProfiles.BasicProfile1_1)]

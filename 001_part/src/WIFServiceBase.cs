@@ -158,7 +158,7 @@ public class WIFServiceBase : System.Web.Services.WebService
                         {
                             if (LdsResult.Tables[0].Rows.Count > 0)
                             {
-                                DataRow[] lDtrTemplates = LdsResult.Tables[LdsResult.Tables[0].Rows.Count - 1].Select("vo_function='" + strVoFunction + "'");
+                                DataRow[] lDtrTemplates = LdsResult.Tables[LdsResult.Tables.Count - 1].Select("vo_function='" + strVoFunction + "'");
                                 if (lDtrTemplates.Length > 0)
                                 {
                                     LbErr = false;

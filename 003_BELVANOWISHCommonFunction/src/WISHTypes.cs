@@ -325,6 +325,10 @@ namespace BELVANO.WISHCommonFunction
     {
         KL = 0,
         TL = 1,
-        DL = 2
+        DL = 2,
+        // Browse locks on a whole table (an empty key) are table locks.
+        View = TL,
+        AUTO_LOCK = TL,
+        ModuleBrw = TL
     }
 }

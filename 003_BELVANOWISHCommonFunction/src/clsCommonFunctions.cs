@@ -151,10 +151,8 @@ namespace BELVANO.WISHCommonFunction
 				LsqlType= System.Data.SqlDbType.NVarChar;
 			
 
-			if (LobjParamValue == null)
+			if (LobjParamValue != null)
 			{
-				LobjParamValue = System.DBNull.Value;
-
 				if(LsqlType == System.Data.SqlDbType.Image || LsqlType == System.Data.SqlDbType.VarBinary)
 
 					lnt = ((Byte[])LobjParamValue).Length;
@@ -165,8 +163,10 @@ namespace BELVANO.WISHCommonFunction
 			}
 
 			else 
-
+			{
+				LobjParamValue = System.DBNull.Value;
 				lnt = 1;
+			}
 
 
 			con.Parameters.Add(ref LsParamName,ref LobjParamValue,ref ParamDire,ref LsqlType,ref lnt,ref objparamname);
@@ -190,10 +190,8 @@ namespace BELVANO.WISHCommonFunction
 
 				LsqlType= System.Data.SqlDbType.NVarChar;			
 
-			if (LobjParamValue == null)
+			if (LobjParamValue != null)
 			{
-				LobjParamValue = System.DBNull.Value;
-
 				if(LsqlType == System.Data.SqlDbType.Image || LsqlType == System.Data.SqlDbType.VarBinary)
 
 					lnt = ((Byte[])LobjParamValue).Length;
@@ -204,8 +202,10 @@ namespace BELVANO.WISHCommonFunction
 			}
 
 			else 
-
+			{
+				LobjParamValue = System.DBNull.Value;
 				lnt = 1;	
+			}
 		
 			con.Parameters.Add(ref LsParamName,ref LobjParamValue,ref LobjParamDirection,ref LsqlType,ref lnt,ref LsParamName2);
 		}
@@ -503,6 +503,11 @@ namespace BELVANO.WISHCommonFunction
 		// Parameters	: Lobjds	:	DataSet.
 		//				  strTableName: Array Of String(Table Name) Used To Set The Table Name Depending On The Sequence.
 		//----------------------------------------------------------------
+		public DataSet ReNameLockTable(DataSet Lobjds)
+		{
+			return ReNameLockTable(Lobjds,null);
+		}
+
 		public DataSet ReNameLockTable(DataSet Lobjds,string[] strTableName)
 		{
 			int LiIndex=0;
