@@ -569,7 +569,7 @@ public class APService : WIFServiceBase
                 // the property. For example, type WAPC, property P1, outlet O2 and serial 5 give
                 // "WAPC_<YYYYMMDD>_P1_O2_5.xml". With no outlet, or an outlet equal to P1, the
                 // name is "WAPC_<YYYYMMDD>_P1_5.xml".
-                if (strOutletID != "" && strOutletID != strPropertyID )
+                if (!string.IsNullOrEmpty(strOutletID) && strOutletID != strPropertyID )
                 {
                     strFileName = LsType + "_" + LobjExMaster.PFDateFormat(dtImportDate, "YYYYMMDD") + "_" + strPropertyID + "_" + strOutletID + "_" + iSrlNo + ".xml";
                 }

@@ -88,9 +88,9 @@ using System.Xml.Serialization;
                 }
                 if (!LblnErrs)
                 {
-                    LobjParams = new object[4];
-                    LobjParamValues = new object[4];
-                    LobjParamTypes = new object[4];
+                    LobjParams = new object[6];
+                    LobjParamValues = new object[6];
+                    LobjParamTypes = new object[6];
 
                     lstrSPName = "backprocdb..fb15q_Save_new";
 
@@ -101,9 +101,9 @@ using System.Xml.Serialization;
                     LobjParams[1] = "@property_id";
                     LobjParamValues[1] = strPropertyID;
                     LobjParamTypes[1] = "char";
-                    LobjParams[1] = "@user_id";
-                    LobjParamValues[1] = strUserID;
-                    LobjParamTypes[1] = "char";
+                    LobjParams[4] = "@user_id";
+                    LobjParamValues[4] = strUserID;
+                    LobjParamTypes[4] = "char";
 
                     LobjParams[2] = "@status";
                     LobjParamValues[2] = "";
@@ -112,9 +112,9 @@ using System.Xml.Serialization;
                     LobjParams[3] = "@return_code";
                     LobjParamValues[3] = "";
                     LobjParamTypes[3] = "varchar";
-                    LobjParams[1] = "@call_from";
-                    LobjParamValues[1] = strCaller;
-                    LobjParamTypes[1] = "char";
+                    LobjParams[5] = "@call_from";
+                    LobjParamValues[5] = strCaller;
+                    LobjParamTypes[5] = "char";
 
 
                     if (Initialize_Log(LobjCommon.LogParameters(strPropertyID,"FNB"), "FNB", "ProcessBOM()"))
@@ -2846,9 +2846,9 @@ using System.Xml.Serialization;
                 {
                     if (!LblnErrs)
                     {
-                        paramNames = new object[7];
-                        paramValues = new object[7];
-                        paramTypes = new object[7];
+                        paramNames = new object[6];
+                        paramValues = new object[6];
+                        paramTypes = new object[6];
 
                         lstrSPName = "backprocdb..GetPOSItemStockStatus";
                         paramNames[0] = "@xmlpositemsdata";
@@ -2864,16 +2864,13 @@ using System.Xml.Serialization;
                         paramNames[3] = "@outlet_id";
                         paramValues[3] = strOutlet_id;
                         paramTypes[3] = "nchar";
-                        paramNames[4] = "@outlet_id";
-                        paramValues[4] = strOutlet_id;
-                        paramTypes[4] = "nchar";
-                        paramNames[5] = "@outlet_id";
-                        paramValues[5] = strOutlet_id;
-                        paramTypes[5] = "nchar";
+                        paramNames[4] = "@which_pos";
+                        paramValues[4] = WhichPOS;
+                        paramTypes[4] = "nvarchar";
 
-                        paramNames[6] = "@return_code";
-                        paramValues[6] = "";
-                        paramTypes[6] = "nvarchar";
+                        paramNames[5] = "@return_code";
+                        paramValues[5] = "";
+                        paramTypes[5] = "nvarchar";
 
                         if (Initialize_Log(LobjCommon.LogParameters(strPropertyID,"FNB"), "FNB", "GetPOSItemStockStatus()"))
                         {

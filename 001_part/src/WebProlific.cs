@@ -512,7 +512,7 @@ public class WebProlific : WIFServiceBase
     public XmlDocument ExportGLMaster(string strPropertyID, string strIncludeFrozen)
 
     {
-        GLService objGLMaster = new GLService();
+        GLService objGLMaster = new GLService(Credentials);
         try
         {
             XmlDocument objXmlDocument = new XmlDocument();
@@ -537,7 +537,7 @@ public class WebProlific : WIFServiceBase
     [WebMethod(Description = "Chart of Accounts Details")]
     public XmlDocument GetGLMaster(string strPropertyID, string strGLAccount, string strIncludeFrozen, DateTime dtDateFrom, DateTime dtDateTo)
     {
-        APService objAPService = new APService();
+        APService objAPService = new APService(Credentials);
 
         try
         {
@@ -563,7 +563,7 @@ public class WebProlific : WIFServiceBase
     [WebMethod(Description = "AP VAT Master Details")]
     public XmlDocument GetAPVATMaster(string strPropertyID, string strVATCode, string strIncludeFrozen, DateTime dtDateFrom, DateTime dtDateTo)
     {
-        APService objAPService = new APService();
+        APService objAPService = new APService(Credentials);
 
         try
         {
@@ -589,7 +589,7 @@ public class WebProlific : WIFServiceBase
     [WebMethod(Description = "AP Deduction Master Details")]
     public XmlDocument GetAPDeductionMaster(string strPropertyID, string strDeductionCode, string strIncludeFrozen, DateTime dtDateFrom, DateTime dtDateTo)
     {
-        APService objAPService = new APService();
+        APService objAPService = new APService(Credentials);
 
         try
         {
@@ -615,7 +615,7 @@ public class WebProlific : WIFServiceBase
     [WebMethod(Description = "AP Master Details")]
     public XmlDocument GetAPMaster(string strPropertyID, string strAPAccount, string strIncludeOptionAtributes, string strIncludeFrozen, DateTime dtDateFrom, DateTime dtDateTo)
     {
-        APService objAPService = new APService();
+        APService objAPService = new APService(Credentials);
 
         try
         {
@@ -641,7 +641,7 @@ public class WebProlific : WIFServiceBase
     [WebMethod(Description = "Supplier Invoice Details")]
     public XmlDocument GetAPInvoice(string strPropertyID, string strAPAccount, string strInvoiceNo, DateTime dtInvoiceDate)
     {
-        APService objAPService = new APService();
+        APService objAPService = new APService(Credentials);
 
         try
         {
@@ -668,7 +668,7 @@ public class WebProlific : WIFServiceBase
     public XmlDocument CreateUpdateUser(string strCaller, string strUserID, string strUserName, string strPassword, string strSaveMode, string strPropertyID)
 
     {
-        UserSetup objUserSetup = new UserSetup();
+        UserSetup objUserSetup = new UserSetup(Credentials);
 
         try
         {
@@ -696,7 +696,7 @@ public class WebProlific : WIFServiceBase
                                     string strPropertyID)
 
     {
-        UserSetup objUserSetup = new UserSetup();
+        UserSetup objUserSetup = new UserSetup(Credentials);
 
         try
         {
@@ -724,7 +724,7 @@ public class WebProlific : WIFServiceBase
                                   string strPropertyID)
 
     {
-        UserSetup objUserSetup = new UserSetup();
+        UserSetup objUserSetup = new UserSetup(Credentials);
 
         try
         {
@@ -755,7 +755,7 @@ public class WebProlific : WIFServiceBase
                                      string strCaller)
 
     {
-        FNBService objFNBService = new FNBService();
+        FNBService objFNBService = new FNBService(Credentials);
 
         try
         {
@@ -789,7 +789,7 @@ public class WebProlific : WIFServiceBase
                                       string strcall_from)
 
     {
-        FNBService objFNBService = new FNBService();
+        FNBService objFNBService = new FNBService(Credentials);
         try
         {
             XmlDocument objXmlDocument = new XmlDocument();
@@ -827,7 +827,7 @@ public class WebProlific : WIFServiceBase
                                         string strcall_from)
 
     {
-        FNBService objFNBService = new FNBService();
+        FNBService objFNBService = new FNBService(Credentials);
         try
         {
             XmlDocument objXmlDocument = new XmlDocument();
@@ -861,7 +861,7 @@ public class WebProlific : WIFServiceBase
                                     string strUserID)
 
     {
-        FNBService objFNBService = new FNBService();
+        FNBService objFNBService = new FNBService(Credentials);
 
         try
         {
@@ -892,7 +892,7 @@ public class WebProlific : WIFServiceBase
                                         string strUserId)
 
     {
-        FNBService objFNBService = new FNBService();
+        FNBService objFNBService = new FNBService(Credentials);
 
         try
         {
@@ -922,7 +922,7 @@ public class WebProlific : WIFServiceBase
                                           string strUserId)
 
     {
-        FNBService objFNBService = new FNBService();
+        FNBService objFNBService = new FNBService(Credentials);
 
         try
         {
@@ -952,7 +952,7 @@ public class WebProlific : WIFServiceBase
                                         string strUserId)
 
     {
-        FNBService objFNBService = new FNBService();
+        FNBService objFNBService = new FNBService(Credentials);
 
         try
         {
@@ -982,7 +982,7 @@ public class WebProlific : WIFServiceBase
                                         string strUserId)
 
     {
-        FNBService objFNBService = new FNBService();
+        FNBService objFNBService = new FNBService(Credentials);
 
         try
         {
@@ -1012,7 +1012,7 @@ public class WebProlific : WIFServiceBase
                                         string strUserId)
 
     {
-        FNBService objFNBService = new FNBService();
+        FNBService objFNBService = new FNBService(Credentials);
 
         try
         {
@@ -1042,7 +1042,7 @@ public class WebProlific : WIFServiceBase
                                        string strUserId)
 
     {
-        FNBService objFNBService = new FNBService();
+        FNBService objFNBService = new FNBService(Credentials);
 
         try
         {
@@ -1072,7 +1072,7 @@ public class WebProlific : WIFServiceBase
                                         string strUserId)
 
     {
-        FNBService objFNBService = new FNBService();
+        FNBService objFNBService = new FNBService(Credentials);
 
         try
         {
@@ -1102,7 +1102,7 @@ public class WebProlific : WIFServiceBase
                                         string strUserId)
 
     {
-        FNBService objFNBService = new FNBService();
+        FNBService objFNBService = new FNBService(Credentials);
 
         try
         {
@@ -1130,7 +1130,7 @@ public class WebProlific : WIFServiceBase
     public XmlDocument GetPOSItem(string strPropertyID, string strItemFlag)
 
     {
-        FNBService objFNBService = new FNBService();
+        FNBService objFNBService = new FNBService(Credentials);
 
         try
         {
@@ -1163,7 +1163,7 @@ public class WebProlific : WIFServiceBase
                                     string Lsdoc_id)
 
     {
-        FNBService objFNBService = new FNBService();
+        FNBService objFNBService = new FNBService(Credentials);
 
         try
         {
@@ -1194,7 +1194,7 @@ public class WebProlific : WIFServiceBase
                                        string WhichPOS)
 
     {
-        FNBService objFNBService = new FNBService();
+        FNBService objFNBService = new FNBService(Credentials);
 
         try
         {
@@ -1227,7 +1227,7 @@ public class WebProlific : WIFServiceBase
                                    string WhichPOS)
 
     {
-        FNBService objFNBService = new FNBService();
+        FNBService objFNBService = new FNBService(Credentials);
 
         try
         {
@@ -1266,7 +1266,7 @@ public class WebProlific : WIFServiceBase
                                    string WhichPOS)
 
     {
-        FNBService objFNBService = new FNBService();
+        FNBService objFNBService = new FNBService(Credentials);
 
         try
         {
@@ -1301,7 +1301,7 @@ public class WebProlific : WIFServiceBase
                                     string strUserID)
 
     {
-        FNBService objFNBService = new FNBService();
+        FNBService objFNBService = new FNBService(Credentials);
 
         try
         {
@@ -1333,7 +1333,7 @@ public class WebProlific : WIFServiceBase
 
     {
 
-        FNBService objFNBService = new FNBService();
+        FNBService objFNBService = new FNBService(Credentials);
 
         try
         {
@@ -1364,7 +1364,7 @@ public class WebProlific : WIFServiceBase
                                             string WhichPOS)
 
     {
-        FNBService objFNBService = new FNBService();
+        FNBService objFNBService = new FNBService(Credentials);
 
         try
         {

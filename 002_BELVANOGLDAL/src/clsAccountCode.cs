@@ -276,9 +276,9 @@ namespace BELVANO.GLDAL
                         // Method 1 takes the property from element 2 of LobjParam, not from the
                         // log parameters, and element 3 must be present for the flag.
                         FobjCommon.AddParameters(ref LobjCon, "@property_id", LobjParam[2].ToString(), SqlDbType.NVarChar);
-                        FobjCommon.AddParameters(ref LobjCon, "@subledger", "", SqlDbType.NVarChar);
-                        FobjCommon.AddParameters(ref LobjCon, "@budget", "", SqlDbType.NVarChar);
-                        FobjCommon.AddParameters(ref LobjCon, "@exists", "", SqlDbType.NVarChar);
+                        FobjCommon.AddParameters(ref LobjCon, "@subledger", "", ParameterDirection.Output, SqlDbType.NVarChar);
+                        FobjCommon.AddParameters(ref LobjCon, "@budget", "", ParameterDirection.Output, SqlDbType.NVarChar);
+                        FobjCommon.AddParameters(ref LobjCon, "@exists", "", ParameterDirection.Output, SqlDbType.NVarChar);
                         if (LobjParam[1].ToString().Trim() != "") FobjCommon.AddParameters(ref LobjCon, "@xmllock", LobjParam[1].ToString(), SqlDbType.NText);
                         FobjCommon.AddParameters(ref LobjCon, "@gl_account_flg", LobjParam[3].ToString(), SqlDbType.NVarChar);
 
@@ -286,9 +286,8 @@ namespace BELVANO.GLDAL
                         ldastLoadDlg = FobjCommon.ReNameLockTable(ldastLoadDlg);
                         objparam = LobjCon.OutputParameters;
                         // Elements 0 to 2 are overwritten with output values 1 to 3, which match
-                        // the subledger, budget and exists parameters in the order they were
-                        // added; the reads assume the helper returns these even though they are
-                        // added without an output direction.
+                        // the subledger, budget and exists output parameters in the order they were
+                        // added.
                         LobjParam[0] = LobjCon.OutputParameters[1].Value;
                         LobjParam[1] = LobjCon.OutputParameters[2].Value;
                         LobjParam[2] = LobjCon.OutputParameters[3].Value;

@@ -46,9 +46,9 @@ namespace BELVANO.GLDAL
                 // Here the property comes from the connection, not from the log parameters as in
                 // the other classes.
                 FobjCommon.AddParameters(ref LobjCon, "@property_id", LobjCon.PropertyId, SqlDbType.NVarChar);
-                // The incoming LsErrorCode is sent as a status message input and is overwritten
-                // below with the return status.
-                FobjCommon.AddParameters(ref LobjCon, "@status_msg", LsErrorCode, SqlDbType.NVarChar);               
+                // The incoming LsErrorCode is sent as the status message output and is
+                // overwritten below with the return status.
+                FobjCommon.AddParameters(ref LobjCon, "@status_msg", LsErrorCode, ParameterDirection.Output, SqlDbType.NVarChar);               
 
                 switch (LiMethodID)
                 {

@@ -58,10 +58,7 @@ namespace BELVANO.GLDAL
                 FobjCommon.AddParameters(ref LobjCon, "@gl_allocate_id", LsaXMLData[2], SqlDbType.Char);
                 FobjCommon.AddParameters(ref LobjCon, "@xmltranslog", LsaXMLData[3], SqlDbType.NText);
                 FobjCommon.AddParameters(ref LobjCon, "@user_id", LsaXMLData[4], SqlDbType.Char);
-                // @errorCode is added with the default direction here, unlike the load path, which
-                // marks it as Output. Any status read back then depends on how the procedure and
-                // DBActivity expose it.
-                FobjCommon.AddParameters(ref LobjCon, "@errorCode", LsStatcode, SqlDbType.Char);
+                FobjCommon.AddParameters(ref LobjCon, "@errorCode", LsStatcode, ParameterDirection.Output, SqlDbType.Char);
 
                
                 LobjCon.SpName = "backprocdb..glAcc_Stat_Validate";
@@ -130,7 +127,7 @@ namespace BELVANO.GLDAL
                 if(LsaXmlData[1].ToString().Trim()!="")
                 FobjCommon.AddParameters(ref LobjCon, "@gl_account_no",LsaXmlData[1], SqlDbType.Char);
                 FobjCommon.AddParameters(ref LobjCon, "@user_id", LsaXmlData[2], SqlDbType.Char);
-                FobjCommon.AddParameters(ref LobjCon, "@errorCode", "", SqlDbType.Char);
+                FobjCommon.AddParameters(ref LobjCon, "@errorCode", "", ParameterDirection.Output, SqlDbType.Char);
                 FobjCommon.AddParameters(ref LobjCon, "@property_id", FsPropertyID, SqlDbType.Char);
 
 

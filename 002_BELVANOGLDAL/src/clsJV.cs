@@ -241,13 +241,13 @@ namespace BELVANO.GLDAL
                      
                         FobjCommon.Execute(ref LobjCon, ref LdsResult);
                         LdsResult = FobjCommon.ReNameLockTable(LdsResult, null);
-                        // On failure the message is "false|" followed by two output values, and on
-                        // success "true|" followed by one. The divider keeps the caller's split by
+                        // On failure the message is "false|" followed by both output values, and on
+                        // success "true|" followed by the status message. The divider keeps the caller's split by
                         // '|' aligned.
                         if (LobjCon.ReturnStatus == 1)
                         {
                             LsStatusMsg = "false" + FcDivider + LobjCon.OutputParameters[1].Value.ToString();
-                            LsStatusMsg = LsStatusMsg + FcDivider + LobjCon.OutputParameters[3].Value.ToString();
+                            LsStatusMsg = LsStatusMsg + FcDivider + LobjCon.OutputParameters[2].Value.ToString();
                         }
                         else
                         {

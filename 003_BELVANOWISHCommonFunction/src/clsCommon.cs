@@ -179,7 +179,7 @@ namespace BELVANO.WISHCommonFunction
                     }
                     string Lslogpath = null;
 
-                    Lslogpath = System.Configuration.ConfigurationManager.AppSettings["WPMiscPath"].ToString().Trim() + "\\WISHLOG";
+                    Lslogpath = System.Configuration.ConfigurationManager.AppSettings["WPMiscPath"].ToString().Trim() + "/WISHLOG";
                     String ClientIPAddress = "";
                     if (HttpContext.Current != null && HttpContext.Current.Request != null && HttpContext.Current.Request.ServerVariables != null)
                     {
@@ -292,7 +292,7 @@ namespace BELVANO.WISHCommonFunction
                     return LsErrorCode;
                 }
                 string LsFolderPath = null;
-                LsFolderPath = System.Configuration.ConfigurationManager.AppSettings["WPMiscPath"].ToString().Trim() + "\\LogInTrack";
+                LsFolderPath = System.Configuration.ConfigurationManager.AppSettings["WPMiscPath"].ToString().Trim() + "/LogInTrack";
 
                 DirectoryInfo objdirinfo = new DirectoryInfo(LsFolderPath);
                 //If directory DOES NOT exists it creates a new directory   
@@ -303,7 +303,7 @@ namespace BELVANO.WISHCommonFunction
                 // The file name ends with the login time as yyyyMMddHHmmss, so each login gets its
                 // own file. The duplicate check below matches on the prefix only, ignoring that
                 // time.
-                String LsFilePath = LsFolderPath + "\\" + LsUserID + "_" + LcUserType + "_" + LsPropertyId + "_" + LsChainID + "_" + LdtLoginDateTime.ToString("yyyyMMddHHmmss") + ".XML";
+                String LsFilePath = LsFolderPath + "/" + LsUserID + "_" + LcUserType + "_" + LsPropertyId + "_" + LsChainID + "_" + LdtLoginDateTime.ToString("yyyyMMddHHmmss") + ".XML";
                 // Any existing track file for this user, type, property and chain blocks the
                 // login, whatever its timestamp. The file stays until RemoveLogInTrack deletes it.
                 if (objdirinfo.GetFiles(LsUserID + "_" + LcUserType + "_" + LsPropertyId + "_" + LsChainID + "_*.XML", System.IO.SearchOption.TopDirectoryOnly).Length != 0)
@@ -533,7 +533,7 @@ namespace BELVANO.WISHCommonFunction
                     return;
                 }
 
-                LsFolderPath = System.Configuration.ConfigurationManager.AppSettings["WPMiscPath"].ToString().Trim() + "\\LogInTrack";
+                LsFolderPath = System.Configuration.ConfigurationManager.AppSettings["WPMiscPath"].ToString().Trim() + "/LogInTrack";
                 DirectoryInfo objdirinfo = new DirectoryInfo(LsFolderPath);
                 //If directory DOES NOT exists it creates a new directory   
                 if (!objdirinfo.Exists)
@@ -544,9 +544,9 @@ namespace BELVANO.WISHCommonFunction
                 // An exact match on the login time is deleted first. Otherwise the first file
                 // found with the same user, type, property and chain prefix is deleted, so a call
                 // with a different time still frees the slot.
-                if (System.IO.File.Exists(LsFolderPath + "\\" + LsFilePath))
+                if (System.IO.File.Exists(LsFolderPath + "/" + LsFilePath))
                 {
-                    System.IO.File.Delete(LsFolderPath + "\\" + LsFilePath);
+                    System.IO.File.Delete(LsFolderPath + "/" + LsFilePath);
                 }
                 else
                 {

@@ -441,14 +441,14 @@ namespace BELVANO.WISHCommonFunction
             string LsDeploymentXMLPath = ConfigurationManager.AppSettings["DeploymentXMLPath"].ToString();
             // File choice order: {PropertyId}_SMTP.xml, then {ChainId}_SMTP.xml, then plain
             // SMTP.xml. For property 12 in chain 3, 12_SMTP.xml is taken first if it exists.
-            if (System.IO.File.Exists(LsDeploymentXMLPath + "\\" + LsPropertyId + "_" + LsSMTPFileName))
+            if (System.IO.File.Exists(LsDeploymentXMLPath + "/" + LsPropertyId + "_" + LsSMTPFileName))
             { LsSMTPFileName = LsPropertyId + "_" + LsSMTPFileName; }
-            else if (System.IO.File.Exists(LsDeploymentXMLPath + "\\" + LsChainId + "_" + LsSMTPFileName))
+            else if (System.IO.File.Exists(LsDeploymentXMLPath + "/" + LsChainId + "_" + LsSMTPFileName))
             { LsSMTPFileName = LsChainId + "_" + LsSMTPFileName; }
-            if (System.IO.File.Exists(LsDeploymentXMLPath + "\\" + LsSMTPFileName))
+            if (System.IO.File.Exists(LsDeploymentXMLPath + "/" + LsSMTPFileName))
             {
                 DataSet LobjDS = new DataSet();
-                LobjDS.ReadXml(LsDeploymentXMLPath + "\\" + LsSMTPFileName);
+                LobjDS.ReadXml(LsDeploymentXMLPath + "/" + LsSMTPFileName);
                 // Rows are matched from most to least specific (chain+property+product+module down
                 // to chain only), and the first row of the first non-empty match wins. Ids go into
                 // the filter with quotes unescaped, so a quote in an id breaks the expression.
