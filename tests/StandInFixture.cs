@@ -57,6 +57,34 @@ public class StandInFixture : IDisposable
     }
 
     /// <summary>
+    /// Sets a setting until the answer is disposed, then puts the old value back.
+    /// </summary>
+    public static IDisposable With(string LsKey, string LsValue)
+    {
+        string LsOld = ConfigurationManager.AppSettings[LsKey];
+        SetSetting(LsKey, LsValue);
+        return new Restore(delegate { SetSetting(LsKey, LsOld); });
+    }
+
+    private class Restore : IDisposable
+    {
+        private readonly Action FobjUndo;
+        public Restore(Action LobjUndo) { FobjUndo = LobjUndo; }
+        public void Dispose() { FobjUndo(); }
+    }
+
+    /// <summary>
+    /// The status, message and transaction id of a web method's answer, as "SUCCESS||" or
+    /// "FAIL|message|".
+    /// </summary>
+    public static string Status(System.Xml.XmlDocument LobjAnswer)
+    {
+        System.Xml.XmlNode LobjStatus = LobjAnswer.SelectSingleNode("/belvano/status");
+        System.Xml.XmlNode LobjId = LobjStatus.SelectSingleNode("transaction_id");
+        return LobjStatus.SelectSingleNode("transaction_status").InnerText + "|" + LobjStatus.SelectSingleNode("transaction_message").InnerText + "|" + (LobjId == null ? "" : LobjId.InnerText);
+    }
+
+    /// <summary>
     /// Writes the stand-in's file for one procedure: its declared parameters, result tables,
     /// return status and output values.
     /// </summary>
