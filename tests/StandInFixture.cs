@@ -150,6 +150,8 @@ public class StandInFixture : IDisposable
 
     public void Dispose()
     {
+        Server.Stop();
+        Directory.Delete(Root, true);
     }
 }
 

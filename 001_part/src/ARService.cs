@@ -1802,15 +1802,12 @@ public class ARService : WIFServiceBase
                             dtTransactionSettlementData = IFTransactionData.Tables["row_setl"];
 
                         }
-                        else if (IFTransactionData.Tables.Count > 1)
+                        else if (IFTransactionData.Tables.Count > 1 && IFTransactionData.Tables[1].Columns.Contains("amount_settle") &&IFTransactionData.Tables[1].Columns.Contains("payment_trans_seq_no"))
                         {
-                           
-                            if (IFTransactionData.Tables[1].Columns.Contains("amount_settle") &&IFTransactionData.Tables[1].Columns.Contains("payment_trans_seq_no"))
                                 dtTransactionSettlementData = IFTransactionData.Tables[1];
                         }
-                        else if(IFTransactionData.Tables.Count > 2)
+                        else if(IFTransactionData.Tables.Count > 2 && IFTransactionData.Tables[2].Columns.Contains("amount_settle") && IFTransactionData.Tables[2].Columns.Contains("payment_trans_seq_no"))
                         {
-                            if (IFTransactionData.Tables[2].Columns.Contains("amount_settle") && IFTransactionData.Tables[2].Columns.Contains("payment_trans_seq_no"))
                                 dtTransactionSettlementData = IFTransactionData.Tables[2];
                         }
                         else if (IFTransactionData.Tables.Count > 3 && IFTransactionData.Tables[3].Columns.Contains("amount_settle") && IFTransactionData.Tables[3].Columns.Contains("payment_trans_seq_no"))
@@ -1827,23 +1824,18 @@ public class ARService : WIFServiceBase
                         {
                             dtLedgerData = IFTransactionData.Tables["ledger_details"];
                         }
-                        else if (IFTransactionData.Tables.Count > 1)
+                        else if (IFTransactionData.Tables.Count > 1 && (IFTransactionData.Tables[1].Columns.Contains("main_charge_seq_no") || IFTransactionData.Tables[1].Columns.Contains("main_chrgcd_seq_no")) && IFTransactionData.Tables[1].Columns.Contains("charge_code"))
                         {
-                            if ((IFTransactionData.Tables[1].Columns.Contains("main_charge_seq_no") || IFTransactionData.Tables[1].Columns.Contains("main_chrgcd_seq_no")) && IFTransactionData.Tables[1].Columns.Contains("charge_code"))
                                 dtLedgerData = IFTransactionData.Tables[1];
                         }
-                        else if (IFTransactionData.Tables.Count > 2)
+                        else if (IFTransactionData.Tables.Count > 2 && (IFTransactionData.Tables[2].Columns.Contains("main_charge_seq_no") || IFTransactionData.Tables[2].Columns.Contains("main_chrgcd_seq_no")) && IFTransactionData.Tables[2].Columns.Contains("charge_code"))
                         {
-                            if ((IFTransactionData.Tables[2].Columns.Contains("main_charge_seq_no") || IFTransactionData.Tables[2].Columns.Contains("main_chrgcd_seq_no")) && IFTransactionData.Tables[2].Columns.Contains("charge_code"))
                                 dtLedgerData = IFTransactionData.Tables[2];
                         }
-                        else if (IFTransactionData.Tables.Count > 3)
+                        else if (IFTransactionData.Tables.Count > 3 && (IFTransactionData.Tables[3].Columns.Contains("main_charge_seq_no") || IFTransactionData.Tables[3].Columns.Contains("main_chrgcd_seq_no")))
                         {
-                            if (IFTransactionData.Tables[3].Columns.Contains("main_charge_seq_no") || IFTransactionData.Tables[3].Columns.Contains("main_chrgcd_seq_no"))
-                            {
                                 if (IFTransactionData.Tables[3].Columns.Contains("charge_code"))
                                     dtLedgerData = IFTransactionData.Tables[3];
-                            }
                         }
 
 
@@ -1855,14 +1847,12 @@ public class ARService : WIFServiceBase
                         {
                             dtAccountDetailsData = IFTransactionData.Tables["account_details"];
                         }
-                        else if (IFTransactionData.Tables.Count > 1)
+                        else if (IFTransactionData.Tables.Count > 1 && IFTransactionData.Tables[1].Columns.Contains("confirmation_no") && IFTransactionData.Tables[1].Columns.Contains("name_first"))
                         {
-                            if (IFTransactionData.Tables[1].Columns.Contains("confirmation_no") && IFTransactionData.Tables[1].Columns.Contains("name_first"))
                                 dtAccountDetailsData = IFTransactionData.Tables[1];
                         }
-                        else if (IFTransactionData.Tables.Count > 2)
+                        else if (IFTransactionData.Tables.Count > 2 && IFTransactionData.Tables[2].Columns.Contains("confirmation_no") && IFTransactionData.Tables[2].Columns.Contains("name_first"))
                         {
-                            if (IFTransactionData.Tables[2].Columns.Contains("confirmation_no") && IFTransactionData.Tables[2].Columns.Contains("name_first"))
                                 dtAccountDetailsData = IFTransactionData.Tables[2];
                         }
                         else if (IFTransactionData.Tables.Count > 3 && IFTransactionData.Tables[3].Columns.Contains("confirmation_no") && IFTransactionData.Tables[3].Columns.Contains("name_first"))
