@@ -16,7 +16,6 @@ namespace BELVANO.WISHDB
         private SqlConnection FobjConnection;
         private string FsConnectionString;
         private DBSQLParameters FobjParameters = new DBSQLParameters();
-        private DBSQLParameters FobjOutputParameters = new DBSQLParameters();
 
         public string ServerName;
         public string DataBaseName;
@@ -41,12 +40,13 @@ namespace BELVANO.WISHDB
         }
 
         /// <summary>
-        /// The Output and InputOutput parameters of the last call, in the order they were added,
-        /// found by position from 1 or by name.
+        /// The Output and InputOutput parameters added for the coming call, or after it has run
+        /// those of the last call with their values, in the order they were added, found by
+        /// position from 1 or by name.
         /// </summary>
         public DBSQLParameters OutputParameters
         {
-            get { return FobjOutputParameters; }
+            get { return FobjParameters.Outputs(); }
         }
 
         #region Connection
@@ -120,7 +120,7 @@ namespace BELVANO.WISHDB
             }
             finally
             {
-                FobjParameters.Dispose();
+                FobjParameters.Spent = true;
             }
         }
 
@@ -152,7 +152,6 @@ namespace BELVANO.WISHDB
             }
             ErrorMessage = "";
             ReturnStatus = 0;
-            FobjOutputParameters = new DBSQLParameters();
             SqlCommand LobjCmd = new SqlCommand();
             LobjCmd.Connection = FobjConnection;
             LobjCmd.CommandType = CommandType;
@@ -174,23 +173,15 @@ namespace BELVANO.WISHDB
         }
 
         /// <summary>
-        /// Keeps the status and outputs of this call; the next call starts with no parameters.
+        /// Keeps the status and outputs of this call; the next call starts with only its own
+        /// parameters.
         /// </summary>
         private void EndCall(SqlCommand LobjCmd)
         {
-            foreach (SqlParameter LobjParam in LobjCmd.Parameters)
-            {
-                if (LobjParam.Direction == ParameterDirection.ReturnValue)
-                {
-                    ReturnStatus = (LobjParam.Value == null || LobjParam.Value == DBNull.Value) ? 0 : Convert.ToInt32(LobjParam.Value);
-                }
-                else if (LobjParam.Direction != ParameterDirection.Input)
-                {
-                    FobjOutputParameters.Add(LobjParam);
-                }
-            }
+            SqlParameter LobjStatus = LobjCmd.Parameters.Contains("@RETURN_VALUE") ? LobjCmd.Parameters["@RETURN_VALUE"] : null;
+            ReturnStatus = (LobjStatus == null || LobjStatus.Value == null || LobjStatus.Value == DBNull.Value) ? 0 : Convert.ToInt32(LobjStatus.Value);
             LobjCmd.Parameters.Clear();
-            FobjParameters.Dispose();
+            FobjParameters.Spent = true;
         }
         #endregion
     }
@@ -201,6 +192,11 @@ namespace BELVANO.WISHDB
     public class DBSQLParameters
     {
         private System.Collections.Generic.List<SqlParameter> FobjItems = new System.Collections.Generic.List<SqlParameter>();
+
+        /// <summary>
+        /// Set once the call has run: the next Add starts a new call.
+        /// </summary>
+        internal bool Spent;
 
         public int Count
         {
@@ -219,6 +215,7 @@ namespace BELVANO.WISHDB
 
         public void Add(ref string LsName, ref object LobjValue, ref ParameterDirection LobjDirection, ref SqlDbType LobjType, ref int LiSize, ref string LsSourceColumn)
         {
+            if (Spent) { Dispose(); }
             SqlParameter LobjParam = new SqlParameter(LsName, LobjType);
             LobjParam.Direction = LobjDirection;
             LobjParam.Value = ToDBValue(LobjValue, LobjType);
@@ -230,14 +227,17 @@ namespace BELVANO.WISHDB
             FobjItems.Add(LobjParam);
         }
 
-        internal void Add(SqlParameter LobjParam)
+        internal DBSQLParameters Outputs()
         {
-            FobjItems.Add(LobjParam);
+            DBSQLParameters LobjOutputs = new DBSQLParameters();
+            LobjOutputs.FobjItems = FobjItems.FindAll(delegate (SqlParameter p) { return p.Direction == ParameterDirection.Output || p.Direction == ParameterDirection.InputOutput; });
+            return LobjOutputs;
         }
 
         public void Dispose()
         {
             FobjItems.Clear();
+            Spent = false;
         }
 
         /// <summary>
