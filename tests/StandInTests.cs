@@ -6,19 +6,12 @@ using Xunit;
 [Collection("db")]
 public class StandInTests
 {
-    private static object[] LogParam(string LsProperty, string LsModule)
-    {
-        object[] LobjParam = new object[16];
-        LobjParam[0] = "U1"; LobjParam[1] = LsProperty; LobjParam[2] = LsModule; LobjParam[3] = "WISH"; LobjParam[13] = "C1"; LobjParam[14] = "TEST";
-        return LobjParam;
-    }
-
     [Fact]
     public void FetchDataGetsRowsStatusAndOutputsOfAProcedure()
     {
         StandInFixture.Procedure("backprocdb..st_demo", new[] { "@property_id", "@amount" }, 0, null,
             StandInFixture.Table("code,amount:decimal,posted:date,qty:int,done:bit", new object[] { "A1", 12.5m, new System.DateTime(2024, 3, 5), 7, true }));
-        clsCommonFunctions LobjCommon = new clsCommonFunctions(LogParam("P1", "AGL"), "test");
+        clsCommonFunctions LobjCommon = new clsCommonFunctions(CommonFunctionTests.LogParam("P1", "AGL"), "test");
         DBActivity LobjCon = LobjCommon.GetConnetion();
         string LsMsg = "";
         DataSet LobjDs = LobjCommon.FetchData(LobjCon, "backprocdb..st_demo", new object[] { "@property_id", "@unknown", "@amount" }, new object[] { "P1", "x", "10.25" }, new object[] { "varchar", "varchar", "decimal" }, ref LsMsg);
@@ -36,7 +29,7 @@ public class StandInTests
     public void ProcedureReturnStatusAndOutputValuesComeBack()
     {
         StandInFixture.Procedure("sprocdb..mn01_getProperty", new[] { "@ChainID", "@UnitID", "@PropertyId", "@PropertyName" }, 1, new[,] { { "@PropertyId", "P1" }, { "@PropertyName", "Grand Hotel" } });
-        clsCommonFunctions LobjCommon = new clsCommonFunctions(LogParam("", "AGL"), "test");
+        clsCommonFunctions LobjCommon = new clsCommonFunctions(CommonFunctionTests.LogParam("", "AGL"), "test");
         string LsPropertyId = "", LsPropertyName = "";
         bool LbOk = LobjCommon.GetProperty(LobjCommon.GetConnetion(), "C1", "U9", ref LsPropertyId, ref LsPropertyName);
         Assert.False(LbOk);
@@ -47,7 +40,7 @@ public class StandInTests
     [Fact]
     public void UnknownProcedureIsTheDatabaseErrorPath()
     {
-        clsCommonFunctions LobjCommon = new clsCommonFunctions(LogParam("P1", "AGL"), "test");
+        clsCommonFunctions LobjCommon = new clsCommonFunctions(CommonFunctionTests.LogParam("P1", "AGL"), "test");
         string LsMsg = "";
         System.Exception LobjError = Assert.ThrowsAny<System.Exception>(() => LobjCommon.FetchData(LobjCommon.GetConnetion(), "backprocdb..no_such_proc", new object[0], new object[0], new object[0], ref LsMsg));
         Assert.Equal("Invalid Database Parameter Value\nParameter name: Database Exception".Replace("\n", System.Environment.NewLine), LobjError.Message);
