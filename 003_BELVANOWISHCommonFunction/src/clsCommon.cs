@@ -54,7 +54,7 @@ namespace BELVANO.WISHCommonFunction
         }
         /// <summary>
         /// Appends one LOG record to a per-day, per-user XML file under
-        /// WPMiscPath\WISHLOG\&lt;property&gt;. Every exception is swallowed, so logging can never
+        /// WPMiscPath/WISHLOG/&lt;property&gt;. Every exception is swallowed, so logging can never
         /// make the caller fail.
         /// </summary>
         public void LogWrite(string LsForm
@@ -268,7 +268,7 @@ namespace BELVANO.WISHCommonFunction
         }
 
         /// <summary>
-        /// Records a login as a file under WPMiscPath\LogInTrack and returns "error8251" if a file
+        /// Records a login as a file under WPMiscPath/LogInTrack and returns "error8251" if a file
         /// already exists for this user, type, property and chain. An empty return means the login
         /// may go on. Any exception is swallowed and also returns empty.
         /// </summary>
