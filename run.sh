@@ -4,7 +4,6 @@
 set -e
 cd "$(dirname "$0")"
 dotnet build BELVANO.slnx -v q -nologo
-export MONO_IOMAP=all
 mono stubs/SqlServerStandIn/bin/Debug/net48/SqlServerStandIn.exe 14330 stubs/SqlServerStandIn/data &
 trap 'kill $! 2>/dev/null' EXIT
 cd web

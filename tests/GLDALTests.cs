@@ -208,6 +208,16 @@ public class GLDALTests
     }
 
     [Fact]
+    public void CopyFromAnotherPropertySendsItsDate()
+    {
+        Procedure("backprocdb..glAcctGroupCode_copy", 0, new[,] { { "@errorCode", "copied" } });
+        string LsMsg = "";
+        Create("clsAccountGroupCode").SaveXMLData(CommonFunctionTests.Open("AGL"), 1, new[] { "P1", "P2", Day, "U1", "Y", "N" }, ref LsMsg);
+        Assert.Equal("copied", LsMsg.Trim());
+        Assert.Contains("@from_property_id='P2', @date_created='2024-03-05 00:00:00.000', @created_by='U1'", StandInFixture.TakeCalls());
+    }
+
+    [Fact]
     public void GLCommonValidatesTheTransactionDate()
     {
         Procedure("backprocdb..gl20q_02", 0, new[,] { { "@ws_cont_year", "2024" }, { "@ws_cur_year", "2024" } });

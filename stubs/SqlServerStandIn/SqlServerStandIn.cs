@@ -97,6 +97,8 @@ namespace SqlServerStandIn
                     }
                 }
                 catch (IOException) { }
+                // A message the stand-in cannot answer ends this connection only.
+                catch (Exception LobjError) { Console.Error.WriteLine("connection closed: " + LobjError.Message); }
             }
         }
 
@@ -386,6 +388,7 @@ namespace SqlServerStandIn
             switch (LbType)
             {
                 case 0x30: LobjParam.MaxLength = 1; break;
+                case 0x28: LobjParam.MaxLength = 3; break;
                 case 0x32: LobjParam.MaxLength = 1; break;
                 case 0x34: LobjParam.MaxLength = 2; break;
                 case 0x38: LobjParam.MaxLength = 4; break;
@@ -428,6 +431,7 @@ namespace SqlServerStandIn
                     if (LbData.Length > 1 && LbData.Length < 8 && (LbData[LbData.Length - 1] & 0x80) != 0) { LlValue -= 1L << (8 * LbData.Length); }
                     return LlValue;
                 case 0x3E: case 0x6D: return LbData.Length == 4 ? BitConverter.ToSingle(LbData, 0) : BitConverter.ToDouble(LbData, 0);
+                case 0x28: return new DateTime(1, 1, 1).AddDays(LbData[0] | (LbData[1] << 8) | (LbData[2] << 16));
                 case 0x3D: case 0x6F:
                     if (LbData.Length == 4) { return new DateTime(1900, 1, 1).AddDays(BitConverter.ToUInt16(LbData, 0)).AddMinutes(BitConverter.ToUInt16(LbData, 2)); }
                     return new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(LbData, 0)).AddMilliseconds(Math.Round(BitConverter.ToUInt32(LbData, 4) * 10 / 3.0));
