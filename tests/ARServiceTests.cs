@@ -23,6 +23,17 @@ public class ARServiceTests
         return LobjRow.Append("</" + LsTag + ">").ToString();
     }
 
+    private const string EscapedOutlet = "outlet_id=\"F&amp;B &quot;Main&quot;\"";
+    private const string EscapedDescription = "charge_description=\"Tea &amp; &quot;cake&quot;\"";
+
+    /// <summary>
+    /// A row whose outlet and charge description hold '&amp;' and '"'.
+    /// </summary>
+    private static string Special(string LsRow)
+    {
+        return LsRow.Replace("<outlet_id>7<", "<outlet_id>F&amp;B \"Main\"<").Replace("<charge_description>7<", "<charge_description>Tea &amp; \"cake\"<");
+    }
+
     private static XmlDocument Fetch(string LsProcedure, Func<XmlDocument> LobjCall, params System.Data.DataTable[] LobjTables)
     {
         StandInFixture.Procedure(LsProcedure, new[] { "@property_id" }, 0, null, LobjTables);
@@ -103,6 +114,7 @@ public class ARServiceTests
     {
         XmlDocument LobjAnswer = Fetch("sprocdb..ar06_LoadSettleData", () => new ARService().GetARSettle("A1", "D9", 3, new DateTime(2024, 3, 1), new DateTime(2024, 3, 31), "P1", "U1", "FO"), StandInFixture.Table("doc_no", new object[] { "D9" }));
         Assert.Equal("D9", LobjAnswer.SelectSingleNode("/belvano/transaction/doc_no").InnerText);
+        Assert.Equal("SUCCESS||", StandInFixture.Status(new ARService().GetARSettle("A1", null, 3, new DateTime(2024, 3, 1), new DateTime(2024, 3, 31), "P1", "U1", "FO")));
     }
 
     [Fact]
@@ -111,6 +123,7 @@ public class ARServiceTests
         XmlDocument LobjAnswer = Fetch("sprocdb..ar06_LoadTranData", () => new ARService().GetARCreditTransaction("A1", "D9", 3, "P1", "U1", "FO"), StandInFixture.Table("doc_no", new object[] { "D9" }));
         Assert.Equal("D9", LobjAnswer.SelectSingleNode("/belvano/transaction/doc_no").InnerText);
         Assert.Equal("FAIL|Error:Please provide the Source Id|", StandInFixture.Status(new ARService().GetARCreditTransaction("A1", "D9", 3, "P1", "U1", "")));
+        Assert.Equal("SUCCESS||", StandInFixture.Status(new ARService().GetARCreditTransaction("A1", null, 3, "P1", "U1", "FO")));
     }
 
     [Fact]
@@ -132,7 +145,7 @@ public class ARServiceTests
     {
         StandInFixture.Procedure("sprocdb..if01q_fo_save", new[] { "@xmldata" }, 0, null);
         StandInFixture.TakeCalls();
-        string LsInput = "<belvano>" + Row("row", TransactionColumns) + Row("ledger", LedgerColumns) + Row("account", AccountColumns) + Row("settlement", "ar_id amount_settle payment_trans_seq_no invoice_trans_seq_no bo_invoice_trans_seq_no property_id") + "</belvano>";
+        string LsInput = "<belvano>" + Row("row", TransactionColumns) + Special(Row("ledger", LedgerColumns)) + Row("account", AccountColumns) + Row("settlement", "ar_id amount_settle payment_trans_seq_no invoice_trans_seq_no bo_invoice_trans_seq_no property_id") + "</belvano>";
         XmlDocument LobjAnswer = new ARService().ImportARIFTransaction(LsInput, new DateTime(2024, 3, 5), "P1", "FO");
         Assert.Equal("SUCCESS||", StandInFixture.Status(LobjAnswer));
         string LsCall = Saved();
@@ -141,6 +154,8 @@ public class ARServiceTests
         Assert.Contains("amount_settle", LsCall);
         Assert.Contains("charge_code", LsCall);
         Assert.Contains("name_first", LsCall);
+        Assert.Contains(EscapedOutlet, LsCall);
+        Assert.Contains(EscapedDescription, LsCall);
         Assert.Equal("FAIL|Error:Please provide valid source Id|", StandInFixture.Status(new ARService().ImportARIFTransaction(LsInput, DateTime.Today, "P1", "")));
     }
 
@@ -149,9 +164,12 @@ public class ARServiceTests
     {
         StandInFixture.Procedure("sprocdb..if01q_fo_save", new[] { "@xmldata" }, 0, null);
         StandInFixture.TakeCalls();
-        XmlDocument LobjAnswer = new ARService().ImportARGuestLedger("<belvano>" + Row("row", LedgerColumns) + "</belvano>", new DateTime(2024, 3, 5), "P1", "FO");
+        XmlDocument LobjAnswer = new ARService().ImportARGuestLedger("<belvano>" + Special(Row("row", LedgerColumns)) + "</belvano>", new DateTime(2024, 3, 5), "P1", "FO");
         Assert.Equal("SUCCESS||", StandInFixture.Status(LobjAnswer));
-        Assert.Contains("<Header Field=\"TableName\" Value=\"ar_gstldg_dtls\" />", Saved());
+        string LsCall = Saved();
+        Assert.Contains("<Header Field=\"TableName\" Value=\"ar_gstldg_dtls\" />", LsCall);
+        Assert.Contains(EscapedOutlet, LsCall);
+        Assert.Contains(EscapedDescription, LsCall);
         Assert.Equal("FAIL|Error:Invalid xml structure|", StandInFixture.Status(new ARService().ImportARGuestLedger("<belvano/>", DateTime.Today, "P1", "FO")));
     }
 
@@ -160,9 +178,11 @@ public class ARServiceTests
     {
         StandInFixture.Procedure("sprocdb..if01q_fo_save", new[] { "@xmldata" }, 0, null);
         StandInFixture.TakeCalls();
-        string LsInput = "<belvano>" + Row("row", "property_id outlet_id date_business gl_code amount document_no") + Row("stats", "property_id outlet_id stat_code stat_value stat_flag actual_this_month fo_stat_code start_date end_date") + "</belvano>";
+        string LsInput = "<belvano>" + Special(Row("row", "property_id outlet_id date_business gl_code amount document_no")) + Row("stats", "property_id outlet_id stat_code stat_value stat_flag actual_this_month fo_stat_code start_date end_date") + "</belvano>";
         Assert.Equal("SUCCESS||", StandInFixture.Status(new ARService().ImportGLIFTransaction(LsInput, new DateTime(2024, 3, 5), "P1", "FO")));
-        Assert.Contains("stat_value", Saved());
+        string LsCall = Saved();
+        Assert.Contains("stat_value", LsCall);
+        Assert.Contains(EscapedOutlet, LsCall);
     }
 
     [Fact]

@@ -135,6 +135,10 @@ public class FNBServiceTests
         string LsRun = Call("backprocdb..fb23_transfer_SQLTCH_TCH", () => new FNBService().QSRProcessSale(Sales, "2024-03-01", "2024-03-05", "P1", "U1", "", "QSR"));
         Assert.StartsWith("SUCCESS||", LsRun);
         Assert.Contains("@which_pos='QSR'", LsRun);
+        using (StandInFixture.With("AuthFlag", "Y"))
+        {
+            Assert.Equal("FAIL|Error in authentication, missing User Credentials in the request header|", StandInFixture.Status(new FNBService().QSRProcessSale(Sales, "2024-03-01", "2024-03-05", "P1", "U1", "", "QSR")));
+        }
     }
 
     [Fact]

@@ -122,5 +122,13 @@ public class GLServiceTests
         DataSet LobjRows = LobjConnection.GetDataSet("backprocdb..conn_demo", ref LobjSelect);
         LobjConnection.CloseConnection();
         Assert.Equal("first", LobjRows.Tables[0].Rows[0]["name"]);
+        // The stand-in drops a connection that sends a time parameter, as a network failure does.
+        SqlCommand LobjDropped = new SqlCommand();
+        LobjDropped.Parameters.Add("@at", SqlDbType.Time).Value = TimeSpan.Zero;
+        Assert.ThrowsAny<Exception>(() => LobjConnection.ExecuteNonQuery("backprocdb..conn_demo", ref LobjDropped));
+        SqlCommand LobjAgain = new SqlCommand();
+        LobjAgain.Parameters.Add("@count", SqlDbType.Int).Direction = ParameterDirection.Output;
+        LobjConnection.ExecuteNonQuery("backprocdb..conn_demo", ref LobjAgain);
+        Assert.Equal(3, LobjAgain.Parameters["@count"].Value);
     }
 }

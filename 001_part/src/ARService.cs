@@ -1175,7 +1175,7 @@ public class ARService : WIFServiceBase
                 objParamTypes[0] = "char"; // data type of parameter values
 
                 objInputParam[1] = "@ws_doc_no";
-                objParamValues[1] = strARDocNo.ToString(); // parameter values
+                objParamValues[1] = strARDocNo; // parameter values
                 objParamTypes[1] = "char"; // data type of parameter values
 
                 objInputParam[2] = "@ar_bill_no";
@@ -1365,7 +1365,7 @@ public class ARService : WIFServiceBase
                 objParamTypes[0] = "char"; // data type of parameter values
 
                 objInputParam[1] = "@doc_no";
-                objParamValues[1] = strARDocNo.ToString(); // parameter values
+                objParamValues[1] = strARDocNo; // parameter values
                 objParamTypes[1] = "char"; // data type of parameter values
 
                 objInputParam[2] = "@trans_seq_no";
@@ -2156,7 +2156,7 @@ public class ARService : WIFServiceBase
                             if (dtTransactionData.Columns.Contains("outlet_id") && objCommon.PFString(drTransaction["outlet_id"]) != "")
                             {
                                 strXMLToBeSaved.Append("\" outlet_id=\"");
-                                strXMLToBeSaved.Append(objCommon.PFString(drTransaction["outlet_id"]));
+                                strXMLToBeSaved.Append(objCommon.ReplaceSpecialCharValue(drTransaction["outlet_id"]));
                             }
 
                             if (dtTransactionData.Columns.Contains("hsn_sac_code") && objCommon.PFString(drTransaction["hsn_sac_code"]) != "")
@@ -2234,7 +2234,7 @@ public class ARService : WIFServiceBase
                             if (dtTransactionData.Columns.Contains("charge_description") && objCommon.PFString(drTransaction["charge_description"]) != "")
                             {
                                 strXMLToBeSaved.Append("\" charge_description=\"");
-                                strXMLToBeSaved.Append(objCommon.PFString(drTransaction["charge_description"]));
+                                strXMLToBeSaved.Append(objCommon.ReplaceSpecialCharValue(drTransaction["charge_description"]));
                             }
 
                         }
@@ -2250,7 +2250,7 @@ public class ARService : WIFServiceBase
                             strXMLToBeSaved.Append("\"  source_id=\"" + strSourceID + "");
                             strXMLToBeSaved.Append("\"  outlet_id=\"");
                             if (dtTransactionData.Columns.Contains("outlet_id"))
-                                strXMLToBeSaved.Append(objCommon.PFString(drTransaction["outlet_id"]));
+                                strXMLToBeSaved.Append(objCommon.ReplaceSpecialCharValue(drTransaction["outlet_id"]));
                             else
                                 strXMLToBeSaved.Append(strPropertyID);
                             strXMLToBeSaved.Append("\"  document_no=\"");
@@ -2477,7 +2477,7 @@ public class ARService : WIFServiceBase
                         if (dtLedgerData.Columns.Contains("outlet_id") && objCommon.PFString(drTransaction["outlet_id"]) != "")
                         {
                             strXMLToBeSaved.Append("\" outlet_id=\"");
-                            strXMLToBeSaved.Append(objCommon.PFString(drTransaction["outlet_id"]));
+                            strXMLToBeSaved.Append(objCommon.ReplaceSpecialCharValue(drTransaction["outlet_id"]));
                         }
 
                         if (dtLedgerData.Columns.Contains("hsn_sac_code") && objCommon.PFString(drTransaction["hsn_sac_code"]) != "")
@@ -2555,7 +2555,7 @@ public class ARService : WIFServiceBase
                         if (dtLedgerData.Columns.Contains("charge_description") && objCommon.PFString(drTransaction["charge_description"]) != "")
                         {
                             strXMLToBeSaved.Append("\" charge_description=\"");
-                            strXMLToBeSaved.Append(objCommon.PFString(drTransaction["charge_description"]));
+                            strXMLToBeSaved.Append(objCommon.ReplaceSpecialCharValue(drTransaction["charge_description"]));
                         }
 
                         strXMLToBeSaved.Append("\" /> ");

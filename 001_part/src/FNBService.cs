@@ -675,7 +675,7 @@ using System.Xml.Serialization;
                     LobjParamValues[1] = strPropertyID.Trim();
                     LobjParamTypes[1] = "varchar";
                     LobjParams[2] = "@pos_item_code";
-                    LobjParamValues[2] = strPosItemCode.Trim();
+                    LobjParamValues[2] = (strPosItemCode ?? "").Trim();
                     LobjParamTypes[2] = "char";
                     LobjParams[3] = "@user_id";
                     LobjParamValues[3] = strUserID.Trim();
@@ -713,7 +713,7 @@ using System.Xml.Serialization;
                             {
                                 LstrErrorMsg = "";
                             }
-                            else if (LstrErrorMsg == "")
+                            if (LstrErrorMsg == "")
                             {
                                 LstrErrorMsg = "Error:No record found";
                             }
@@ -2351,6 +2351,7 @@ using System.Xml.Serialization;
         }
 
         [WebMethod]
+        [SoapHeader("Credentials")]
         public XmlDocument QSRProcessSale(string SalesDataXML, string StartDate, string EndDate, string PropertyID, string UserID, string OutletId, string WhichPOS)
         {
             DataSet LdstStock = null;
@@ -2369,7 +2370,11 @@ using System.Xml.Serialization;
 
                 //Validate the input parameters
                 
-                if (string.IsNullOrEmpty(SalesDataXML))
+                if (!CheckCredentials(Credentials, PropertyID, "IF50", "FBSALP", ref LstrErrorMsg))
+                {
+                    LblnErrs = true;
+                }
+                else if (string.IsNullOrEmpty(SalesDataXML))
                 {
                     LstrErrorMsg = "Error:Please provide valid XML";
                     LblnErrs = true;
@@ -2668,6 +2673,16 @@ using System.Xml.Serialization;
                 else
                 {                    
                     
+                    if (string.IsNullOrEmpty(strXMLData))
+                    {
+                        LstrErrorMsg = "Error:Please provide valid XML";
+                        LblnErrs = true;
+                    }
+                    if (string.IsNullOrEmpty(WhichPOS))
+                    {
+                        LstrErrorMsg = "Error:Please provide the Which POS";
+                        LblnErrs = true;
+                    }
                     if (string.IsNullOrEmpty(strPropertyID.Trim()))
                     {
                         LstrErrorMsg = "Error:Please provide Property Id";
@@ -2727,7 +2742,7 @@ using System.Xml.Serialization;
                             {
                                 LstrErrorMsg = "";
                             }
-                            else if (LstrErrorMsg == "")
+                            if (LstrErrorMsg == "")
                             {
                                 LstrErrorMsg = "Error:No record found";
                             }

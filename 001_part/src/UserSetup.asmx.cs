@@ -269,7 +269,7 @@ public class UserSetup : WIFServiceBase
                 LobjParamType[4] = "nchar";
 
 
-                if (Initialize_Log(LobjCls.LogParameters(strPropertyID, "MN"), "MN", "CreateUpdateUser()"))
+                if (Initialize_Log(LobjCls.LogParameters(strPropertyID, "MN"), "MN", "DeactiveUser()"))
                 {
                     LobjDataSet = GobjCommon.FetchData(GobjDBActivity, LstrProcName, LobjParamName, LobjParamValue, LobjParamType, ref LstrResult);
 
@@ -392,7 +392,7 @@ public class UserSetup : WIFServiceBase
                 LobjParamType[4] = "nchar";
 
 
-                if (Initialize_Log(LobjCls.LogParameters(strPropertyID, "MN"), "MN", "CreateUpdateUser()"))
+                if (Initialize_Log(LobjCls.LogParameters(strPropertyID, "MN"), "MN", "activeUser()"))
                 {
                     LobjDataSet = GobjCommon.FetchData(GobjDBActivity, LstrProcName, LobjParamName, LobjParamValue, LobjParamType, ref LstrResult);
 

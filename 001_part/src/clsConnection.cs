@@ -48,12 +48,12 @@ public class clsConnection
     {
         if(!(Connection == null))
         {
-            if((Connection.State == ConnectionState.Open))
+            if((Connection.State != ConnectionState.Closed))
             {
                 Connection.Close();
-                // Cleared only when it was open; a connection in any other state stays assigned.
-                Connection = null;
             }
+            // Cleared in any state, so a connection that broke or closed is never reused.
+            Connection = null;
         }
     }
     public void ExecuteNonQuery(string LsSpName, ref SqlCommand Lobjcmd)
