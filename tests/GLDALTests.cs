@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using BELVANO.GLDAL;
 using BELVANO.WISHCommonFunction;
 using BELVANO.WISHDB;
@@ -95,15 +96,45 @@ public class GLDALTests
     {
         Procedure("backprocdb.." + LsProcedure, 0, null);
         Procedure("sprocdb.." + LsProcedure, 0, null);
-        IDAL LobjClass = Create(LsClass);
-        object[] LobjParam = LsArgs.Split('|');
-        string LsCode = "", LsMsg = "";
-        DataSet LobjResult;
-        if (LsCall == "brw") { LobjResult = LobjClass.LoadBrwData(CommonFunctionTests.Open("AGL"), ref LobjParam, LiMethodId, ref LsCode, ref LsMsg); }
-        else if (LsCall == "dlg") { LobjResult = LobjClass.LoadDlgData(CommonFunctionTests.Open("AGL"), ref LobjParam, LiMethodId, ref LsCode, ref LsMsg); }
-        else { LobjResult = LobjClass.SaveXMLData(CommonFunctionTests.Open("AGL"), LiMethodId, LsArgs.Split('|'), ref LsMsg); }
+        DataSet LobjResult = Call(Create(LsClass), LsCall, LiMethodId, LsArgs);
         Assert.Contains("db.." + LsProcedure + " @", StandInFixture.TakeCalls());
         if (LsCall != "save") { Assert.Contains(LobjResult.Tables[LobjResult.Tables.Count - 1].Rows[0][0].ToString(), "A1"); }
+    }
+
+    private static DataSet Call(IDAL LobjClass, string LsCall, int LiMethodId, string LsArgs)
+    {
+        object[] LobjParam = LsArgs.Split('|');
+        string LsCode = "", LsMsg = "";
+        if (LsCall == "brw") { return LobjClass.LoadBrwData(CommonFunctionTests.Open("AGL"), ref LobjParam, LiMethodId, ref LsCode, ref LsMsg); }
+        if (LsCall == "dlg") { return LobjClass.LoadDlgData(CommonFunctionTests.Open("AGL"), ref LobjParam, LiMethodId, ref LsCode, ref LsMsg); }
+        return LobjClass.SaveXMLData(CommonFunctionTests.Open("AGL"), LiMethodId, LsArgs.Split('|'), ref LsMsg);
+    }
+
+    [Theory]
+    [InlineData("clsAccountGroupCode", "dlg", "<lock/>", "get_GLAccountGroupCode", "save", "<x/>|<lock/>|<log/>", "glAcctGroupCodeSave")]
+    [InlineData("clsGroupCode", "dlg", "<lock/>|M1", "get_GLGroupCode", "save", "<x/>|<lock/>|<log/>|U1", "Save_GLGroupCode")]
+    [InlineData("clsPeriodsDlg", "dlg", "2024|<lock/>", "get_GLPeriodsDlg", "save", "<x/>|<lock/>", "glPeriodsDlg")]
+    [InlineData("clsLedgerEnquiry", "brw", "1|10||||||||||P1||N|Y|U1", "gl36q_LoadLedgerInquiry_w", "brw", "2|10||||||||||P1||N|Y|U1", "gl36q_LoadLedgerInquiry_w")]
+    public void OneInstanceServesTheNextCall(string LsClass, string LsFirst, string LsFirstArgs, string LsFirstProcedure, string LsSecond, string LsSecondArgs, string LsSecondProcedure)
+    {
+        Procedure("backprocdb.." + LsFirstProcedure, 0, null);
+        Procedure("backprocdb.." + LsSecondProcedure, 0, null);
+        IDAL LobjClass = Create(LsClass);
+        Call(LobjClass, LsFirst, 0, LsFirstArgs);
+        Call(LobjClass, LsSecond, 0, LsSecondArgs);
+        Assert.Equal(2, StandInFixture.TakeCalls().Split(new[] { "EXEC backprocdb.." }, StringSplitOptions.None).Length - 1);
+    }
+
+    [Fact]
+    public void TransferPostSendsLockXmlOnlyWhenGiven()
+    {
+        Procedure("backprocdb..glPostInterface", 0, null);
+        string LsMsg = "";
+        string[] LsTransfer = { Day, "FO", "U1", Day, "JV", "Y", "Front office" };
+        new clsTransferTranToGL(LogParam()).SaveXMLData(CommonFunctionTests.Open("AGL"), 11, LsTransfer, ref LsMsg);
+        Assert.DoesNotContain("@xmllock", StandInFixture.TakeCalls());
+        new clsTransferTranToGL(LogParam()).SaveXMLData(CommonFunctionTests.Open("AGL"), 11, LsTransfer.Concat(new[] { "<lock/>", "<unlock/>" }).ToArray(), ref LsMsg);
+        Assert.Contains("@daily_accum='Y', @source_name='Front office', @property_id='P1', @error_status=NULL OUTPUT, @xmllock='<lock/>', @xmllock_remove='<unlock/>'", StandInFixture.TakeCalls());
     }
 
     [Fact]

@@ -74,7 +74,6 @@ namespace BELVANO.GLDAL
             }
             finally
             {
-                FobjCommon = null;
                 LobjCon = null;
                 key = null;
             }

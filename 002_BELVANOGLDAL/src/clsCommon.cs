@@ -61,8 +61,10 @@ namespace BELVANO.GLDAL
 				{
 					if(DataSetResult.Tables.Count > 0)
 					{
-						// Only the first row of the first table is read; an empty table makes
-						// Rows[0] throw.
+						// Only the first row of the first table is read; with no row the control
+						// is not found.
+						if(DataSetResult.Tables[0].Rows.Count == 0)
+							return false;
 						LsValue=FobjCommon.ToString(DataSetResult.Tables[0].Rows[0]["control_value_char"]);
 						LlValue=Convert.ToInt64(FobjCommon.ToNumber(DataSetResult.Tables[0].Rows[0]["control_value_int"]));
 					}

@@ -74,8 +74,9 @@ namespace BELVANO.GLDAL
                 {
                     LsStatusMsg = LobjCon.OutputParameters[1].Value.ToString();
                 }
-                // Always returns true once Execute returns. The only failure path is an exception.
-                return true;
+                // The result is the value returned by Execute; a failure status reported by the
+                // procedure comes back with the message in LsStatusMsg.
+                return LbStatus;
             }
             catch (Exception ex)
             {

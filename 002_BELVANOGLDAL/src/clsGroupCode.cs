@@ -61,9 +61,6 @@ namespace BELVANO.GLDAL
             }
             finally
             {
-                // FobjCommon is cleared here, so after one LoadDlgData call any further call on
-                // this instance hits a null reference. Create a new instance per load.
-                FobjCommon = null;
                 LobjCon = null;
                 LsTableName = null;
             }

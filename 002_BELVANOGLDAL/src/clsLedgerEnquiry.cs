@@ -100,10 +100,10 @@ namespace BELVANO.GLDAL
                     LsErrorCode = LobjCon.OutputParameters[1].Value.ToString();
                 }
                 LsExceptTables = new string[7] ;
-                // Slots 21 to 23 are read even when the array has only 16 items, so callers always
-                // pass the full 24. When any account-type filter is set, the procedure returns an
-                // extra leading ValidAcct set, which moves every later name up by one.
-                if ((LobjParam[6].ToString() != "" || LobjParam[21].ToString() != "" || LobjParam[22].ToString() != "") || LobjParam[23].ToString() != "")
+                // Slots 21 to 23 are read only from the longer arrays that hold them. When any
+                // account-type filter is set, the procedure returns an extra leading ValidAcct set,
+                // which moves every later name up by one.
+                if (LobjParam[6].ToString() != "" || (LobjParam.Length > 16 && (LobjParam[21].ToString() != "" || LobjParam[22].ToString() != "" || LobjParam[23].ToString() != "")))
                 {
                     LsExceptTables[0] = "ValidAcct";
                     LsExceptTables[1] = "LedgerInqDet";
@@ -132,8 +132,6 @@ namespace BELVANO.GLDAL
             }
             finally
             {
-                // FobjCommon is cleared after the call, so the instance serves a single enquiry.
-                FobjCommon = null;
             }
             return LdsResult;
         }

@@ -72,7 +72,6 @@ namespace BELVANO.GLDAL
             }
             finally
             {
-                FobjCommon = null;
                 LobjCon = null;
                 LsTables = null;
             }

@@ -132,7 +132,6 @@ namespace BELVANO.GLDAL
             finally
             {
                 LobjCon = null;
-                FobjCommon = null;
             }
 
         }
@@ -211,7 +210,6 @@ namespace BELVANO.GLDAL
             finally
             {
                 LobjCon = null;
-                FobjCommon = null;
             }
 
             return LdsResult;
@@ -272,7 +270,6 @@ namespace BELVANO.GLDAL
             }
             finally
             {
-                FobjCommon = null;
                 LobjCon = null;
             }
             return LdsDBDetails;

@@ -222,8 +222,8 @@ namespace BELVANO.GLDAL
 		/// Posts to glPostInterface. For TransferInterface, LsXmlData[0..6] hold date, source,
 		/// user, business date, type, daily-accum flag and source name. Otherwise [0] is the row
 		/// count and [1] the XML, [2..4] are read only for InsertInterface, and [5..7] are user,
-		/// source name and business date. In both layouts the last two elements must be the lock
-		/// XML and the lock-removal XML.
+		/// source name and business date. In both layouts two more elements, when given, are the
+		/// lock XML and the lock-removal XML.
 		/// </summary>
 		public DataSet SaveXMLData(DBActivity LobjCon,int LiMethodID,string[] LsXmlData,ref string LsStatusMsg)
 		{
@@ -270,10 +270,13 @@ namespace BELVANO.GLDAL
 				FobjCommon.AddParameters(ref LobjCon,"@property_id",LobjCon.PropertyId,SqlDbType.NVarChar);
 				FobjCommon.AddParameters(ref LobjCon,"@error_status",LsStatusMsg,ParameterDirection.Output ,SqlDbType.VarChar);
 				// Read from the end of the array so that both layouts put their lock XML in the
-				// same relative place; with the seven-element transfer layout this means elements
-				// 5 and 6, which are also sent as @daily_accum and @source_name.
-				FobjCommon.AddParameters(ref LobjCon,"@xmllock",LsXmlData[LsXmlData.Length-2],SqlDbType.NText);
-				FobjCommon.AddParameters(ref LobjCon,"@xmllock_remove",LsXmlData[LsXmlData.Length-1],SqlDbType.NText);
+				// same relative place. An array of only the layout's own elements (seven for the
+				// transfer, eight otherwise) holds no lock XML and sends none.
+				if (LsXmlData.Length >= ((LiMethodID==(int)MethodID.TransferInterface) ? 7 : 8) + 2)
+				{
+					FobjCommon.AddParameters(ref LobjCon,"@xmllock",LsXmlData[LsXmlData.Length-2],SqlDbType.NText);
+					FobjCommon.AddParameters(ref LobjCon,"@xmllock_remove",LsXmlData[LsXmlData.Length-1],SqlDbType.NText);
+				}
 		
 				FobjCommon.Execute(ref LobjCon, ref LdsData);
 				if (LobjCon.ReturnStatus == 0) 
