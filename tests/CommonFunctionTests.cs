@@ -129,9 +129,25 @@ public class CommonFunctionTests
         string LsMsg = "";
         StandInFixture.TakeCalls();
         Assert.True(Common().SaveUserActivityLog(Open("AGL"), "P1", "U1", "SAVE", "saved JV", "AGL", "GL10", "", "", "", "", ref LsMsg));
-        Assert.Contains("@property_id='P1', @user_id='U1', @action_taken='SAVE', @action_remarks='saved JV', @module_id='AGL', @form_id='GL10', @status=''", StandInFixture.TakeCalls());
+        Assert.Contains("@property_id='P1', @user_id='U1', @action_taken='SAVE', @action_remarks='saved JV', @module_id='AGL', @form_id='GL10', @status=NULL OUTPUT", StandInFixture.TakeCalls());
         StandInFixture.Procedure("sprocdb..save_user_activity_logs", null, 3, null);
         Assert.False(Common().SaveUserActivityLog(Open("AGL"), "P1", "U1", "SAVE", "x", "", "", "", "", "", "", ref LsMsg));
+    }
+
+    [Fact]
+    public void AddParametersSendWholeTextAndNullBinaries()
+    {
+        StandInFixture.Procedure("backprocdb..param_demo", null, 0, null);
+        clsCommonFunctions LobjCommon = Common();
+        DBActivity LobjCon = Open("AGL");
+        LobjCon.SpName = "backprocdb..param_demo";
+        LobjCommon.AddParameters(ref LobjCon, "@name", "Grand Hotel", SqlDbType.VarChar);
+        LobjCommon.AddParameters(ref LobjCon, "@city", "Pune", ParameterDirection.Input, SqlDbType.VarChar);
+        LobjCommon.AddParameters(ref LobjCon, "@logo", null, SqlDbType.Image);
+        LobjCommon.AddParameters(ref LobjCon, "@photo", null, ParameterDirection.Input, SqlDbType.VarBinary);
+        StandInFixture.TakeCalls();
+        LobjCommon.Execute(ref LobjCon);
+        Assert.Contains("EXEC backprocdb..param_demo @name='Grand Hotel', @city='Pune', @logo=NULL, @photo=NULL", StandInFixture.TakeCalls());
     }
 
     [Fact]
@@ -260,6 +276,7 @@ public class CommonFunctionTests
         Assert.Equal("A", LobjRows.Tables["accounts"].Rows[0][0]);
         Assert.Equal(30, LobjLock.LockPollingTime);
         Assert.Equal(1, LobjLock.LockStatus);
+        Assert.ThrowsAny<Exception>(() => LobjLock.DoLock(Open("AGL"), "<lock/>", null, new[] { "accounts" }));
     }
 
     [Fact]
@@ -273,6 +290,11 @@ public class CommonFunctionTests
         Assert.Equal("A", LobjRows.Tables["jv"].Rows[0][0]);
         Assert.Equal(2, LobjLock.LockStatus);
         Assert.Contains("@term_id='U1', @db_id='3', @table_id='gl_jv', @field_value='JV1', @lock_type='TL', @property_id='P1', @ParamProc='gl02q_01', @LockMode='True'", StandInFixture.TakeCalls());
+        // The next call answers no status table, so its status is not the last call's.
+        StandInFixture.Procedure("backprocdb..LoadDataWithLock", null, 0, null, StandInFixture.Table("code", new object[] { "B" }));
+        LobjLock.DoLock(Open("AGL"), "U1", 3, "gl_jv", "JV2", (int)LockType.TL, "P1", "gl02q_01", new[] { "jv" }, true);
+        Assert.Equal(0, LobjLock.LockStatus);
+        Assert.ThrowsAny<Exception>(() => LobjLock.DoLock(Open("AGL"), "U1", 3, "gl_jv", "JV2", (int)LockType.TL, "P1", "gl02q_01", new string[0], true));
     }
 
     [Fact]
@@ -284,6 +306,9 @@ public class CommonFunctionTests
         LobjLock.DoLock(Open("AGL"), "U1", 3, "gl_jv", "JV1", (int)LockType.KL, "P1");
         Assert.Equal(4, LobjLock.LockStatus);
         Assert.Equal(45, LobjLock.LockPollingTime);
+        StandInFixture.Procedure("backprocdb..LoadDataWithLock", null, 0, null,
+            StandInFixture.Table("s:int"), StandInFixture.Table("p:int", new object[] { 45 }), StandInFixture.Table("x:int", new object[] { 0 }));
+        Assert.ThrowsAny<Exception>(() => LobjLock.DoLock(Open("AGL"), "U1", 3, "gl_jv", "JV1", (int)LockType.KL, "P1"));
     }
 
     [Fact]
@@ -314,6 +339,7 @@ public class CommonFunctionTests
         Assert.Equal("A", LobjRows.Tables["jv"].Rows[0][0]);
         Assert.Equal(1, LobjLock.LockStatus);
         Assert.Contains("@LockMode='False', @IsLock='False'", StandInFixture.TakeCalls());
+        Assert.ThrowsAny<Exception>(() => LobjLock.RemoveLock(Open("AGL"), "U1", 3, "gl_jv", "JV1", 1, "P1", null, new[] { "jv" }));
     }
     #endregion
 }

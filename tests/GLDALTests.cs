@@ -199,11 +199,21 @@ public class GLDALTests
         Assert.Equal("no allocation", LsMsg);
     }
 
+    /// <summary>
+    /// The lock of a browse answers its status and polling time, the tables it reads by position.
+    /// </summary>
+    private static void RecordLock()
+    {
+        StandInFixture.Procedure("backprocdb..LoadDataWithLock", null, 0, null,
+            StandInFixture.Table("LockStatus:int", new object[] { 1 }), StandInFixture.Table("PollingTime:int", new object[] { 30 }));
+        StandInFixture.TakeCalls();
+    }
+
     [Fact]
     public void BrowseLoadsLockTheWholeTable()
     {
         Procedure("backprocdb..gl03q_01", 0, null);
-        Procedure("backprocdb..LoadDataWithLock", 0, null);
+        RecordLock();
         string LsMsg = "";
         new clsTranType(LogParam()).LoadBrwData(CommonFunctionTests.Open("AGL"), ref LsMsg);
         string LsCalls = StandInFixture.TakeCalls();
@@ -217,7 +227,7 @@ public class GLDALTests
         Procedure("backprocdb..gl30q_01", 0, null);
         Procedure("backprocdb..gl04q_01", 0, null);
         Procedure("backprocdb..gl08q_01", 0, null);
-        Procedure("backprocdb..LoadDataWithLock", 0, null);
+        RecordLock();
         string LsMsg = "";
         new clsStats(LogParam()).LoadBrwData(CommonFunctionTests.Open("AGL"), ref LsMsg);
         new clsRefDocId(LogParam()).LoadBrwData(CommonFunctionTests.Open("AGL"), ref LsMsg);

@@ -63,6 +63,14 @@ public class MailTests : IDisposable
     }
 
     [Fact]
+    public void SenderWithoutLogParametersSendsWithTheAppSettings()
+    {
+        string LsError = "";
+        Assert.True(new clsWishMailSender().SendMail("gm@hotel.test", "PDF", "Q18", "Trial balance", "5Mar2024", "", ref LsError), LsError);
+        Assert.Contains("filetype=PDF&qid=Q18", Received().Replace("=\r\n", "").Replace("=3D", "="));
+    }
+
+    [Fact]
     public void PlainMailHasCopyAndAttachment()
     {
         string LsFile = Path.Combine(StandInFixture.Root, "report.txt");

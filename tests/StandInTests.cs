@@ -23,6 +23,13 @@ public class StandInTests
         Assert.Equal(true, LobjDs.Tables[0].Rows[0]["done"]);
         string LsCalls = StandInFixture.TakeCalls();
         Assert.Contains("EXEC backprocdb..st_demo @property_id='P1', @amount='10.25'", LsCalls);
+        // A name without a database asks sp_help of the current one.
+        StandInFixture.Procedure("st_demo", new[] { "@property_id" }, 0, null);
+        LobjCommon = new clsCommonFunctions(CommonFunctionTests.LogParam("P1", "AGL"), "test");
+        LobjCommon.FetchData(LobjCommon.GetConnetion(), "st_demo", new object[] { "@property_id" }, new object[] { "P1" }, new object[] { "varchar" }, ref LsMsg);
+        LsCalls = StandInFixture.TakeCalls();
+        Assert.Contains("exec sp_help N'st_demo'", LsCalls);
+        Assert.Contains("EXEC st_demo @property_id='P1'", LsCalls);
     }
 
     [Fact]

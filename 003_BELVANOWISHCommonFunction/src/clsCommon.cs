@@ -25,6 +25,11 @@ namespace BELVANO.WISHCommonFunction
         /// </summary>
         private string LsSameUserMultiLogin = System.Configuration.ConfigurationManager.AppSettings["SameUserMultiLogin"];
         public const string SESSIONINFO = "SESSIONINFO";
+        /// <summary>
+        /// Held while a log record is appended, so concurrent requests of this process write
+        /// their records one after the other.
+        /// </summary>
+        private static readonly object FobjLogLock = new object();
 
         public clsCommon()
         {
@@ -239,16 +244,19 @@ namespace BELVANO.WISHCommonFunction
                         LsForm, LsMethod, LsErrCode, LsErrMsg, ClientIPAddress);
 
                     LobjDataSet.Merge(LdatTable);
-                    // Seeking to the end turns OpenOrCreate into an append. Without the seek the
-                    // stream starts at offset 0 and the new text overwrites the start of the file.
-                    LobjStreamWriter.BaseStream.Seek(0, SeekOrigin.End);
-                    // The NewDataSet wrapper is stripped so that each call adds a bare <LOG>
-                    // element. As a result the file is a run of LOG fragments with no single root,
-                    // and it cannot be loaded as one XML document.
-                    LobjStreamWriter.Write(LobjDataSet.GetXml().Replace("<NewDataSet>", "").Replace("</NewDataSet>", ""));
+                    lock (FobjLogLock)
+                    {
+                        // Seeking to the end turns OpenOrCreate into an append. Without the seek the
+                        // stream starts at offset 0 and the new text overwrites the start of the file.
+                        LobjStreamWriter.BaseStream.Seek(0, SeekOrigin.End);
+                        // The NewDataSet wrapper is stripped so that each call adds a bare <LOG>
+                        // element. As a result the file is a run of LOG fragments with no single root,
+                        // and it cannot be loaded as one XML document.
+                        LobjStreamWriter.Write(LobjDataSet.GetXml().Replace("<NewDataSet>", "").Replace("</NewDataSet>", ""));
 
-                    LobjStreamWriter.Dispose();
-                    LobjFileStream.Dispose();
+                        LobjStreamWriter.Dispose();
+                        LobjFileStream.Dispose();
+                    }
 
                     ClientIPAddress = null;
                 }
@@ -619,14 +627,14 @@ namespace BELVANO.WISHCommonFunction
                 {
                     FobjCommon.AddParameters(ref LobjCon, "@trans_date", Lstrans_date, SqlDbType.Char);
                 }
-                FobjCommon.AddParameters(ref LobjCon, "@status", "", SqlDbType.VarChar);
+                FobjCommon.AddParameters(ref LobjCon, "@status", "", ParameterDirection.Output, SqlDbType.VarChar);
                 DataSet lds = new DataSet();
                 FobjCommon.Execute(ref LobjCon, ref lds);
                 lds = null;
                 if (LobjCon.ReturnStatus != 0)
                 {
                     Lbol = false;
-                    if (LobjCon.OutputParameters.Count > 1)
+                    if (LobjCon.OutputParameters.Count > 0)
                     {
                         LsStatusMsg = LobjCon.OutputParameters[1].Value.ToString();
                     }
@@ -869,7 +877,8 @@ namespace BELVANO.WISHCommonFunction
                 }
                 else
                 {
-                    LobjCon.SqlString = "exec " + QuoteIdentifier(LsHelpName);
+                    // Without a database the current one is asked.
+                    LobjCon.SqlString = "exec sp_help N'" + LsHelpName.Replace("'", "''") + "'";
                 }
                 FobjCommon.Execute(ref LobjCon, ref objParamSet);
 

@@ -791,13 +791,14 @@ namespace BELVANO.WISHCommonFunction
 				WriteLog("CreateFile()");
 				// FileMode.Create replaces any existing file with the same name, so the old
 				// contents are lost.
-				System.IO.FileStream fsFile = new System.IO.FileStream(argFileName,
+				using (System.IO.FileStream fsFile = new System.IO.FileStream(argFileName,
 					System.IO.FileMode.Create,
-					System.IO.FileAccess.ReadWrite);
-
-				fsFile.Write(argFileByte,0,argFileByte.Length);
+					System.IO.FileAccess.ReadWrite))
+				{
+					fsFile.Write(argFileByte,0,argFileByte.Length);
 		
-				fsFile.Close();
+					fsFile.Close();
+				}
 				LbReturn=true;
 			}  
 
@@ -909,6 +910,8 @@ namespace BELVANO.WISHCommonFunction
 
 			finally
 			{
+				if(objstreamreader!=null)
+					objstreamreader.Close();
 				objstreamreader =null;
 				byarr_readfile =null;
 				byarr_readsofar = null;

@@ -21,8 +21,8 @@ namespace BELVANO.WISHCommonFunction
 		#region Read Only Property
 
 		/// <summary>
-		/// Last status reported by any DoLock or RemoveLock call on this instance. It stays 0 until
-		/// a status table is read.
+		/// Status reported by the last DoLock or RemoveLock call on this instance; 0 when that call
+		/// read no status table.
 		/// </summary>
 		public int LockStatus
 		{
@@ -33,8 +33,8 @@ namespace BELVANO.WISHCommonFunction
 		}
 
 		/// <summary>
-		/// Last polling interval returned by the procedures. It stays 0 until a PollingTime table
-		/// has been read.
+		/// Polling interval returned by the last DoLock call on this instance; 0 when that call read
+		/// no PollingTime table.
 		/// </summary>
 		public int LockPollingTime
 		{
@@ -85,8 +85,8 @@ namespace BELVANO.WISHCommonFunction
 		#region Public Functions
 
 		/// <summary>
-		/// Places a lock described by XML and loads data in the same round trip. Returns the
-		/// DataSet even when the call fails, possibly empty.
+		/// Places a lock described by XML and loads data in the same round trip. A failed call
+		/// throws to the caller.
 		/// </summary>
 		public DataSet DoLock(DBActivity argObjCon, string XmlData, string strProcParam, string[] strTableName)
 		{
@@ -106,6 +106,8 @@ namespace BELVANO.WISHCommonFunction
 			try
 			{
 				ds = new DataSet();
+				iLockStatus = 0;
+				iLockPollingTime = 0;
 
 				argObjCon.CommandType = CommandType.StoredProcedure;
 				argObjCon.SpName = "backprocdb..Load_XML_Data_Lock";
@@ -114,8 +116,8 @@ namespace BELVANO.WISHCommonFunction
 				oColValue1 = XmlData;
 
 				strParam2 = "@ParamProc";
-				// Trim throws on a null strProcParam. The catch swallows that, and the method
-				// returns an empty DataSet before the procedure is ever called.
+				// Trim throws on a null strProcParam, and that reaches the caller before the
+				// procedure is ever called.
 				oColValue2 = strProcParam.Trim();
 
 				// Every parameter is registered with size 8000. XmlData longer than that may be
@@ -137,9 +139,8 @@ namespace BELVANO.WISHCommonFunction
 							ds.Tables[i].TableName = "PollingTime";
 							// Reads the first row's first column and casts it straight to int, so
 							// the procedure must return a non-null integer value in that cell. A
-							// table with no rows, or a different numeric type, throws here, and
-							// the catch below then returns the DataSet with only the earlier
-							// tables renamed.
+							// table with no rows, or a different numeric type, throws here to the
+							// caller.
 							iLockPollingTime = (int)ds.Tables[i].Rows[0][0];
 						}
 						else
@@ -154,8 +155,7 @@ namespace BELVANO.WISHCommonFunction
 								// Tables that are not recognised by their first column take the
 								// caller's names in the order the procedure returns them.
 								// strTableName needs at least as many entries as there are such
-								// tables, otherwise the index runs past the end and the remaining
-								// tables keep their default names.
+								// tables, otherwise the index runs past the end and the call throws.
 								ds.Tables[i].TableName = strTableName[iTableCount];
 								iTableCount++;
 							}
@@ -165,6 +165,7 @@ namespace BELVANO.WISHCommonFunction
 			}
 			catch
 			{
+				throw;
 			}
 			finally
 			{
@@ -211,6 +212,8 @@ namespace BELVANO.WISHCommonFunction
 			try
 			{
 				ds = new DataSet();
+				iLockStatus = 0;
+				iLockPollingTime = 0;
 
 				argObjCon.CommandType = CommandType.StoredProcedure;
 				argObjCon.SpName = "backprocdb..LoadDataWithLock";
@@ -284,6 +287,7 @@ namespace BELVANO.WISHCommonFunction
 			}
 			catch
 			{
+				throw;
 			}
 			finally
 			{
@@ -338,6 +342,8 @@ namespace BELVANO.WISHCommonFunction
 			try
 			{
 				ds = new DataSet();
+				iLockStatus = 0;
+				iLockPollingTime = 0;
 
 				argObjCon.CommandType = CommandType.StoredProcedure;
 				argObjCon.SpName = "backprocdb..LoadDataWithLock";
@@ -371,8 +377,7 @@ namespace BELVANO.WISHCommonFunction
 					// This overload has no column-name check, so it depends on how many tables
 					// come back. With 2 tables, table 1 holds the polling time. With 3, table 0 is
 					// the status and table 1 the polling time. With 4, the status is at 1 and the
-					// polling time at 2. Any other count leaves both properties at their previous
-					// values.
+					// polling time at 2. Any other count leaves both properties at 0.
 					if(ds.Tables.Count == 2)
 					{
 						iLockPollingTime = (int)ds.Tables[1].Rows[0][0];
@@ -391,6 +396,7 @@ namespace BELVANO.WISHCommonFunction
 			}
 			catch
 			{
+				throw;
 			}
 			finally
 			{
@@ -640,14 +646,14 @@ namespace BELVANO.WISHCommonFunction
 			try
 			{
 				ds = new DataSet();
+				iLockStatus = 0;
 
 				argObjCon.CommandType = CommandType.StoredProcedure;
 				argObjCon.SpName = "backprocdb..LoadDataWithLock";
 
 				strParam1 = "@ParamProc";
-				// Trim throws on a null strProcParam2, which leaves this call empty without
-				// reaching the database. The lock overload with the same parameter sends it
-				// untrimmed.
+				// Trim throws on a null strProcParam2, which reaches the caller without reaching
+				// the database. The lock overload with the same parameter sends it untrimmed.
 				oColValue7 = strProcParam2.Trim();
 
 				strParam8 = "@LockMode";
@@ -707,6 +713,7 @@ namespace BELVANO.WISHCommonFunction
 			}
 			catch
 			{
+				throw;
 			}
 			finally
 			{

@@ -22,9 +22,10 @@ namespace BELVANO.WISHCommonFunction
 
         public clsWishMailSender()
         {
-            // The log array is still null here, so sending through an instance built this way
-            // fails when the settings lookup indexes it; the exception is caught and the send
-            // returns false.
+            // With no log parameters every entry is empty, so the settings come from the app
+            // settings or an SMTP.xml row with empty ids, and the report link names no user.
+            FobjLogParam = new object[16];
+            for (int LiIndex = 0; LiIndex < FobjLogParam.Length; LiIndex++) { FobjLogParam[LiIndex] = ""; }
             FobjCommon = new clsCommonFunctions(FobjLogParam, "BELVANO.WISHCommonFunction.clsWishMailSender");
         }
         public clsWishMailSender(object[] LobjLogParam)
@@ -227,6 +228,10 @@ namespace BELVANO.WISHCommonFunction
                 objfrommailadd = null;
                 objtomailadd = null;
 
+                if (SMTPServer != null)
+                {
+                    SMTPServer.Dispose();
+                }
                 SMTPServer = null;
                 LarrTo = null;
                 LstrMAILBODY = null;
@@ -397,6 +402,10 @@ namespace BELVANO.WISHCommonFunction
                 objfrommailadd = null;
                 objtomailadd = null;
 
+                if (SMTPServer != null)
+                {
+                    SMTPServer.Dispose();
+                }
                 SMTPServer = null;
                 LarrTo = null;
 

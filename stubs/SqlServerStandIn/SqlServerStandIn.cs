@@ -195,10 +195,11 @@ namespace SqlServerStandIn
             int LiHeaders = BitConverter.ToInt32(LbBatch, 0);
             string LsText = Encoding.Unicode.GetString(LbBatch, LiHeaders, LbBatch.Length - LiHeaders);
             LogCall(LsText.Trim());
-            Match LobjHelp = Regex.Match(LsText, @"^\s*exec\s+\[?([^\]\.]*)\]?\.\.sp_help\s+N'((?:[^']|'')*)'", RegexOptions.IgnoreCase);
+            Match LobjHelp = Regex.Match(LsText, @"^\s*exec\s+(?:\[?([^\]\.]*)\]?\.\.)?sp_help\s+N'((?:[^']|'')*)'", RegexOptions.IgnoreCase);
             if (!LobjHelp.Success) { return Done(0xFD, 0, 0, 0); }
             string LsDatabase = LobjHelp.Groups[1].Value, LsName = LobjHelp.Groups[2].Value.Replace("''", "'");
-            DataSet LobjProc = LoadProcedure(LsDatabase + ".." + LsName);
+            // Without a database the procedure is the file named as the code calls it.
+            DataSet LobjProc = LoadProcedure(LobjHelp.Groups[1].Success ? LsDatabase + ".." + LsName : LsName);
             if (LobjProc == null)
             {
                 return Error(15009, 16, "The object '" + LsName + "' does not exist in database '" + LsDatabase + "' or is invalid for this operation.", 0xFD);
