@@ -61,7 +61,7 @@ namespace BELVANO.WISHCommonFunction
 			try{
 				// Writing the log needs FobjLogParam entries 0, 1, 2, 3, 13 and 14, so the
 				// parameterless constructor cannot be used here.
-				FobjLog.WriteLog("Connectivity.cs","Convert_Encryption()","", "",FobjLogParam[0].ToString(),FobjLogParam[1].ToString(),FobjLogParam[13].ToString(),FobjLogParam[2].ToString(),FobjLogParam[3].ToString(),FobjLogParam[14].ToString());
+				FobjLog.WriteLog("Connectivity.cs","Convert_Encryption()","", "",FobjLogParam[(int)LogEntryParam.UserID].ToString(),FobjLogParam[(int)LogEntryParam.PropertyID].ToString(),FobjLogParam[(int)LogEntryParam.ChainID].ToString(),FobjLogParam[(int)LogEntryParam.ModuleID].ToString(),FobjLogParam[(int)LogEntryParam.ProductID].ToString(),FobjLogParam[(int)LogEntryParam.Caller].ToString());
                 if (Value == 0) { Value = 33; }
                 int LnCharLength; int i; string Lspass, Lspassvalue;
                 long Lnchar = 0;
@@ -108,14 +108,14 @@ namespace BELVANO.WISHCommonFunction
 
                 // A null or blank property id is treated as a chain-level login and uses the Chain
                 // table's single database.
-                if (FobjLogParam[1] == null) { LbChainLogin = false; }
-                else if (FobjLogParam[1].ToString().Trim() == "") { LbChainLogin = false; }
+                if (FobjLogParam[(int)LogEntryParam.PropertyID] == null) { LbChainLogin = false; }
+                else if (FobjLogParam[(int)LogEntryParam.PropertyID].ToString().Trim() == "") { LbChainLogin = false; }
                 if (LbChainLogin == false)
                 {
                     LobjDs = new DataSet();
                     LobjDs.ReadXml(sDeploymentXMLPath + "/WISHDeployment.xml");
                     LobjDw = new DataView(LobjDs.Tables["Chain"]);
-                    LobjDw.RowFilter = "ChainId='" + FobjLogParam[13].ToString() + "'";
+                    LobjDw.RowFilter = "ChainId='" + FobjLogParam[(int)LogEntryParam.ChainID].ToString() + "'";
                     LobjDt = LobjDw.ToTable();
                     if (LobjDt.Rows.Count == 0)
                     { FobjLog.WriteLog("BELVANO.WISHCommonFunction.Connectivity.cs", "GetConnetion()", "error", "Invalid Chain Id", "", "", "", "", "", ""); return null; }
@@ -126,12 +126,12 @@ namespace BELVANO.WISHCommonFunction
                     LobjDs = null;
                 }
                 else {
-                    FobjLog.WriteLog("BELVANO.WISHCommonFunction.Connectivity.cs", "GetConnetion()", "", "", FobjLogParam[0].ToString(), FobjLogParam[1].ToString(), FobjLogParam[13].ToString(), FobjLogParam[2].ToString(), FobjLogParam[3].ToString(), FobjLogParam[14].ToString());
+                    FobjLog.WriteLog("BELVANO.WISHCommonFunction.Connectivity.cs", "GetConnetion()", "", "", FobjLogParam[(int)LogEntryParam.UserID].ToString(), FobjLogParam[(int)LogEntryParam.PropertyID].ToString(), FobjLogParam[(int)LogEntryParam.ChainID].ToString(), FobjLogParam[(int)LogEntryParam.ModuleID].ToString(), FobjLogParam[(int)LogEntryParam.ProductID].ToString(), FobjLogParam[(int)LogEntryParam.Caller].ToString());
 
-                    LsPropertyId = FobjLogParam[1].ToString();
+                    LsPropertyId = FobjLogParam[(int)LogEntryParam.PropertyID].ToString();
                     // The module code picks the database name; unlisted modules use sprocdb. AGL
                     // and AGC share gldb.
-                    switch (FobjLogParam[2].ToString())
+                    switch (FobjLogParam[(int)LogEntryParam.ModuleID].ToString())
                     {
                         case "AGL":
                         case "AGC":
@@ -157,12 +157,12 @@ namespace BELVANO.WISHCommonFunction
                     // A server already held in entries 9-12 is reused only when its database is
                     // sprocdb, backprocdb or this module's database; otherwise the deployment file
                     // is read again.
-                    if (FobjLogParam[9] != null) {
-                        if (FobjLogParam[10].ToString() == "sprocdb" || FobjLogParam[10].ToString() == "backprocdb" || FobjLogParam[10].ToString() == LsDBName) {
-                            sServerIP = FobjLogParam[9].ToString();
-                            sDatabase = FobjLogParam[10].ToString();
-                            sUserID = FobjLogParam[11].ToString();
-                            sPWD = FobjLogParam[12].ToString();
+                    if (FobjLogParam[(int)LogEntryParam.DBServerIP] != null) {
+                        if (FobjLogParam[(int)LogEntryParam.DBName].ToString() == "sprocdb" || FobjLogParam[(int)LogEntryParam.DBName].ToString() == "backprocdb" || FobjLogParam[(int)LogEntryParam.DBName].ToString() == LsDBName) {
+                            sServerIP = FobjLogParam[(int)LogEntryParam.DBServerIP].ToString();
+                            sDatabase = FobjLogParam[(int)LogEntryParam.DBName].ToString();
+                            sUserID = FobjLogParam[(int)LogEntryParam.DBUserId].ToString();
+                            sPWD = FobjLogParam[(int)LogEntryParam.DBPassword].ToString();
                             Lbgetserver = true;
                         }
                         else { Lbgetserver = false; }
@@ -172,7 +172,7 @@ namespace BELVANO.WISHCommonFunction
                         LobjDs = new DataSet();
                         LobjDs.ReadXml(sDeploymentXMLPath + "/WISHDeployment.xml");
                         LobjDw = new DataView(LobjDs.Tables["Property"]);
-                        LobjDw.RowFilter = "PropertyId='" + LsPropertyId + "' and ChainId='" + FobjLogParam[13].ToString() + "'";
+                        LobjDw.RowFilter = "PropertyId='" + LsPropertyId + "' and ChainId='" + FobjLogParam[(int)LogEntryParam.ChainID].ToString() + "'";
                         LobjDt = LobjDw.ToTable();
                         if (LobjDt.Rows.Count == 0)
                         { FobjLog.WriteLog("BELVANO.WISHCommonFunction.Connectivity.cs", "GetConnetion()", "error", "Invalid Chain/Property Id", "", "", "", "", "", ""); return null; }
@@ -208,7 +208,7 @@ namespace BELVANO.WISHCommonFunction
                 LobjCon.ComputerName = Dns.GetHostName();
                 LobjCon.PropertyId = LsPropertyId;
                 string LsPropDbAdditional = "";
-                if (FobjLogParam[15] != null) { LsPropDbAdditional=FobjLogParam[15].ToString(); }
+                if (FobjLogParam[(int)LogEntryParam.DBOptions] != null) { LsPropDbAdditional=FobjLogParam[(int)LogEntryParam.DBOptions].ToString(); }
                 // "Y" in entry 15 becomes a fixed set of session options. Any other value is
                 // passed on as-is as the additional statement.
                 if (LsPropDbAdditional == "Y")

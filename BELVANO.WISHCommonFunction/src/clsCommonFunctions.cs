@@ -470,12 +470,12 @@ namespace BELVANO.WISHCommonFunction
 			// The short overload writes a log entry only when element 13 of the log parameters is
 			// set. FobjLogParam must hold at least 15 elements, because indexes 0 to 3, 13 and 14
 			// are read.
-			if(FobjLogParam[13] != null)
+			if(FobjLogParam[(int)LogEntryParam.ChainID] != null)
 			{
 				objCommon.WriteLog(FsFormName,LsMethod,"","",
-					ToString(FobjLogParam[0]),ToString(FobjLogParam[1]),
-					ToString(FobjLogParam[13]),ToString(FobjLogParam[2]),
-					ToString(FobjLogParam[3]),ToString(FobjLogParam[14])
+					ToString(FobjLogParam[(int)LogEntryParam.UserID]),ToString(FobjLogParam[(int)LogEntryParam.PropertyID]),
+					ToString(FobjLogParam[(int)LogEntryParam.ChainID]),ToString(FobjLogParam[(int)LogEntryParam.ModuleID]),
+					ToString(FobjLogParam[(int)LogEntryParam.ProductID]),ToString(FobjLogParam[(int)LogEntryParam.Caller])
 					);
 			}
 
@@ -488,9 +488,9 @@ namespace BELVANO.WISHCommonFunction
 			// Unlike the short overload, this one always writes a log entry, using the same log
 			// parameter elements 0 to 3, 13 and 14.
 			objCommon.WriteLog(FsFormName,LsMethod,LsErrCode,LsErrMsg,
-				ToString(FobjLogParam[0]),ToString(FobjLogParam[1]),
-				ToString(FobjLogParam[13]),ToString(FobjLogParam[2]),
-				ToString(FobjLogParam[3]),ToString(FobjLogParam[14])
+				ToString(FobjLogParam[(int)LogEntryParam.UserID]),ToString(FobjLogParam[(int)LogEntryParam.PropertyID]),
+				ToString(FobjLogParam[(int)LogEntryParam.ChainID]),ToString(FobjLogParam[(int)LogEntryParam.ModuleID]),
+				ToString(FobjLogParam[(int)LogEntryParam.ProductID]),ToString(FobjLogParam[(int)LogEntryParam.Caller])
 				);
 		}
 

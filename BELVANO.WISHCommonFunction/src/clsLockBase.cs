@@ -60,12 +60,12 @@ namespace BELVANO.WISHCommonFunction
 			{
 				switch(iLockType)
 				{
-					case 0:
+					case (int)LockType.KL:
 					{
 						strLockType = "KL";
 						break;
 					}
-					case 1:
+					case (int)LockType.TL:
 					{
 						strLockType = "TL";
 						break;

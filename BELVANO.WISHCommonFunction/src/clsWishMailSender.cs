@@ -125,7 +125,7 @@ namespace BELVANO.WISHCommonFunction
                             // The link carries user, property, module, product and chain from the
                             // log array. Values are concatenated without URL encoding, so '&' or
                             // '"' in them would break the link.
-                            LstrQueryString = " <a href=\"" + LsMAILURL + "/frmlogin.aspx?src=report&filetype=" + argFileType + "&qid=" + argQueueID + "&user_id=" + FobjLogParam[0].ToString() + "&property_id=" + FobjLogParam[1].ToString() + "&module_id=" + FobjLogParam[2].ToString() + "&product_id=" + FobjLogParam[3].ToString() + "&chain_id=" + FobjLogParam[13].ToString() + "\">" + argReportDesc + "</a> ";
+                            LstrQueryString = " <a href=\"" + LsMAILURL + "/frmlogin.aspx?src=report&filetype=" + argFileType + "&qid=" + argQueueID + "&user_id=" + FobjLogParam[(int)LogEntryParam.UserID].ToString() + "&property_id=" + FobjLogParam[(int)LogEntryParam.PropertyID].ToString() + "&module_id=" + FobjLogParam[(int)LogEntryParam.ModuleID].ToString() + "&product_id=" + FobjLogParam[(int)LogEntryParam.ProductID].ToString() + "&chain_id=" + FobjLogParam[(int)LogEntryParam.ChainID].ToString() + "\">" + argReportDesc + "</a> ";
                             LstrMAILBODY = LsMAILBODY;
                             // MAILBODY is a template where [DATE] becomes the created date and
                             // [URL] becomes the anchor built above. A template without [URL] sends
@@ -179,7 +179,7 @@ namespace BELVANO.WISHCommonFunction
                     LobjMailMsgs.ReplyTo = new MailAddress(LsUserMail);
                     LobjMailMsgs.IsBodyHtml = true;
                     LobjMailMsgs.Subject = LsMAILSUBJECT;
-                    LstrQueryString = " <a href=\"" + LsMAILURL + "/frmlogin.aspx?src=report&filetype=" + argFileType + "&qid=" + argQueueID + "&user_id=" + FobjLogParam[0].ToString() + "&property_id=" + FobjLogParam[1].ToString() + "&module_id=" + FobjLogParam[2].ToString() + "&product_id=" + FobjLogParam[3].ToString() + "&chain_id=" + FobjLogParam[13].ToString() + "\">" + argReportDesc + "</a> ";
+                    LstrQueryString = " <a href=\"" + LsMAILURL + "/frmlogin.aspx?src=report&filetype=" + argFileType + "&qid=" + argQueueID + "&user_id=" + FobjLogParam[(int)LogEntryParam.UserID].ToString() + "&property_id=" + FobjLogParam[(int)LogEntryParam.PropertyID].ToString() + "&module_id=" + FobjLogParam[(int)LogEntryParam.ModuleID].ToString() + "&product_id=" + FobjLogParam[(int)LogEntryParam.ProductID].ToString() + "&chain_id=" + FobjLogParam[(int)LogEntryParam.ChainID].ToString() + "\">" + argReportDesc + "</a> ";
                     LstrMAILBODY = LsMAILBODY;
                     LstrMAILBODY = LstrMAILBODY.Replace("[DATE]", argCreatedDate).Replace("[URL]", LstrQueryString);
                     LobjMailMsgs.Body = LstrMAILBODY;
@@ -439,11 +439,11 @@ namespace BELVANO.WISHCommonFunction
             if (ConfigurationManager.AppSettings["MAILBODY"] != null)
             { LsMAILBODY = ConfigurationManager.AppSettings["MAILBODY"].ToString(); }
 
-            string LsPropertyId = FobjLogParam[1].ToString();
+            string LsPropertyId = FobjLogParam[(int)LogEntryParam.PropertyID].ToString();
             string LsSMTPFileName = "SMTP.xml";
-            string LsChainId = FobjLogParam[13].ToString();
-            string LsProductId = FobjLogParam[3].ToString();
-            string LsModuleId = FobjLogParam[2].ToString();
+            string LsChainId = FobjLogParam[(int)LogEntryParam.ChainID].ToString();
+            string LsProductId = FobjLogParam[(int)LogEntryParam.ProductID].ToString();
+            string LsModuleId = FobjLogParam[(int)LogEntryParam.ModuleID].ToString();
 
             // DeploymentXMLPath must be configured; without it ToString throws a
             // NullReferenceException.
