@@ -377,10 +377,10 @@ namespace BELVANO.WISHCommonFunction
                     DateTime LdtLoginDateTime,
                     DateTime LdtBusinessDate)
         {
-            XmlDocument FobjXmlDocument = new XmlDocument();
+            XmlDocument LobjXmlDocument = new XmlDocument();
             try
             {
-                // FobjXmlDocument is only loaded when the file is created here. If the file
+                // LobjXmlDocument is only loaded when the file is created here. If the file
                 // already exists the document stays empty, rootN is null, and the append throws an
                 // exception that is then swallowed.
                 if (!System.IO.File.Exists(LsFilePath))
@@ -390,7 +390,7 @@ namespace BELVANO.WISHCommonFunction
                     writer.WriteProcessingInstruction("xml", "version='1.0' encoding='UTF-8'");
                     writer.WriteStartElement("LOGINTRACK");
                     writer.Close();
-                    FobjXmlDocument.Load(LsFilePath);
+                    LobjXmlDocument.Load(LsFilePath);
                 }
                 string Client_IP_Address = "";
                 try
@@ -413,46 +413,46 @@ namespace BELVANO.WISHCommonFunction
                 {
                 }
 
-                XmlNode rootN = FobjXmlDocument.DocumentElement;
-                XmlElement LOGIN = FobjXmlDocument.CreateElement("LOGIN");
+                XmlNode rootN = LobjXmlDocument.DocumentElement;
+                XmlElement LOGIN = LobjXmlDocument.CreateElement("LOGIN");
                 LOGIN.SetAttribute("LOGINID", LsUserID);
-                XmlElement UserID = FobjXmlDocument.CreateElement("userid");
-                XmlElement UserType = FobjXmlDocument.CreateElement("usertype");
-                XmlElement PropertyID = FobjXmlDocument.CreateElement("propertyid");
-                XmlElement ActivePropertyID = FobjXmlDocument.CreateElement("active_propertyid");
-                XmlElement ChainID = FobjXmlDocument.CreateElement("chainid");
-                XmlElement Flag = FobjXmlDocument.CreateElement("Flag");
-                XmlElement LoginDateTime = FobjXmlDocument.CreateElement("LoginDateTime");
-                XmlElement LastAccessIdleDateTime = FobjXmlDocument.CreateElement("LastAccessIdleDateTime");
-                XmlElement BusinessDate = FobjXmlDocument.CreateElement("BusinessDate");
-                XmlElement ComputerName = FobjXmlDocument.CreateElement("ComputerName");
-                XmlElement IPAddress = FobjXmlDocument.CreateElement("IPAddress");
+                XmlElement UserID = LobjXmlDocument.CreateElement("userid");
+                XmlElement UserType = LobjXmlDocument.CreateElement("usertype");
+                XmlElement PropertyID = LobjXmlDocument.CreateElement("propertyid");
+                XmlElement ActivePropertyID = LobjXmlDocument.CreateElement("active_propertyid");
+                XmlElement ChainID = LobjXmlDocument.CreateElement("chainid");
+                XmlElement Flag = LobjXmlDocument.CreateElement("Flag");
+                XmlElement LoginDateTime = LobjXmlDocument.CreateElement("LoginDateTime");
+                XmlElement LastAccessIdleDateTime = LobjXmlDocument.CreateElement("LastAccessIdleDateTime");
+                XmlElement BusinessDate = LobjXmlDocument.CreateElement("BusinessDate");
+                XmlElement ComputerName = LobjXmlDocument.CreateElement("ComputerName");
+                XmlElement IPAddress = LobjXmlDocument.CreateElement("IPAddress");
 
-                XmlText objnodetext = FobjXmlDocument.CreateTextNode("userid");
+                XmlText objnodetext = LobjXmlDocument.CreateTextNode("userid");
                 objnodetext.Value = LsUserID;
-                XmlText UserTypetext = FobjXmlDocument.CreateTextNode("usertype");
+                XmlText UserTypetext = LobjXmlDocument.CreateTextNode("usertype");
                 UserTypetext.Value = LcUserType.ToString();
-                XmlText PropertyIDtext = FobjXmlDocument.CreateTextNode("propertyid");
+                XmlText PropertyIDtext = LobjXmlDocument.CreateTextNode("propertyid");
                 PropertyIDtext.Value = LsPropertyID;
-                XmlText ActivePropertyIDtext = FobjXmlDocument.CreateTextNode("active_propertyid");
+                XmlText ActivePropertyIDtext = LobjXmlDocument.CreateTextNode("active_propertyid");
                 ActivePropertyIDtext.Value = LsPropertyID;
-                XmlText ChainIDtext = FobjXmlDocument.CreateTextNode("chainid");
+                XmlText ChainIDtext = LobjXmlDocument.CreateTextNode("chainid");
                 ChainIDtext.Value = LsChainID;
-                XmlText Flagtext = FobjXmlDocument.CreateTextNode("Flag");
+                XmlText Flagtext = LobjXmlDocument.CreateTextNode("Flag");
                 Flagtext.Value = "Y";
-                XmlText LoginDateTimetext = FobjXmlDocument.CreateTextNode("LoginDateTime");
+                XmlText LoginDateTimetext = LobjXmlDocument.CreateTextNode("LoginDateTime");
                 // The date part comes from ToDateFormat. The time part comes from ToLongTimeString
                 // and follows the culture of the current thread.
                 LoginDateTimetext.Value = FobjCommon.ToDateFormat(LdtLoginDateTime) + " " + LdtLoginDateTime.ToLongTimeString();
-                XmlText LastAccessIdleDateTimetext = FobjXmlDocument.CreateTextNode("LastAccessIdleDateTime");
+                XmlText LastAccessIdleDateTimetext = LobjXmlDocument.CreateTextNode("LastAccessIdleDateTime");
                 LastAccessIdleDateTimetext.Value = FobjCommon.ToDateFormat(LdtLoginDateTime) + " " + LdtLoginDateTime.ToLongTimeString();
 
-                XmlText BusinessDatetext = FobjXmlDocument.CreateTextNode("BusinessDate");
+                XmlText BusinessDatetext = LobjXmlDocument.CreateTextNode("BusinessDate");
                 BusinessDatetext.Value = FobjCommon.ToDateFormat(LdtBusinessDate) + " " + LdtBusinessDate.ToLongTimeString();
-                XmlText ComputerNametext = FobjXmlDocument.CreateTextNode("ComputerName");
+                XmlText ComputerNametext = LobjXmlDocument.CreateTextNode("ComputerName");
                 // This is the web server's host name, not the client's machine.
                 ComputerNametext.Value = Dns.GetHostName();
-                XmlText IPAddresstext = FobjXmlDocument.CreateTextNode("IPAddress");
+                XmlText IPAddresstext = LobjXmlDocument.CreateTextNode("IPAddress");
                 IPAddresstext.Value = Client_IP_Address;
 
                 rootN.AppendChild(LOGIN);
@@ -480,7 +480,7 @@ namespace BELVANO.WISHCommonFunction
                 ComputerName.AppendChild(ComputerNametext);
                 IPAddress.AppendChild(IPAddresstext);
 
-                FobjXmlDocument.Save(LsFilePath);
+                LobjXmlDocument.Save(LsFilePath);
 
                 rootN = null;
                 LOGIN = null;
@@ -514,7 +514,7 @@ namespace BELVANO.WISHCommonFunction
             }
             finally
             {
-                FobjXmlDocument = null;
+                LobjXmlDocument = null;
             }
         }
         /// <summary>
@@ -854,15 +854,13 @@ namespace BELVANO.WISHCommonFunction
             object[] LobjParamName, object[] LobjParamValue, object[] LobjParamDataType,
             ref string LsErrorCode)
         {
-            DataSet LsDataSet = null;
-            DBActivity objdbactivity = null;
+            DataSet LdsDataSet = null;
             DataSet objParamSet = null;
             try
             {
                 FobjCommon.WriteLog("FetchData()");
-                LsDataSet = new DataSet();
+                LdsDataSet = new DataSet();
 
-                objdbactivity = LobjCon;
                 LobjCon.CommandType = CommandType.Text;
                 // The schema OPM1 is folded into ".." so that the part before ".." names the
                 // database. For example a.OPM1.p runs exec [a]..sp_help N'p'.
@@ -902,7 +900,7 @@ namespace BELVANO.WISHCommonFunction
                         }
                     }
                 }
-                FobjCommon.Execute(ref LobjCon, ref LsDataSet);
+                FobjCommon.Execute(ref LobjCon, ref LdsDataSet);
                 if (LobjCon.ReturnStatus == 1)
                 {
                     LsErrorCode = "false";
@@ -925,12 +923,10 @@ namespace BELVANO.WISHCommonFunction
             finally
             {
                 FobjCommon = null;
-                objdbactivity.CloseConnection();
-                objdbactivity = null;
                 LobjCon.CloseConnection();
                 LobjCon = null;
             }
-            return LsDataSet;
+            return LdsDataSet;
         }
 
         /// <summary>
@@ -959,18 +955,18 @@ namespace BELVANO.WISHCommonFunction
         /// </summary>
         public DataSet DBLock(DBActivity LobjCon, string LsXmlData)
         {
-            DataSet LsDataSet = null;
+            DataSet LdsDataSet = null;
             try
             {
                 FobjCommon.WriteLog("DBLock()");
-                LsDataSet = new DataSet();
+                LdsDataSet = new DataSet();
                 LobjCon.CommandType = CommandType.StoredProcedure;
                 LobjCon.SpName = "backprocdb..ManageLock";
 
                 FobjCommon.AddParameters(ref LobjCon, "@xmllock", LsXmlData, SqlDbType.NText);
-                FobjCommon.Execute(ref LobjCon, ref LsDataSet);
+                FobjCommon.Execute(ref LobjCon, ref LdsDataSet);
 
-                LsDataSet = FobjCommon.ReNameLockTable(LsDataSet, null);
+                LdsDataSet = FobjCommon.ReNameLockTable(LdsDataSet, null);
 
             }
             catch (Exception ex)
@@ -983,7 +979,7 @@ namespace BELVANO.WISHCommonFunction
                 LobjCon.CloseConnection();
                 LobjCon = null;
             }
-            return LsDataSet;
+            return LdsDataSet;
         }
         public DataSet GetMenuDetails(DBActivity LobjCon, string UserId, string ProductId, string PropertyId, char LcAccessFlag)
         {

@@ -100,7 +100,7 @@ namespace BELVANO.WISHCommonFunction
 
 		public void AddParameters(ref DBActivity con ,string LsParamName,string LsParamValue)
 		{
-			object objparamval =(object)LsParamValue;
+			object objparamval =LsParamValue;
 				
 			System.Data.ParameterDirection objdirectn=System.Data.ParameterDirection.Input;
 

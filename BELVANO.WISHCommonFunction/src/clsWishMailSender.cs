@@ -61,7 +61,7 @@ namespace BELVANO.WISHCommonFunction
             string[] LarrTo = null;
             bool LbMailSent = false;
             bool flgSendAll = false;
-            string LsMAILFROM = null; ;
+            string LsMAILFROM = null;
 
             try
             {
@@ -473,11 +473,11 @@ namespace BELVANO.WISHCommonFunction
                     // A matched row requires these six columns; if any is missing from the file,
                     // indexing throws.
                     LsSMTPServer = LobjDRow[0]["SMTPServer"].ToString().Trim();
-                    LsSMTPPort = LobjDRow[0]["SMTPPort"].ToString().Trim(); ;
-                    LsSMTPEnableSsl = LobjDRow[0]["SMTPEnableSsl"].ToString().Trim(); ;
-                    LsSMTPUserName = LobjDRow[0]["SMTPUserName"].ToString().Trim(); ;
-                    LsSMTPPassword = LobjDRow[0]["SMTPPassword"].ToString().Trim(); ;
-                    LsMAILFROM = LobjDRow[0]["MAILFROM"].ToString().Trim(); ;
+                    LsSMTPPort = LobjDRow[0]["SMTPPort"].ToString().Trim();
+                    LsSMTPEnableSsl = LobjDRow[0]["SMTPEnableSsl"].ToString().Trim();
+                    LsSMTPUserName = LobjDRow[0]["SMTPUserName"].ToString().Trim();
+                    LsSMTPPassword = LobjDRow[0]["SMTPPassword"].ToString().Trim();
+                    LsMAILFROM = LobjDRow[0]["MAILFROM"].ToString().Trim();
                     if (LobjDS.Tables["SMTP"].Columns.Contains("MAILSUBJECT"))
                     { LsMAILSUBJECT = LobjDRow[0]["MAILSUBJECT"].ToString().Trim(); }
                     
