@@ -46,7 +46,7 @@ namespace BELVANO.GLDAL
 
                 // The property comes from the second element of the log parameters given to the
                 // constructor, so that array must hold at least two entries.
-                FsPropertyID = ((object[])FobjCommon.LogParameters)[1].ToString();
+                FsPropertyID = FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString();
 
                 // An unlisted method number leaves no procedure name set, and Execute then runs
                 // with whatever the connection already holds.
@@ -144,7 +144,7 @@ namespace BELVANO.GLDAL
                 LobjCon.CommandType = CommandType.StoredProcedure;
                 LobjCon.SpName = "backprocdb..gl02q_02_Delete";
 
-                FsPropertyID = ((object[])FobjCommon.LogParameters)[1].ToString();
+                FsPropertyID = FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString();
 
                 FobjCommon.AddParameters(ref LobjCon, "@gl_account_no", LstrAmbiKey[0], SqlDbType.VarChar);
                 FobjCommon.AddParameters(ref LobjCon, "@property_id", LstrAmbiKey[1].ToString(), SqlDbType.VarChar);
@@ -186,7 +186,7 @@ namespace BELVANO.GLDAL
                 FobjCommon.WriteLog("LoadBrwData()");
                 ldastLoadBrw = new DataSet();
 
-                FsPropertyID = ((object[])FobjCommon.LogParameters)[1].ToString();
+                FsPropertyID = FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString();
 
                 LobjCon.CommandType = CommandType.StoredProcedure;
 
@@ -263,7 +263,7 @@ namespace BELVANO.GLDAL
             {
                 FobjCommon.WriteLog("LoadDlgData()");
 
-                FsPropertyID = ((object[])FobjCommon.LogParameters)[1].ToString();
+                FsPropertyID = FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString();
 
                 ldastLoadDlg = new DataSet();
                 LobjCon.CommandType = CommandType.StoredProcedure;

@@ -53,7 +53,7 @@ namespace BELVANO.GLDAL
                 LdataSet = new DataSet();
                 // As in the other classes, the current property is the second element of the log
                 // parameters.
-                FsPropertyID = ((object[])FobjCommon.LogParameters)[1].ToString();
+                FsPropertyID = FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString();
 
                 LobjCon.CommandType = CommandType.StoredProcedure;
                 LobjCon.SpName = "backprocdb..get_GLAccountGroupCode";
@@ -93,7 +93,7 @@ namespace BELVANO.GLDAL
                 FobjCommon.WriteLog("SaveXMLData()");
                 LdataSet = new DataSet();
 
-                FsPropertyID = ((object[])FobjCommon.LogParameters)[1].ToString();
+                FsPropertyID = FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString();
 
                 LobjCon.CommandType = CommandType.StoredProcedure;
 

@@ -33,7 +33,7 @@ namespace BELVANO.GLDAL
                 FobjCommon.WriteLog("LoadDlgData()");
                 LobjDs = new DataSet();
 
-                FsPropertyID = ((Object[])FobjCommon.LogParameters)[1].ToString();
+                FsPropertyID = FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString();
                 LobjCon.CommandType = CommandType.StoredProcedure;
                 LobjCon.SpName = "backprocdb..get_AutoAdjustSetup";
                 // This procedure names its lock parameter @xml_lock, with an underscore, unlike
@@ -69,7 +69,7 @@ namespace BELVANO.GLDAL
             try
             {
                 FobjCommon.WriteLog("SaveXMLData()");
-                FsPropertyID = ((Object[])FobjCommon.LogParameters)[1].ToString();
+                FsPropertyID = FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString();
 
                 LobjDs = new DataSet();
 

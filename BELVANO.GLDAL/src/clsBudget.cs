@@ -51,7 +51,7 @@ namespace BELVANO.GLDAL
 				FobjCommon.WriteLog("SaveRecord()");
 				// The property id is the second entry of the log parameters passed to the
 				// constructor.
-				FsPropertyID= ((object[])FobjCommon.LogParameters)[1].ToString();
+				FsPropertyID= FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString();
 						
 				// Saves one account's budget for a year, budget number and type; LsXmlData needs
 				// at least seven entries in the order bound below.
@@ -127,7 +127,7 @@ namespace BELVANO.GLDAL
             try
             {
 				FobjCommon.WriteLog("LoadBrowserData()");
-				FsPropertyID= ((object[])FobjCommon.LogParameters)[1].ToString();
+				FsPropertyID= FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString();
 
 				LobjCon.CommandType = CommandType.StoredProcedure ;
 				// Method ids 0 to 3 share one procedure and differ only in how the result tables
@@ -327,7 +327,7 @@ namespace BELVANO.GLDAL
 			try
 			{
 				FobjCommon.WriteLog("LoadDlgData()");
-				FsPropertyID= ((object[])FobjCommon.LogParameters)[1].ToString();
+				FsPropertyID= FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString();
 				
 				
 				LobjCon.CommandType = CommandType.StoredProcedure ;

@@ -44,7 +44,7 @@ namespace BELVANO.GLDAL
 				if(FobjCommon == null)
 					return false;
 				FobjCommon.WriteLog("Oui_GetSecondaryControl()");
-				FsPropertyID= ((object[])FobjCommon.LogParameters)[1].ToString();
+				FsPropertyID= FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString();
 				DataSetResult=new DataSet();
 				LobjCon.CommandType = CommandType.StoredProcedure;
 				LobjCon.SpName = "sprocdb..gb01q_00";

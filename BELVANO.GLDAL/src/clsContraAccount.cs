@@ -37,7 +37,7 @@ namespace BELVANO.GLDAL
 			try
 			{
 				FobjCommon.WriteLog("LoadDlgData()");
-				FsPropertyID= ((object[])FobjCommon.LogParameters)[1].ToString();
+				FsPropertyID= FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString();
 				LobjCon.CommandType = CommandType.StoredProcedure ;
 				LobjCon.SpName = "backprocdb..get_GLContraAccount";
 				FobjCommon.AddParameters(ref LobjCon,"@xmllock", LobjParam[0] ,SqlDbType.NText );
@@ -76,7 +76,7 @@ namespace BELVANO.GLDAL
 			try
 			{								
 				FobjCommon.WriteLog("SaveXMLData()");
-				FsPropertyID= ((object[])FobjCommon.LogParameters)[1].ToString();
+				FsPropertyID= FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString();
 				LobjCon.CommandType = CommandType.StoredProcedure ;
 				LobjCon.SpName = "backprocdb..GLContraAccount";
 				FobjCommon.AddParameters(ref LobjCon,"@xmlData", LsXmlData[0],SqlDbType.NText );

@@ -123,7 +123,7 @@ namespace BELVANO.GLDAL
                 LsaXmlData = LsXmlData.Split('|');
                 LobjCon.CommandType = CommandType.StoredProcedure;
                 // The property id comes from the log parameters, not from LobjCon.
-                FsPropertyID = ((object[])FobjCommon.LogParameters)[1].ToString();
+                FsPropertyID = FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString();
                 FobjCommon.AddParameters(ref LobjCon, "@gl_allocate_id", LsaXmlData[0], SqlDbType.Char);
                 if(LsaXmlData[1].ToString().Trim()!="")
                 FobjCommon.AddParameters(ref LobjCon, "@gl_account_no",LsaXmlData[1], SqlDbType.Char);
@@ -193,7 +193,7 @@ namespace BELVANO.GLDAL
                 DBSQLParameters parameters = new DBSQLParameters();
                 dsGeneral = new DataSet();
                 LobjCon.CommandType = CommandType.StoredProcedure;
-                FobjCommon.AddParameters(ref LobjCon, "@property_id", ((object[])FobjCommon.LogParameters)[1].ToString(), SqlDbType.NVarChar);
+                FobjCommon.AddParameters(ref LobjCon, "@property_id", FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString(), SqlDbType.NVarChar);
 
                 // Mode "R" runs the lookup procedure. Empty dept or account strings are sent as
                 // null so the procedure sees them as not supplied.

@@ -50,7 +50,7 @@ namespace BELVANO.GLDAL
 
                 LobjCon.CommandType = CommandType.StoredProcedure;
 
-                string lsPropId =((object[])(FobjCommon.LogParameters))[1].ToString();
+                string lsPropId =FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString();
 
                 // The method id picks the procedure: 0 saves from the screen, 1 copies rates, 2
                 // saves uploaded rates. Any other id sets no procedure name, and whatever was set

@@ -35,7 +35,7 @@ namespace BELVANO.GLDAL
 
                 FobjCommon.WriteLog("LoadDlgData()");
                 LobjDs = new DataSet();
-                FsPropertyID = ((Object[])FobjCommon.LogParameters)[1].ToString();
+                FsPropertyID = FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString();
 
                 LobjCon.CommandType = CommandType.StoredProcedure;
                 LobjCon.SpName = "backprocdb..get_GLGSTMapping";
@@ -74,7 +74,7 @@ namespace BELVANO.GLDAL
             {
                 FobjCommon.WriteLog("SaveXMLData()");
                 LobjDs = new DataSet();
-                FsPropertyID = ((Object[])FobjCommon.LogParameters)[1].ToString();
+                FsPropertyID = FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString();
 
                 LobjCon.CommandType = CommandType.StoredProcedure;
                 // The save procedure has no "Save_" prefix, unlike the other classes here.
@@ -140,7 +140,7 @@ namespace BELVANO.GLDAL
 
                 LobjCon.CommandType = CommandType.StoredProcedure;
                 LobjCon.SpName = "sprocdb..LoadPropertyGroupBrw";
-                FsPropertyID = ((Object[])FobjCommon.LogParameters)[1].ToString();
+                FsPropertyID = FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString();
 
                 // Paging and sort values are all passed as text. The procedure is left to
                 // interpret them.
@@ -203,7 +203,7 @@ namespace BELVANO.GLDAL
 
                 LobjCon.CommandType = CommandType.StoredProcedure;
                 LobjCon.SpName = "sprocdb..LoadPropertyGroupDlg";
-                FsPropertyID = ((Object[])FobjCommon.LogParameters)[1].ToString();
+                FsPropertyID = FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString();
 
                 // The group id is the first entry and the lock XML the second.
                 FobjCommon.AddParameters(ref LobjCon, "@group_id", LobjParam[0], SqlDbType.Char);

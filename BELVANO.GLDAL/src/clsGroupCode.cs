@@ -39,7 +39,7 @@ namespace BELVANO.GLDAL
 
                 // The property id comes from the second entry of the log parameters given to the
                 // constructor, not from the connection.
-                FsPropertyID = ((Object[])FobjCommon.LogParameters)[1].ToString();
+                FsPropertyID = FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString();
 
                 LobjCon.CommandType = CommandType.StoredProcedure;
                 LobjCon.SpName = "backprocdb..get_GLGroupCode";

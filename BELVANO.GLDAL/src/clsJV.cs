@@ -32,7 +32,7 @@ namespace BELVANO.GLDAL
                 LdsResult = new DataSet();
                 // Slot 1 of the log parameters is read as the property id; it must exist or this
                 // throws before any database call.
-                FsPropertyID = ((object[])FobjCommon.LogParameters)[1].ToString(); 
+                FsPropertyID = FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString(); 
                 LobjCon.CommandType = CommandType.StoredProcedure;
                 // Methods 0 to 2 share the paging prefix in slots 0 to 5. Method 3 has no paging
                 // and reads its own fields from slots 1 to 4.
@@ -161,7 +161,7 @@ namespace BELVANO.GLDAL
                 LdsResult = new DataSet();
                 // The value is stored but the procedure below is given its property from
                 // LobjParam[5], not from this field.
-                FsPropertyID = ((object[])FobjCommon.LogParameters)[1].ToString(); 
+                FsPropertyID = FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString(); 
                 LobjCon.CommandType = CommandType.StoredProcedure;
                 LobjCon.SpName = "backprocdb..glJVData";
                 FobjCommon.AddParameters(ref LobjCon, "@xmllock", LobjParam[0], SqlDbType.NText);

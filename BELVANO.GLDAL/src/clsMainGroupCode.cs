@@ -36,7 +36,7 @@ namespace BELVANO.GLDAL
                 LdsResult = new DataSet();
                 // Slot 1 of the log parameters is the property id; the caller's LobjParam supplies
                 // only the lock XML.
-                FsPropertyID = ((object[])FobjCommon.LogParameters)[1].ToString(); 
+                FsPropertyID = FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString(); 
                 LobjCon.CommandType = CommandType.StoredProcedure;
                 LobjCon.SpName = "backprocdb..get_GLMainGroupCode";
                 FobjCommon.AddParameters(ref LobjCon, "@xmllock", LobjParam[0], SqlDbType.NText);
@@ -72,7 +72,7 @@ namespace BELVANO.GLDAL
             {
                 FobjCommon.WriteLog("SaveXMLData()");
                 LdsResult = new DataSet();
-                FsPropertyID = ((object[])FobjCommon.LogParameters)[1].ToString();
+                FsPropertyID = FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString();
                 LobjCon.CommandType = CommandType.StoredProcedure;
               
                 LobjCon.SpName = "backprocdb..glMainGroupCode";

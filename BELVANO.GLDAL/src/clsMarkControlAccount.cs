@@ -61,7 +61,7 @@ namespace BELVANO.GLDAL
 
                 // The property ID comes from element 1 of the log parameters given to the
                 // constructor, not from the connection, so that array needs at least two elements.
-                FsPropertyID = ((object[])FobjCommon.LogParameters)[1].ToString();
+                FsPropertyID = FobjCommon.LogParameters[(int)WISHCOMMON.LogEntryParam.PropertyID].ToString();
 
                 LobjCon.CommandType = CommandType.StoredProcedure;
                 LobjCon.SpName = "backprocdb..get_GLMarkControlAccount";
@@ -112,7 +112,7 @@ namespace BELVANO.GLDAL
                 LdsResult = new DataSet();
 
                 // The property is taken from the log parameters, the same way as in LoadDlgData.
-                FsPropertyID = ((object[])FobjCommon.LogParameters)[1].ToString();
+                FsPropertyID = FobjCommon.LogParameters[(int)WISHCOMMON.LogEntryParam.PropertyID].ToString();
 
                 LobjCon.CommandType = CommandType.StoredProcedure;
                 LobjCon.SpName = "backprocdb..GLMarkControlAccount";

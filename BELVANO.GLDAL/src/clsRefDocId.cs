@@ -105,14 +105,14 @@ namespace BELVANO.GLDAL
 
                 // Log parameter [4] turns on browse lock status, which also reads log parameters
                 // [0], [5], [6] and [1].
-                if (System.Convert.ToBoolean(((object[])FobjCommon.LogParameters)[4]) == true)
+                if (System.Convert.ToBoolean(FobjCommon.LogParameters[(int)WISHCOMMON.LogEntryParam.LockDB]) == true)
                 {
                     WISHCOMMON.clsLockBase LobjLockBrw = new WISHCOMMON.clsLockBase();
                     DataSet LdsLock = new DataSet();
 
-                    LdsLock = LobjLockBrw.DoLock(LobjCon, ((object[])FobjCommon.LogParameters)[0].ToString(),
-                        Convert.ToInt32(((object[])FobjCommon.LogParameters)[5]), ((object[])FobjCommon.LogParameters)[6].ToString(), "",
-                        Convert.ToInt32(WISHCOMMON.LockType.ModuleBrw), ((object[])FobjCommon.LogParameters)[1].ToString());
+                    LdsLock = LobjLockBrw.DoLock(LobjCon, FobjCommon.LogParameters[(int)WISHCOMMON.LogEntryParam.UserID].ToString(),
+                        Convert.ToInt32(FobjCommon.LogParameters[(int)WISHCOMMON.LogEntryParam.DBID]), FobjCommon.LogParameters[(int)WISHCOMMON.LogEntryParam.TableID].ToString(), "",
+                        Convert.ToInt32(WISHCOMMON.LockType.ModuleBrw), FobjCommon.LogParameters[(int)WISHCOMMON.LogEntryParam.PropertyID].ToString());
 
                     // With three lock tables, the first is LockDelete. With two, only status and
                     // polling time are returned.
@@ -235,7 +235,7 @@ namespace BELVANO.GLDAL
                 FobjCommon.WriteLog("LoadDlgData()");
                 LdsDBDetails = new DataSet();
 
-                FsPropertyID = ((object[])FobjCommon.LogParameters)[1].ToString();
+                FsPropertyID = FobjCommon.LogParameters[(int)WISHCOMMON.LogEntryParam.PropertyID].ToString();
 
                 LobjCon.CommandType = CommandType.StoredProcedure;
                 LobjCon.SpName = "backprocdb..get_GLRefDocId";

@@ -43,7 +43,7 @@ namespace BELVANO.GLDAL
                 LdsQuery = new DataSet();
                 // Item 1 of the log parameters is assumed to be the property id; an array shorter
                 // than two items throws here.
-                FsPropertyID = ((object[])FobjCommon.LogParameters)[1].ToString();
+                FsPropertyID = FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString();
                 LobjCon.CommandType = CommandType.StoredProcedure;
                 LobjCon.SpName = "backprocdb..brw_GLReportSetup";//pageindex, pagesize, conditionfield, pagecondition, sortexpression, sortdirection, property_id
                 FobjCommon.AddParameters(ref LobjCon, "@pageindex", LobjParam[0], SqlDbType.Int);
@@ -79,7 +79,7 @@ namespace BELVANO.GLDAL
             {
                 FobjCommon.WriteLog("LoadDlgData()");
                 LdsQuery = new DataSet();
-                FsPropertyID = ((object[])FobjCommon.LogParameters)[1].ToString();
+                FsPropertyID = FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString();
                 LobjCon.CommandType = CommandType.StoredProcedure;
                 // Method ids: 2 loads columns, 3 loads a column formula, 4 opens the accounts or
                 // lines popup, and any other value loads the header and details.

@@ -37,7 +37,7 @@ namespace BELVANO.GLDAL
                 FobjCommon.WriteLog("LoadBrwData()");
                 LdsQuery = new DataSet();
                 // The property id is taken from item 1 of the log parameters.
-                FsPropertyID = ((object[])FobjCommon.LogParameters)[1].ToString();
+                FsPropertyID = FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString();
                 LobjCon.CommandType = CommandType.StoredProcedure;
                 LobjCon.SpName = "backprocdb..brw_GLStatementOfIncome";//pageindex, pagesize, conditionfield, pagecondition, sortexpression, sortdirection, property_id
                 FobjCommon.AddParameters(ref LobjCon, "@pageindex", LobjParam[0], SqlDbType.Int);
@@ -73,7 +73,7 @@ namespace BELVANO.GLDAL
             {
                 FobjCommon.WriteLog("LoadDlgData()");
                 LdsQuery = new DataSet();
-                FsPropertyID = ((object[])FobjCommon.LogParameters)[1].ToString();
+                FsPropertyID = FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString();
                 LobjCon.CommandType = CommandType.StoredProcedure;
                 // Method 0 loads the header, details and formula; any other id looks up a
                 // financial period.

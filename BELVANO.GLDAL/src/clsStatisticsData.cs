@@ -162,7 +162,7 @@ namespace BELVANO.GLDAL
 				FobjCommon.WriteLog("LoadDlgData()");
                 // Element 1 of the log parameters is used as the property id; the caller's array
                 // does not carry it.
-                FsPropertyID = ((object[])FobjCommon.LogParameters)[1].ToString();
+                FsPropertyID = FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString();
 				LobjCon.CommandType=CommandType.StoredProcedure;
 				LobjCon.SpName="backprocdb..gl31q_LoadStatisticsData";
                 // LobjParam must hold at least four elements: stat code, year, lock XML and the

@@ -312,12 +312,12 @@ namespace BELVANO.GLDAL
                 
 				// Element 4 of the log parameters turns on locking; elements 0, 5, 6 and 1 feed
 				// DoLock, with 1 as the property id.
-				if (Convert.ToBoolean(((object[])FobjCommon.LogParameters)[4]))
+				if (Convert.ToBoolean(FobjCommon.LogParameters[(int)LogEntryParam.LockDB]))
 				{
 					//Lock Implementation Details
 					clsLockBase LobjCls = new clsLockBase();
 					DataSet dsLock = new DataSet();
-					dsLock = LobjCls.DoLock(LobjCon, ((object[])FobjCommon.LogParameters)[0].ToString(), Convert.ToInt32(((object[])FobjCommon.LogParameters)[5]), ((object[])FobjCommon.LogParameters)[6].ToString(), "", Convert.ToInt32(LockType.AUTO_LOCK), ((object[])FobjCommon.LogParameters)[1].ToString());
+					dsLock = LobjCls.DoLock(LobjCon, FobjCommon.LogParameters[(int)LogEntryParam.UserID].ToString(), Convert.ToInt32(FobjCommon.LogParameters[(int)LogEntryParam.DBID]), FobjCommon.LogParameters[(int)LogEntryParam.TableID].ToString(), "", Convert.ToInt32(LockType.AUTO_LOCK), FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString());
 
 					// DoLock returns three tables when a lock was also deleted, otherwise two; the
 					// names are fixed so the merged result is read by name.
@@ -369,7 +369,7 @@ namespace BELVANO.GLDAL
             {
                 FobjCommon.WriteLog("LoadDlgData()");
                 dsRslt = new DataSet();
-                FsPropertyID = ((object[])FobjCommon.LogParameters)[1].ToString();
+                FsPropertyID = FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString();
                 LobjCon.CommandType = CommandType.StoredProcedure;
                 LobjCon.SpName = "backprocdb..get_GLStatisticsCode";
 

@@ -168,7 +168,7 @@ namespace BELVANO.GLDAL
 			// IndexOutOfRangeException.
 			LsTotalVal=Key.Split(new char[]{'|'});
 			LobjSubLedgActCode = LsTotalVal[1];
-			FsPropertyID = ((object[])FobjCommon.LogParameters)[1].ToString();
+			FsPropertyID = FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString();
 
 
 			LobjCon.CommandType=CommandType.StoredProcedure;
@@ -216,7 +216,7 @@ namespace BELVANO.GLDAL
             try
             {
                 FobjCommon.WriteLog("LoadBrowserData()");
-                FsPropertyID = ((object[])FobjCommon.LogParameters)[1].ToString();
+                FsPropertyID = FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString();
                 LobjCon.CommandType = CommandType.StoredProcedure;
                 LobjCon.SpName = "backprocdb..gl05q_LoadSubLedgerDlg";
 
@@ -255,7 +255,7 @@ namespace BELVANO.GLDAL
             try
             {
                 FobjCommon.WriteLog("LoadDlgData()");
-                FsPropertyID = ((object[])FobjCommon.LogParameters)[1].ToString();
+                FsPropertyID = FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString();
                 LobjCon.CommandType = CommandType.StoredProcedure;
                 // The dialog load only sends the lock XML to ManageLock; no account data is read
                 // here.

@@ -108,15 +108,15 @@ namespace BELVANO.GLDAL
 				
 				FobjCommon.Execute(ref LobjCon,ref Ids);
 
-				// LogParameters[4] turns record locking on; indexes 0, 5, 6 and 1 supply the lock
-				// owner details to DoLock.
-				if(Convert.ToBoolean(FobjCommon.LogParameters[4]))
+				// The LockDB log parameter turns record locking on; the user, database, table and
+				// property entries supply the lock owner details to DoLock.
+				if(Convert.ToBoolean(FobjCommon.LogParameters[(int)LogEntryParam.LockDB]))
 				{
 					//Start - Lock
 					clsLockBase LobjLockBase = new clsLockBase ();
 					DataSet LdsLockStatus = new DataSet();
 
-					LdsLockStatus = LobjLockBase.DoLock(LobjCon, FobjCommon.LogParameters[0].ToString(),Convert.ToInt32(FobjCommon.LogParameters[5]),FobjCommon.LogParameters[6].ToString(),"",Convert.ToInt32(LockType.View),FobjCommon.LogParameters[1].ToString());
+					LdsLockStatus = LobjLockBase.DoLock(LobjCon, FobjCommon.LogParameters[(int)LogEntryParam.UserID].ToString(),Convert.ToInt32(FobjCommon.LogParameters[(int)LogEntryParam.DBID]),FobjCommon.LogParameters[(int)LogEntryParam.TableID].ToString(),"",Convert.ToInt32(LockType.View),FobjCommon.LogParameters[(int)LogEntryParam.PropertyID].ToString());
 					// DoLock returns three tables when it also yields a lock-delete set and two
 					// otherwise; the tables are renamed so the merge gives the caller fixed names.
 					if(LdsLockStatus.Tables.Count > 2)
