@@ -12,7 +12,7 @@ namespace BELVANO.GLDAL
     {
         clsCommonFunctions FobjCommon;
         string FsPropertyID;
-        char FcDivider = Convert.ToChar("|");
+        char FcDivider = '|';
         public clsAutoAdjustSetup(object[] LobjLogParam)
         {
             FobjCommon = new clsCommonFunctions(LobjLogParam, "GLDAL.DAL.clsAutoAdjustSetup.cs");
@@ -89,7 +89,7 @@ namespace BELVANO.GLDAL
 
                 // Renaming runs before the status is built. If it throws, LsStatusMsg is left as
                 // the caller passed it.
-                LobjDs = FobjCommon.ReNameLockTable(LobjDs, (string[])null);
+                LobjDs = FobjCommon.ReNameLockTable(LobjDs, null);
                 // The status is returned as "flag|message". The flag is "false" when ReturnStatus
                 // is 1 and "true" for any other value, e.g. "false|" followed by the procedure's
                 // message.

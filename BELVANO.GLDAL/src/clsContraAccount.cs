@@ -94,7 +94,7 @@ namespace BELVANO.GLDAL
 				}
 				// No table names are given, so the output tables keep the names the rename helper
 				// assigns.
-				LdsOutput = FobjCommon.ReNameLockTable(LdsOutput,(string[])null);
+				LdsOutput = FobjCommon.ReNameLockTable(LdsOutput, null);
 			}
 			catch (Exception e)
 			{	

@@ -191,7 +191,6 @@ namespace BELVANO.GLDAL
         {
             DataSet objDataSet = null;
             DataSet objDataSet1;
-            DBActivity objDB = null;
             string strListAutoInc="N";
             #region TRY
             try
@@ -199,8 +198,6 @@ namespace BELVANO.GLDAL
 
                 FobjCommon.WriteLog("LoadBrwData()");
                 objDataSet = new DataSet();
-
-                objDB = LobjCon;
 
                 // Empty strings in LobjParam are turned into null in place, and the caller sees
                 // the change because the array is passed by ref. Every element must be non-null
@@ -240,14 +237,13 @@ namespace BELVANO.GLDAL
                 {
                     
                     objDataSet1 = new DataSet();
-                    // objDB is the same object as LobjCon, so the second procedure reuses the
-                    // connection that has just run. Any parameters left from the first call are
-                    // not cleared here.
-                    objDB.CommandType = CommandType.StoredProcedure;
-                    objDB.SpName = "sprocdb..gb01q_00";
-                    FobjCommon.AddParameters(ref objDB, "@control_code", "BNKINS", SqlDbType.NVarChar);
-                    FobjCommon.AddParameters(ref objDB, "@property_id", objDB.PropertyId, SqlDbType.NVarChar);
-                    objDB.Execute(ref objDataSet1);
+                    // The second procedure reuses the connection that has just run. Any parameters
+                    // left from the first call are not cleared here.
+                    LobjCon.CommandType = CommandType.StoredProcedure;
+                    LobjCon.SpName = "sprocdb..gb01q_00";
+                    FobjCommon.AddParameters(ref LobjCon, "@control_code", "BNKINS", SqlDbType.NVarChar);
+                    FobjCommon.AddParameters(ref LobjCon, "@property_id", LobjCon.PropertyId, SqlDbType.NVarChar);
+                    LobjCon.Execute(ref objDataSet1);
                     if (objDataSet1.Tables.Count > 0)
                     {
                         if (objDataSet1.Tables[0].Rows.Count > 0)
@@ -273,13 +269,12 @@ namespace BELVANO.GLDAL
             {
                 FobjCommon = null;
                 objDataSet1 = null;
-                if (objDB != null)
+                if (LobjCon != null)
                 {
                     // The connection is always closed in finally, including when the second query
                     // fails.
-                    objDB.CloseConnection();
+                    LobjCon.CloseConnection();
                 }
-                objDB = null;
             }
             #endregion
             return objDataSet;

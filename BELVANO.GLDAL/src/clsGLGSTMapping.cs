@@ -12,7 +12,7 @@ namespace BELVANO.GLDAL
     {
         clsCommonFunctions FobjCommon;
         string FsPropertyID;
-        char FcDivider = Convert.ToChar("|");
+        char FcDivider = '|';
         public clsGLGSTMapping(object[] LobjLogParam)
         {
             FobjCommon = new clsCommonFunctions(LobjLogParam, "GLDAL.DAL.clsGLGSTMapping.cs");
@@ -94,7 +94,7 @@ namespace BELVANO.GLDAL
                     LsStatusMsg = LobjCon.OutputParameters["@errorCode"].Value.ToString();
                 }
 
-                LobjDs = FobjCommon.ReNameLockTable(LobjDs, (string[])null);
+                LobjDs = FobjCommon.ReNameLockTable(LobjDs, null);
             }
             catch (Exception ex)
             {
@@ -265,7 +265,7 @@ namespace BELVANO.GLDAL
                     LsStatusMsg = LobjCon.OutputParameters["@status"].Value.ToString();
                     LsStatusMsg = LsStatusMsg + "|" + LobjCon.OutputParameters["@return_code"].Value.ToString();
                 }
-                LobjDs = FobjCommon.ReNameLockTable(LobjDs, (string[])null);
+                LobjDs = FobjCommon.ReNameLockTable(LobjDs, null);
             }
             catch (Exception ex)
             {

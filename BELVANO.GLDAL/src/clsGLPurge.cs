@@ -71,11 +71,11 @@ namespace BELVANO.GLDAL
                 // return status 2 gives "false|error1443".
                 if (LobjCon.ReturnStatus == 0)
                 {
-                    LsStatusMsg = "true" + "|";
+                    LsStatusMsg = "true|";
                 }
                 else
                 {
-                    LsStatusMsg = "false" + "|";
+                    LsStatusMsg = "false|";
                 }
                 // A return status outside 0 to 5 leaves only the "true|" or "false|" prefix with
                 // no key after the divider.

@@ -13,7 +13,7 @@ namespace BELVANO.GLDAL
     {
         clsCommonFunctions FobjCommon;
         string FsPropertyID;
-        char FcDivider = Convert.ToChar("|");
+        char FcDivider = '|';
         public clsGroupCode(object[] LobjLogParam)
         {
             FobjCommon = new clsCommonFunctions(LobjLogParam, "GLDAL.DAL.clsGroupCode.cs");

@@ -104,7 +104,7 @@ namespace BELVANO.GLDAL
 						FobjCommon.AddParameters(ref LobjCon,"@year_no",                  Convert.ToInt32(LsXmlData[3]), SqlDbType.SmallInt);
 						FobjCommon.AddParameters(ref LobjCon,"@property_id",             LsXmlData[4], SqlDbType.VarChar);
 						//-- Generic Output Parameters
-						FobjCommon.AddParameters(ref LobjCon,"@errorCode", Convert.ToString(""),                                                     ParameterDirection.Output, SqlDbType.VarChar);
+						FobjCommon.AddParameters(ref LobjCon,"@errorCode", "",                                                     ParameterDirection.Output, SqlDbType.VarChar);
 						break;
 					
 				}
@@ -171,7 +171,7 @@ namespace BELVANO.GLDAL
 				FobjCommon.AddParameters(ref LobjCon,"@stat_code"   ,  Convert.ToString(LobjParam[0].ToString().Trim()),   SqlDbType.VarChar);
 				// Selection type is fixed to "P", and the period is fixed to 0 below, so the whole
 				// year is requested.
-				FobjCommon.AddParameters(ref LobjCon,"@type_of_sel" ,  Convert.ToString("P"),                              SqlDbType.VarChar);
+				FobjCommon.AddParameters(ref LobjCon,"@type_of_sel" ,  "P",                              SqlDbType.VarChar);
                 FobjCommon.AddParameters(ref LobjCon, "@property_id", Convert.ToString(FsPropertyID), SqlDbType.VarChar);
 				FobjCommon.AddParameters(ref LobjCon,"@year_no",       Convert.ToInt32(LobjParam[1]),  SqlDbType.SmallInt);
 				FobjCommon.AddParameters(ref LobjCon,"@period_no",     Convert.ToInt32(0),                                 SqlDbType.SmallInt);
@@ -179,7 +179,7 @@ namespace BELVANO.GLDAL
 				// parameter off so the procedure default applies.
 				if (LobjParam[2].ToString().Trim() != "")
 					FobjCommon.AddParameters(ref LobjCon, "@xmllock", LobjParam[2], SqlDbType.NText);
-				FobjCommon.AddParameters(ref LobjCon,"@errorCode", Convert.ToString(""),                   ParameterDirection.Output,SqlDbType.VarChar);
+				FobjCommon.AddParameters(ref LobjCon,"@errorCode", "",                   ParameterDirection.Output,SqlDbType.VarChar);
 
 				FobjCommon.Execute(ref LobjCon,ref dsRslt);
 				// A status of 1 means failure: the error code is handed back and null is returned

@@ -121,7 +121,7 @@ namespace BELVANO.GLDAL
                 // from the log parameters.
                 FobjCommon.AddParameters(ref LobjCon, "@property_id", LobjCon.PropertyId, SqlDbType.VarChar);
 
-				FobjCommon.AddParameters(ref LobjCon,"@errorCode",Convert.ToString(""),        	     ParameterDirection.Output, SqlDbType.VarChar);
+				FobjCommon.AddParameters(ref LobjCon,"@errorCode","",        	     ParameterDirection.Output, SqlDbType.VarChar);
 				FobjCommon.Execute(ref LobjCon,ref dsRslt);
 
 				if(LobjCon.ReturnStatus == 1)
@@ -176,7 +176,7 @@ namespace BELVANO.GLDAL
 			FobjCommon.AddParameters(ref LobjCon,"@gl_account_no"			 ,Convert.ToString(LsTotalVal[0].ToString()),SqlDbType.NVarChar);
 			FobjCommon.AddParameters(ref LobjCon,"@sub_ledger_acct_no"      ,Convert.ToString(LsTotalVal[1].ToString()),SqlDbType.NVarChar);
 			FobjCommon.AddParameters(ref LobjCon,"@updated_by"              ,Convert.ToString(LsTotalVal[2].ToString()),SqlDbType.NVarChar);
-			FobjCommon.AddParameters(ref LobjCon,"@add_update"              ,Convert.ToString("D"),                     SqlDbType.NVarChar);
+			FobjCommon.AddParameters(ref LobjCon,"@add_update"              ,"D",                     SqlDbType.NVarChar);
 			FobjCommon.AddParameters(ref LobjCon,"@property_id"             ,Convert.ToString(FsPropertyID),           SqlDbType.NVarChar);
 
 			// DeleteRecord has no try block and does not log errors, so exceptions from Execute
