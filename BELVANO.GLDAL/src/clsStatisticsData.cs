@@ -100,7 +100,7 @@ namespace BELVANO.GLDAL
 						FobjCommon.AddParameters(ref LobjCon,"@xmltranslog",             LsXmlData[1], SqlDbType.NText);
 						// Convert.ToInt32 below throws FormatException on a blank or non-numeric
 						// year, before anything is executed.
-						FobjCommon.AddParameters(ref LobjCon,"@stat_code",     Convert.ToString(LsXmlData[2].ToString().Trim()), SqlDbType.VarChar);
+						FobjCommon.AddParameters(ref LobjCon,"@stat_code",     LsXmlData[2].ToString().Trim(), SqlDbType.VarChar);
 						FobjCommon.AddParameters(ref LobjCon,"@year_no",                  Convert.ToInt32(LsXmlData[3]), SqlDbType.SmallInt);
 						FobjCommon.AddParameters(ref LobjCon,"@property_id",             LsXmlData[4], SqlDbType.VarChar);
 						//-- Generic Output Parameters
@@ -168,7 +168,7 @@ namespace BELVANO.GLDAL
                 // LobjParam must hold at least four elements: stat code, year, lock XML and the
                 // load mode. "ForUpload" switches to the upload load procedure.
                 if (LobjParam[3].ToString().Trim() == "ForUpload") LobjCon.SpName = "backprocdb..gl31q_LoadStatisticsData_ForUpload";
-				FobjCommon.AddParameters(ref LobjCon,"@stat_code"   ,  Convert.ToString(LobjParam[0].ToString().Trim()),   SqlDbType.VarChar);
+				FobjCommon.AddParameters(ref LobjCon,"@stat_code"   ,  LobjParam[0].ToString().Trim(),   SqlDbType.VarChar);
 				// Selection type is fixed to "P", and the period is fixed to 0 below, so the whole
 				// year is requested.
 				FobjCommon.AddParameters(ref LobjCon,"@type_of_sel" ,  "P",                              SqlDbType.VarChar);

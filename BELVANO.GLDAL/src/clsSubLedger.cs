@@ -173,9 +173,9 @@ namespace BELVANO.GLDAL
 
 			LobjCon.CommandType=CommandType.StoredProcedure;
 			LobjCon.SpName="backprocdb..gl05q_03";
-			FobjCommon.AddParameters(ref LobjCon,"@gl_account_no"			 ,Convert.ToString(LsTotalVal[0].ToString()),SqlDbType.NVarChar);
-			FobjCommon.AddParameters(ref LobjCon,"@sub_ledger_acct_no"      ,Convert.ToString(LsTotalVal[1].ToString()),SqlDbType.NVarChar);
-			FobjCommon.AddParameters(ref LobjCon,"@updated_by"              ,Convert.ToString(LsTotalVal[2].ToString()),SqlDbType.NVarChar);
+			FobjCommon.AddParameters(ref LobjCon,"@gl_account_no"			 ,LsTotalVal[0].ToString(),SqlDbType.NVarChar);
+			FobjCommon.AddParameters(ref LobjCon,"@sub_ledger_acct_no"      ,LsTotalVal[1].ToString(),SqlDbType.NVarChar);
+			FobjCommon.AddParameters(ref LobjCon,"@updated_by"              ,LsTotalVal[2].ToString(),SqlDbType.NVarChar);
 			FobjCommon.AddParameters(ref LobjCon,"@add_update"              ,"D",                     SqlDbType.NVarChar);
 			FobjCommon.AddParameters(ref LobjCon,"@property_id"             ,Convert.ToString(FsPropertyID),           SqlDbType.NVarChar);
 
