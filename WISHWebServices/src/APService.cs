@@ -378,10 +378,10 @@ public class APService : WIFServiceBase
                 {
                     StringBuilder strXML = new StringBuilder();
                     long rowid = 1;
-                    strXML.Append("<" + "belvano" + ">" + "<" + "transaction" + ">");
+                    strXML.Append("<belvano><transaction>");
                     foreach (DataRow drSingle in LodsXML.Tables[0].Rows)
                     {
-                        strXML.Append("<" + "row" + ">");
+                        strXML.Append("<row>");
                         foreach (DataColumn dc in LodsXML.Tables[0].Columns)
                         {
                             if (dc.ColumnName != "rowid")
@@ -393,9 +393,9 @@ public class APService : WIFServiceBase
                             }
                         }
                         strXML.Append(LobjExMaster.SetXMLAttributes("rowid",Convert.ToString(rowid++),false,true));
-                        strXML.Append("</" + "row" + ">");
+                        strXML.Append("</row>");
                     }
-                    strXML.Append("</" + "transaction" + ">" + "</" + "belvano" + ">");
+                    strXML.Append("</transaction></belvano>");
                     strTDSChallanXML = strXML.ToString();
                     strXML = null;
                 }

@@ -91,9 +91,9 @@ public class UserSetup : WIFServiceBase
                 LobjParamName = new object[8];
                 LobjParamValue = new object[8];
                 LobjParamType = new object[8];
-                // The concatenation yields "sprocdb..mn07q_04_InsUpd", a three-part SQL Server
-                // name with the schema left empty, so the default schema is used.
-                LstrProcName = "sprocdb"+".."+"mn07q_04_InsUpd";
+                // A three-part SQL Server name with the schema left empty, so the default schema
+                // is used.
+                LstrProcName = "sprocdb..mn07q_04_InsUpd";
                 
                 
 
