@@ -46,13 +46,13 @@ public class APService : WIFServiceBase
     {
         DataSet LobjDS = null;
         string LsResult = null,LsProc = null;
-        object[] LaarrValue, LaarrFieldValue, LaarrDataType;
-        clsCommon LobjExMaster = null;
+        object[] LaarrFieldName, LaarrFieldValue, LaarrDataType;
+        clsCommon LobjCommon = null;
         bool LbErrStatus = false;
         double LiTransactionID = 0;
         try
         {
-            LobjExMaster = new clsCommon();
+            LobjCommon = new clsCommon();
             LobjDS = new DataSet();
 
             // Credentials are checked first, so an unauthorised call gets the message
@@ -75,27 +75,27 @@ public class APService : WIFServiceBase
 
             if (LbErrStatus == false)
             {
-                LaarrValue = new object[4];
+                LaarrFieldName = new object[4];
                 LaarrFieldValue = new object[4];
                 LaarrDataType = new object[4];
 
                 LsProc = "backprocdb..export_ap_tds_details";
-                LaarrValue[0] = "@property_id";
+                LaarrFieldName[0] = "@property_id";
                 LaarrFieldValue[0] = strPropertyID;
                 LaarrDataType[0] = "char";
-                LaarrValue[1] = "@from_date";
-                LaarrFieldValue[1] = LobjExMaster.PFDBDateFormat(dtFromDate);
+                LaarrFieldName[1] = "@from_date";
+                LaarrFieldValue[1] = LobjCommon.PFDBDateFormat(dtFromDate);
                 LaarrDataType[1] = "datetime";
-                LaarrValue[2] = "@to_date";
-                LaarrFieldValue[2] = LobjExMaster.PFDBDateFormat(dtToDate);
+                LaarrFieldName[2] = "@to_date";
+                LaarrFieldValue[2] = LobjCommon.PFDBDateFormat(dtToDate);
                 LaarrDataType[2] = "datetime";
-                LaarrValue[3] = "@user_id";
+                LaarrFieldName[3] = "@user_id";
                 LaarrFieldValue[3] = strUserID;
                 LaarrDataType[3] = "char";
 
-                if (Initialize_Log(LobjExMaster.LogParameters(strPropertyID, "AAP"), "AAP", "GetAPTDSDetail()") == true)
+                if (Initialize_Log(LobjCommon.LogParameters(strPropertyID, "AAP"), "AAP", "GetAPTDSDetail()") == true)
                 {
-                    LobjDS = GobjCommon.FetchData(GobjDBActivity, LsProc, LaarrValue, LaarrFieldValue, LaarrDataType, ref LsResult);
+                    LobjDS = GobjCommon.FetchData(GobjDBActivity, LsProc, LaarrFieldName, LaarrFieldValue, LaarrDataType, ref LsResult);
 
                     // IndexOf("true") == 0 means the result text starts with "true". A null result
                     // throws here, and the catch block turns that into an error response.
@@ -152,7 +152,7 @@ public class APService : WIFServiceBase
         finally
         {
             LsProc = null;
-            LaarrValue = null;
+            LaarrFieldName = null;
             LaarrFieldValue = null;
             LaarrDataType = null;
         }
@@ -161,8 +161,8 @@ public class APService : WIFServiceBase
         XmlDocument xmlDoc = new XmlDocument();
         // GetResults is called on every path, including failures. LobjDS is then either the empty
         // DataSet created at the start or whatever FetchData last returned.
-        xmlDoc = LobjExMaster.GetResults(LbErrStatus, LsResult, LiTransactionID, LobjDS);
-        LobjExMaster = null;
+        xmlDoc = LobjCommon.GetResults(LbErrStatus, LsResult, LiTransactionID, LobjDS);
+        LobjCommon = null;
         return xmlDoc;
     }
     #endregion
@@ -179,13 +179,13 @@ public class APService : WIFServiceBase
     public XmlDocument ExportAPTDS_Confirm(int iTransactionID, string strUserID, string strPropertyID)
     {
         String LsResult = null,LsProc = null;
-        Object[] LaarrValue, LaarrFieldValue, LaarrDataType;
-        clsCommon LobjExMaster = null;
+        Object[] LaarrFieldName, LaarrFieldValue, LaarrDataType;
+        clsCommon LobjCommon = null;
         DataSet LobjDS = null;
         bool LbErrStatus = false;
         try
         {
-            LobjExMaster = new clsCommon();
+            LobjCommon = new clsCommon();
             LobjDS = new DataSet();
 
             if (!CheckCredentials(Credentials, strPropertyID, "IF50", "APTDCE", ref LsResult))
@@ -210,24 +210,24 @@ public class APService : WIFServiceBase
 
             if (LbErrStatus == false)
             {
-                LaarrValue = new object[3];
+                LaarrFieldName = new object[3];
                 LaarrFieldValue = new object[3];
                 LaarrDataType = new object[3];
 
                 LsProc = "backprocdb..export_ap_tds_log";
-                LaarrValue[0] = "@transaction_id";
+                LaarrFieldName[0] = "@transaction_id";
                 LaarrFieldValue[0] = iTransactionID.ToString();
                 LaarrDataType[0] = "int";
-                LaarrValue[1] = "@user_id";
+                LaarrFieldName[1] = "@user_id";
                 LaarrFieldValue[1] = strUserID;
                 LaarrDataType[1] = "char";
-                LaarrValue[2] = "@property_id";
+                LaarrFieldName[2] = "@property_id";
                 LaarrFieldValue[2] = strPropertyID;
                 LaarrDataType[2] = "char";
 
-                if (Initialize_Log(LobjExMaster.LogParameters(strPropertyID, "AAP"), "AAP", "ExportAPTDS_Confirm()") == true)
+                if (Initialize_Log(LobjCommon.LogParameters(strPropertyID, "AAP"), "AAP", "ExportAPTDS_Confirm()") == true)
                 {
-                    LobjDS = GobjCommon.FetchData(GobjDBActivity, LsProc, LaarrValue, LaarrFieldValue, LaarrDataType, ref LsResult);
+                    LobjDS = GobjCommon.FetchData(GobjDBActivity, LsProc, LaarrFieldName, LaarrFieldValue, LaarrDataType, ref LsResult);
 
                     // A non-true result most often means the id was already confirmed or does not
                     // exist, so an empty failure is reported that way. Confirming twice is
@@ -265,7 +265,7 @@ public class APService : WIFServiceBase
         finally
         {
             LsProc = null;
-            LaarrValue = null;
+            LaarrFieldName = null;
             LaarrFieldValue = null;
             LaarrDataType = null;
         }
@@ -300,13 +300,13 @@ public class APService : WIFServiceBase
             xmlText = xmlDocCom.CreateTextNode("transaction_message");
             // The message is passed through ReplaceSpecialCharValue before it becomes the node's
             // value.
-            xmlText.Value = LobjExMaster.ReplaceSpecialCharValue(LsResult);
+            xmlText.Value = LobjCommon.ReplaceSpecialCharValue(LsResult);
             xmlDec.AppendChild(xmlText);
         }
         xmlTransact.AppendChild(xmlDec);
         xmlBelvano.AppendChild(xmlTransact);
         LsResult = null;
-        LobjExMaster = null;
+        LobjCommon = null;
         xmlText = null;
         xmlBelvano = null;
         xmlTransact = null;
@@ -323,13 +323,13 @@ public class APService : WIFServiceBase
     {
         DataSet LobjDS = null;
         string LsResult = null,LsProc=null;
-        Object[] LaarrValue, LaarrFieldValue, LaarrDataType;
-        clsCommon LobjExMaster = null;
+        Object[] LaarrFieldName, LaarrFieldValue, LaarrDataType;
+        clsCommon LobjCommon = null;
         bool LbErrStatus = false;
 
         try
         {
-            LobjExMaster = new clsCommon();
+            LobjCommon = new clsCommon();
             LobjDS = new DataSet();
             if (!CheckCredentials(Credentials,strPropertyID,"IF50","APTDSI", ref LsResult))
             {
@@ -357,7 +357,7 @@ public class APService : WIFServiceBase
             {
                 //Removing the XML version tag as the document element shouldn't
                 //have the version information for serialization.
-                strTDSChallanXML = LobjExMaster.RemoveXMLVersionTag(strTDSChallanXML);
+                strTDSChallanXML = LobjCommon.RemoveXMLVersionTag(strTDSChallanXML);
 
                 DataSet LodsXML = new DataSet();
                 LodsXML.ReadXml(new System.IO.StringReader(strTDSChallanXML));
@@ -389,10 +389,10 @@ public class APService : WIFServiceBase
                                 // Every original column value is written through PFString and
                                 // SetXMLAttributes. The rowid field is written with a different
                                 // flag, false instead of true, in the call below.
-                                strXML.Append(LobjExMaster.SetXMLAttributes(dc.ColumnName, LobjExMaster.PFString(drSingle[dc.ColumnName]), true, true));
+                                strXML.Append(LobjCommon.SetXMLAttributes(dc.ColumnName, LobjCommon.PFString(drSingle[dc.ColumnName]), true, true));
                             }
                         }
-                        strXML.Append(LobjExMaster.SetXMLAttributes("rowid",Convert.ToString(rowid++),false,true));
+                        strXML.Append(LobjCommon.SetXMLAttributes("rowid",Convert.ToString(rowid++),false,true));
                         strXML.Append("</row>");
                     }
                     strXML.Append("</transaction></belvano>");
@@ -404,29 +404,29 @@ public class APService : WIFServiceBase
 
             if (LbErrStatus == false)
             {
-                LaarrValue = new object[4];
+                LaarrFieldName = new object[4];
                 LaarrFieldValue = new object[4];
                 LaarrDataType = new object[4];
 
                 LsProc = "backprocdb..import_ap_tds_challan";
-                LaarrValue[0] = "@xml_data";
+                LaarrFieldName[0] = "@xml_data";
                 LaarrFieldValue[0] = strTDSChallanXML;
                 LaarrDataType[0] = "ntext";
-                LaarrValue[1] = "@user_id";
+                LaarrFieldName[1] = "@user_id";
                 LaarrFieldValue[1] = strUserID;
                 LaarrDataType[1] = "char";
-                LaarrValue[2] = "@property_id";
+                LaarrFieldName[2] = "@property_id";
                 LaarrFieldValue[2] = strPropertyID;
                 LaarrDataType[2] = "char";
                 // @error_code is sent empty, and the outcome is read only from LsResult.
-                LaarrValue[3] = "@error_code";
+                LaarrFieldName[3] = "@error_code";
                 LaarrFieldValue[3] = "";
                 LaarrDataType[3] = "varchar";
 
 
-                if (Initialize_Log(LobjExMaster.LogParameters(strPropertyID, "AAP"), "AAP", "Import_TDSChallan()") == true)
+                if (Initialize_Log(LobjCommon.LogParameters(strPropertyID, "AAP"), "AAP", "Import_TDSChallan()") == true)
                 {
-                    LobjDS = GobjCommon.FetchData(GobjDBActivity, LsProc, LaarrValue, LaarrFieldValue, LaarrDataType, ref LsResult);
+                    LobjDS = GobjCommon.FetchData(GobjDBActivity, LsProc, LaarrFieldName, LaarrFieldValue, LaarrDataType, ref LsResult);
                     if (LsResult.IndexOf("true") == 0)
                     {
                         LbErrStatus = false;
@@ -460,14 +460,14 @@ public class APService : WIFServiceBase
         finally
         {
             LsProc = null;
-            LaarrValue = null;
+            LaarrFieldName = null;
             LaarrFieldValue = null;
             LaarrDataType = null;
         }
         {
             XmlDocument xmlDoc = new XmlDocument();
-            xmlDoc = LobjExMaster.GetResults(LbErrStatus, LsResult, 0, LobjDS);
-            LobjExMaster = null;
+            xmlDoc = LobjCommon.GetResults(LbErrStatus, LsResult, 0, LobjDS);
+            LobjCommon = null;
             return xmlDoc;
         }
     }
@@ -496,14 +496,14 @@ public class APService : WIFServiceBase
     {
         DataSet LobjDS = null;
         string LsResult = null,LsProc = null,strFileName="";
-        Object[] LaarrValue, LaarrFieldValue, LaarrDataType;
-        clsCommon LobjExMaster = null;
+        Object[] LaarrFieldName, LaarrFieldValue, LaarrDataType;
+        clsCommon LobjCommon = null;
         bool LbErrStatus = false;
         DataSet LodsXML = null;
         string LsModuleID ="";
         try
         {
-            LobjExMaster = new clsCommon();
+            LobjCommon = new clsCommon();
             LobjDS = new DataSet();
             if (CheckCredentials(Credentials, strPropertyID, "IF50", LsFunction, ref LsResult) == false)
             {
@@ -514,7 +514,7 @@ public class APService : WIFServiceBase
                 // The XML is parsed before the property and source ids are checked. Malformed XML
                 // therefore throws, and the catch block reports it ahead of any missing-id
                 // message.
-                strIFTransactionXML = LobjExMaster.RemoveXMLVersionTag(strIFTransactionXML);
+                strIFTransactionXML = LobjCommon.RemoveXMLVersionTag(strIFTransactionXML);
                 LodsXML = new DataSet();
                 LodsXML.ReadXml(new System.IO.StringReader(strIFTransactionXML));
                 // DataSet.ReadXml turns each repeating element into its own table, so the required
@@ -571,11 +571,11 @@ public class APService : WIFServiceBase
                 // name is "WAPC_<YYYYMMDD>_P1_5.xml".
                 if (!string.IsNullOrEmpty(strOutletID) && strOutletID != strPropertyID )
                 {
-                    strFileName = LsType + "_" + LobjExMaster.PFDateFormat(dtImportDate, "YYYYMMDD") + "_" + strPropertyID + "_" + strOutletID + "_" + iSrlNo + ".xml";
+                    strFileName = LsType + "_" + LobjCommon.PFDateFormat(dtImportDate, "YYYYMMDD") + "_" + strPropertyID + "_" + strOutletID + "_" + iSrlNo + ".xml";
                 }
                 else
                 {
-                    strFileName = LsType + "_" + LobjExMaster.PFDateFormat(dtImportDate, "YYYYMMDD") + "_" + strPropertyID + "_" +  iSrlNo + ".xml";
+                    strFileName = LsType + "_" + LobjCommon.PFDateFormat(dtImportDate, "YYYYMMDD") + "_" + strPropertyID + "_" +  iSrlNo + ".xml";
                 }
  
                 object[] inParam = new object[10];
@@ -622,7 +622,7 @@ public class APService : WIFServiceBase
                 inValue[9] = "";
                 inType[9] = "NVarChar";
 
-                if (Initialize_Log(LobjExMaster.LogParameters(strPropertyID, "AAP"), "AAP", "ImportTransaction()") == true)
+                if (Initialize_Log(LobjCommon.LogParameters(strPropertyID, "AAP"), "AAP", "ImportTransaction()") == true)
                 {
 
                     LobjDS = GobjCommon.FetchData(GobjDBActivity, LsProc, inParam, inValue, inType, ref LsResult);
@@ -669,15 +669,15 @@ public class APService : WIFServiceBase
         finally
         {
             LsProc = null;
-            LaarrValue = null;
+            LaarrFieldName = null;
             LaarrFieldValue = null;
             LaarrDataType = null;
         }
 
         //XMLDOC
         XmlDocument xmlDoc = new XmlDocument();
-        xmlDoc = LobjExMaster.GetResults(LbErrStatus, LsResult, 0, LobjDS);
-        LobjExMaster = null;
+        xmlDoc = LobjCommon.GetResults(LbErrStatus, LsResult, 0, LobjDS);
+        LobjCommon = null;
         return xmlDoc;
     }
     #endregion
@@ -695,13 +695,13 @@ public class APService : WIFServiceBase
     {
         DataSet LobjDS = null;
         string LsResult = null,LsProc =null;
-        Object[] LaarrValue, LaarrFieldValue, LaarrDataType;
-        clsCommon LobjExMaster = null;
+        Object[] LaarrFieldName, LaarrFieldValue, LaarrDataType;
+        clsCommon LobjCommon = null;
         bool LbErrStatus = false;
         double LiTransactionID = 0;
         try
         {
-            LobjExMaster = new clsCommon();
+            LobjCommon = new clsCommon();
             LobjDS = new DataSet();
             if (CheckCredentials(Credentials,strPropertyID,"IF50","APVAT", ref LsResult) == false)
             {
@@ -731,52 +731,52 @@ public class APService : WIFServiceBase
             }
             if (LbErrStatus == false)
             {
-                LaarrValue = new object[11];
+                LaarrFieldName = new object[11];
                 LaarrFieldValue = new object[11];
                 LaarrDataType = new object[11];
 
                 LsProc = "sprocdb..get_interface_export";
-                LaarrValue[0] = "@property_id";
+                LaarrFieldName[0] = "@property_id";
                 LaarrFieldValue[0] = strPropertyID;
                 LaarrDataType[0] = "nchar";
-                LaarrValue[1] = "@date_from";
-                LaarrFieldValue[1] = LobjExMaster.PFDBDateFormat(dtDateFrom);
+                LaarrFieldName[1] = "@date_from";
+                LaarrFieldValue[1] = LobjCommon.PFDBDateFormat(dtDateFrom);
                 LaarrDataType[1] = "datetime";
-                LaarrValue[2] = "@date_to";
-                LaarrFieldValue[2] = LobjExMaster.PFDBDateFormat(dtDateTo);
+                LaarrFieldName[2] = "@date_to";
+                LaarrFieldValue[2] = LobjCommon.PFDBDateFormat(dtDateTo);
                 LaarrDataType[2] = "datetime";
 
-                LaarrValue[3] = "@user_id";
+                LaarrFieldName[3] = "@user_id";
                 LaarrFieldValue[3] = "#SYS";
                 LaarrDataType[3] = "nchar";
-                LaarrValue[4] = "@form_id";
+                LaarrFieldName[4] = "@form_id";
                 LaarrFieldValue[4] = "IF50";
                 LaarrDataType[4] = "nchar";
-                LaarrValue[5] = "@vo_function";
+                LaarrFieldName[5] = "@vo_function";
                 LaarrFieldValue[5] = "APVAT";
                 LaarrDataType[5] = "nchar";
-                LaarrValue[6] = "@parameter1";
+                LaarrFieldName[6] = "@parameter1";
                 // @parameter1 holds the VAT code filter and @parameter3 the include-frozen flag.
                 // @parameter2 and @parameter4 are unused for APVAT and are sent empty.
                 LaarrFieldValue[6] = strVATCode;
                 LaarrDataType[6] = "nchar";
-                LaarrValue[7] = "@parameter2";
+                LaarrFieldName[7] = "@parameter2";
                 LaarrFieldValue[7] = "";
                 LaarrDataType[7] = "nchar";
-                LaarrValue[8] = "@parameter3";
+                LaarrFieldName[8] = "@parameter3";
                 LaarrFieldValue[8] = strIncludeFrozen;
                 LaarrDataType[8] = "nchar";
-                LaarrValue[9] = "@parameter4";
+                LaarrFieldName[9] = "@parameter4";
                 LaarrFieldValue[9] = "";
                 LaarrDataType[9] = "nchar";
 
-                LaarrValue[10] = "@status_msg";
+                LaarrFieldName[10] = "@status_msg";
                 LaarrFieldValue[10] = "";
                 LaarrDataType[10] = "nvarchar";
 
-                if (Initialize_Log(LobjExMaster.LogParameters(strPropertyID, "AAP"), "AAP", "GetAPVATMaster()") == true)
+                if (Initialize_Log(LobjCommon.LogParameters(strPropertyID, "AAP"), "AAP", "GetAPVATMaster()") == true)
                 {
-                    LobjDS = GobjCommon.FetchData(GobjDBActivity, LsProc, LaarrValue, LaarrFieldValue, LaarrDataType, ref LsResult);
+                    LobjDS = GobjCommon.FetchData(GobjDBActivity, LsProc, LaarrFieldName, LaarrFieldValue, LaarrDataType, ref LsResult);
 
                     if (LsResult.IndexOf("true") == 0)
                     {
@@ -819,15 +819,15 @@ public class APService : WIFServiceBase
         finally
         {
             LsProc = null;
-            LaarrValue = null;
+            LaarrFieldName = null;
             LaarrFieldValue = null;
             LaarrDataType = null;
         }
 
         //XMLDOC
         XmlDocument xmlDoc = new XmlDocument();
-        xmlDoc = LobjExMaster.GetResults(LbErrStatus, LsResult, LiTransactionID, LobjDS);
-        LobjExMaster = null;
+        xmlDoc = LobjCommon.GetResults(LbErrStatus, LsResult, LiTransactionID, LobjDS);
+        LobjCommon = null;
         return xmlDoc;
     }
     #endregion
@@ -842,13 +842,13 @@ public class APService : WIFServiceBase
     {
         DataSet LobjDS = null;
         string LsResult = null,LsProc =null;
-        Object[] LaarrValue, LaarrFieldValue, LaarrDataType;
-        clsCommon LobjExMaster = null;
+        Object[] LaarrFieldName, LaarrFieldValue, LaarrDataType;
+        clsCommon LobjCommon = null;
         bool LbErrStatus = false;
         double LiTransactionID = 0;
         try
         {
-            LobjExMaster = new clsCommon();
+            LobjCommon = new clsCommon();
             LobjDS = new DataSet();
 
             if (CheckCredentials(Credentials, strPropertyID, "IF50", "APDED", ref LsResult) == false)
@@ -879,52 +879,52 @@ public class APService : WIFServiceBase
             }
             if (LbErrStatus == false)
             {
-                LaarrValue = new object[11];
+                LaarrFieldName = new object[11];
                 LaarrFieldValue = new object[11];
                 LaarrDataType = new object[11];
 
                 LsProc = "sprocdb..get_interface_export";
-                LaarrValue[0] = "@property_id";
+                LaarrFieldName[0] = "@property_id";
                 LaarrFieldValue[0] = strPropertyID;
                 LaarrDataType[0] = "nchar";
-                LaarrValue[1] = "@date_from";
-                LaarrFieldValue[1] = LobjExMaster.PFDBDateFormat(dtDateFrom);
+                LaarrFieldName[1] = "@date_from";
+                LaarrFieldValue[1] = LobjCommon.PFDBDateFormat(dtDateFrom);
                 LaarrDataType[1] = "datetime";
-                LaarrValue[2] = "@date_to";
-                LaarrFieldValue[2] = LobjExMaster.PFDBDateFormat(dtDateTo);
+                LaarrFieldName[2] = "@date_to";
+                LaarrFieldValue[2] = LobjCommon.PFDBDateFormat(dtDateTo);
                 LaarrDataType[2] = "datetime";
 
-                LaarrValue[3] = "@user_id";
+                LaarrFieldName[3] = "@user_id";
                 LaarrFieldValue[3] = "#SYS";
                 LaarrDataType[3] = "nchar";
-                LaarrValue[4] = "@form_id";
+                LaarrFieldName[4] = "@form_id";
                 LaarrFieldValue[4] = "IF50";
                 LaarrDataType[4] = "nchar";
-                LaarrValue[5] = "@vo_function";
+                LaarrFieldName[5] = "@vo_function";
                 LaarrFieldValue[5] = "APDED";
                 LaarrDataType[5] = "nchar";
-                LaarrValue[6] = "@parameter1";
+                LaarrFieldName[6] = "@parameter1";
                 // For APDED, @parameter1 is the deduction code and @parameter3 the include-frozen
                 // flag.
                 LaarrFieldValue[6] = strDeductionCode;
                 LaarrDataType[6] = "nchar";
-                LaarrValue[7] = "@parameter2";
+                LaarrFieldName[7] = "@parameter2";
                 LaarrFieldValue[7] = "";
                 LaarrDataType[7] = "nchar";
-                LaarrValue[8] = "@parameter3";
+                LaarrFieldName[8] = "@parameter3";
                 LaarrFieldValue[8] = strIncludeFrozen;
                 LaarrDataType[8] = "nchar";
-                LaarrValue[9] = "@parameter4";
+                LaarrFieldName[9] = "@parameter4";
                 LaarrFieldValue[9] = "";
                 LaarrDataType[9] = "nchar";
 
-                LaarrValue[10] = "@status_msg";
+                LaarrFieldName[10] = "@status_msg";
                 LaarrFieldValue[10] = "";
                 LaarrDataType[10] = "nvarchar";
 
-                if (Initialize_Log(LobjExMaster.LogParameters(strPropertyID, "AAP"), "AAP", "GetAPDeductionMaster()") == true)
+                if (Initialize_Log(LobjCommon.LogParameters(strPropertyID, "AAP"), "AAP", "GetAPDeductionMaster()") == true)
                 {
-                    LobjDS = GobjCommon.FetchData(GobjDBActivity, LsProc, LaarrValue, LaarrFieldValue, LaarrDataType, ref LsResult);
+                    LobjDS = GobjCommon.FetchData(GobjDBActivity, LsProc, LaarrFieldName, LaarrFieldValue, LaarrDataType, ref LsResult);
 
                     if (LsResult.IndexOf("true") == 0)
                     {
@@ -965,14 +965,14 @@ public class APService : WIFServiceBase
         finally
         {
             LsProc = null;
-            LaarrValue = null;
+            LaarrFieldName = null;
             LaarrFieldValue = null;
             LaarrDataType = null;
         }
         //XMLDOC
         XmlDocument xmlDoc = new XmlDocument();
-        xmlDoc = LobjExMaster.GetResults(LbErrStatus, LsResult, LiTransactionID, LobjDS);
-        LobjExMaster = null;
+        xmlDoc = LobjCommon.GetResults(LbErrStatus, LsResult, LiTransactionID, LobjDS);
+        LobjCommon = null;
         return xmlDoc;
     }
     #endregion
@@ -986,13 +986,13 @@ public class APService : WIFServiceBase
     {
         DataSet LobjDS = null;
         string LsResult = null,LsProc=null;
-        Object[] LaarrValue, LaarrFieldValue, LaarrDataType;
-        clsCommon LobjExMaster = null;
+        Object[] LaarrFieldName, LaarrFieldValue, LaarrDataType;
+        clsCommon LobjCommon = null;
         bool LbErrStatus = false;
         double LiTransactionID = 0;
         try
         {
-            LobjExMaster = new clsCommon();
+            LobjCommon = new clsCommon();
             LobjDS = new DataSet();
             if (CheckCredentials(Credentials, strPropertyID, "IF50", "APMST", ref LsResult) == false)
             {
@@ -1028,52 +1028,52 @@ public class APService : WIFServiceBase
             }
             if (LbErrStatus == false)
             {
-                LaarrValue = new object[11];
+                LaarrFieldName = new object[11];
                 LaarrFieldValue = new object[11];
                 LaarrDataType = new object[11];
 
                 LsProc = "sprocdb..get_interface_export";
-                LaarrValue[0] = "@property_id";
+                LaarrFieldName[0] = "@property_id";
                 LaarrFieldValue[0] = strPropertyID;
                 LaarrDataType[0] = "nchar";
-                LaarrValue[1] = "@date_from";
-                LaarrFieldValue[1] = LobjExMaster.PFDBDateFormat(dtDateFrom);
+                LaarrFieldName[1] = "@date_from";
+                LaarrFieldValue[1] = LobjCommon.PFDBDateFormat(dtDateFrom);
                 LaarrDataType[1] = "datetime";
-                LaarrValue[2] = "@date_to";
-                LaarrFieldValue[2] = LobjExMaster.PFDBDateFormat(dtDateTo);
+                LaarrFieldName[2] = "@date_to";
+                LaarrFieldValue[2] = LobjCommon.PFDBDateFormat(dtDateTo);
                 LaarrDataType[2] = "datetime";
 
-                LaarrValue[3] = "@user_id";
+                LaarrFieldName[3] = "@user_id";
                 LaarrFieldValue[3] = "#SYS";
                 LaarrDataType[3] = "nchar";
-                LaarrValue[4] = "@form_id";
+                LaarrFieldName[4] = "@form_id";
                 LaarrFieldValue[4] = "IF50";
                 LaarrDataType[4] = "nchar";
-                LaarrValue[5] = "@vo_function";
+                LaarrFieldName[5] = "@vo_function";
                 LaarrFieldValue[5] = "APMST";
                 LaarrDataType[5] = "nchar";
-                LaarrValue[6] = "@parameter1";
+                LaarrFieldName[6] = "@parameter1";
                 LaarrFieldValue[6] = strAPAccount;
                 LaarrDataType[6] = "nchar";
-                LaarrValue[7] = "@parameter2";
+                LaarrFieldName[7] = "@parameter2";
                 // For APMST, @parameter2 asks for optional attributes; the first two slots are
                 // account and attributes, and @parameter3 is the include-frozen flag.
                 LaarrFieldValue[7] = strIncludeOptionAtributes;
                 LaarrDataType[7] = "nchar";
-                LaarrValue[8] = "@parameter3";
+                LaarrFieldName[8] = "@parameter3";
                 LaarrFieldValue[8] = strIncludeFrozen;
                 LaarrDataType[8] = "nchar";
-                LaarrValue[9] = "@parameter4";
+                LaarrFieldName[9] = "@parameter4";
                 LaarrFieldValue[9] = "";
                 LaarrDataType[9] = "nchar";
 
-                LaarrValue[10] = "@status_msg";
+                LaarrFieldName[10] = "@status_msg";
                 LaarrFieldValue[10] = "";
                 LaarrDataType[10] = "nvarchar";
 
-                if (Initialize_Log(LobjExMaster.LogParameters(strPropertyID, "AAP"), "AAP", "GetAPMaster()") == true)
+                if (Initialize_Log(LobjCommon.LogParameters(strPropertyID, "AAP"), "AAP", "GetAPMaster()") == true)
                 {
-                    LobjDS = GobjCommon.FetchData(GobjDBActivity, LsProc, LaarrValue, LaarrFieldValue, LaarrDataType, ref LsResult);
+                    LobjDS = GobjCommon.FetchData(GobjDBActivity, LsProc, LaarrFieldName, LaarrFieldValue, LaarrDataType, ref LsResult);
 
                     if (LsResult.IndexOf("true") == 0)
                     {
@@ -1129,15 +1129,15 @@ public class APService : WIFServiceBase
         finally
         {
             LsProc = null;
-            LaarrValue = null;
+            LaarrFieldName = null;
             LaarrFieldValue = null;
             LaarrDataType = null;
         }
 
         //XMLDOC
         XmlDocument xmlDoc = new XmlDocument();
-        xmlDoc = LobjExMaster.GetResults(LbErrStatus, LsResult, LiTransactionID, LobjDS);
-        LobjExMaster = null;
+        xmlDoc = LobjCommon.GetResults(LbErrStatus, LsResult, LiTransactionID, LobjDS);
+        LobjCommon = null;
         return xmlDoc;
     }
     #endregion
@@ -1151,13 +1151,13 @@ public class APService : WIFServiceBase
     {
         DataSet LobjDS = null;
         string LsResult = null,LsProc = null;
-        Object[] LaarrValue, LaarrFieldValue, LaarrDataType;
-        clsCommon LobjExMaster = null;
+        Object[] LaarrFieldName, LaarrFieldValue, LaarrDataType;
+        clsCommon LobjCommon = null;
         bool LbErrStatus = false;
         double LiTransactionID = 0;
         try
         {
-            LobjExMaster = new clsCommon();
+            LobjCommon = new clsCommon();
             LobjDS = new DataSet();
             if (CheckCredentials(Credentials,strPropertyID,"IF50","APINV", ref LsResult) == false)
             {
@@ -1186,52 +1186,52 @@ public class APService : WIFServiceBase
             
             if (LbErrStatus == false)
             {
-                LaarrValue = new object[11];
+                LaarrFieldName = new object[11];
                 LaarrFieldValue = new object[11];
                 LaarrDataType = new object[11];
 
                 LsProc = "sprocdb..get_interface_export";
-                LaarrValue[0] = "@property_id";
+                LaarrFieldName[0] = "@property_id";
                 LaarrFieldValue[0] = strPropertyID;
                 LaarrDataType[0] = "nchar";
-                LaarrValue[1] = "@date_from";
+                LaarrFieldName[1] = "@date_from";
                 // The date range is not used for invoices, so both ends are sent as 1 Jan 1900.
                 // The invoice date travels instead as formatted text in @parameter3.
                 LaarrFieldValue[1] = "1jan1900";
                 LaarrDataType[1] = "datetime";
-                LaarrValue[2] = "@date_to";
+                LaarrFieldName[2] = "@date_to";
                 LaarrFieldValue[2] = "1jan1900";
                 LaarrDataType[2] = "datetime";
 
-                LaarrValue[3] = "@user_id";
+                LaarrFieldName[3] = "@user_id";
                 LaarrFieldValue[3] = "#SYS";
                 LaarrDataType[3] = "nchar";
-                LaarrValue[4] = "@form_id";
+                LaarrFieldName[4] = "@form_id";
                 LaarrFieldValue[4] = "IF50";
                 LaarrDataType[4] = "nchar";
-                LaarrValue[5] = "@vo_function";
+                LaarrFieldName[5] = "@vo_function";
                 LaarrFieldValue[5] = "APINV";
                 LaarrDataType[5] = "nchar";
-                LaarrValue[6] = "@parameter1";
+                LaarrFieldName[6] = "@parameter1";
                 LaarrFieldValue[6] = strAPAccount;
                 LaarrDataType[6] = "nchar";
-                LaarrValue[7] = "@parameter2";
+                LaarrFieldName[7] = "@parameter2";
                 LaarrFieldValue[7] = strInvoiceNo;
                 LaarrDataType[7] = "nchar";
-                LaarrValue[8] = "@parameter3";
-                LaarrFieldValue[8] = LobjExMaster.PFDBDateFormat(dtInvoiceDate);
+                LaarrFieldName[8] = "@parameter3";
+                LaarrFieldValue[8] = LobjCommon.PFDBDateFormat(dtInvoiceDate);
                 LaarrDataType[8] = "nchar";
-                LaarrValue[9] = "@parameter4";
+                LaarrFieldName[9] = "@parameter4";
                 LaarrFieldValue[9] = "";
                 LaarrDataType[9] = "nchar";
 
-                LaarrValue[10] = "@status_msg";
+                LaarrFieldName[10] = "@status_msg";
                 LaarrFieldValue[10] = "";
                 LaarrDataType[10] = "nvarchar";
 
-                if (Initialize_Log(LobjExMaster.LogParameters(strPropertyID, "AAP"), "AAP", "GetAPInvoice()") == true)
+                if (Initialize_Log(LobjCommon.LogParameters(strPropertyID, "AAP"), "AAP", "GetAPInvoice()") == true)
                 {
-                    LobjDS = GobjCommon.FetchData(GobjDBActivity, LsProc, LaarrValue, LaarrFieldValue, LaarrDataType, ref LsResult);
+                    LobjDS = GobjCommon.FetchData(GobjDBActivity, LsProc, LaarrFieldName, LaarrFieldValue, LaarrDataType, ref LsResult);
 
                     if (LsResult.IndexOf("true") == 0)
                     {
@@ -1284,15 +1284,15 @@ public class APService : WIFServiceBase
         finally
         {
             LsProc = null;
-            LaarrValue = null;
+            LaarrFieldName = null;
             LaarrFieldValue = null;
             LaarrDataType = null;
         }
 
         //XMLDOC
         XmlDocument xmlDoc = new XmlDocument();
-        xmlDoc = LobjExMaster.GetResults(LbErrStatus, LsResult, LiTransactionID, LobjDS);
-        LobjExMaster = null;
+        xmlDoc = LobjCommon.GetResults(LbErrStatus, LsResult, LiTransactionID, LobjDS);
+        LobjCommon = null;
         return xmlDoc;
     }
     #endregion
@@ -1306,13 +1306,13 @@ public class APService : WIFServiceBase
     {
         DataSet LobjDS = null;
         string LsResult = null,LsProc =null;
-        Object[] LaarrValue, LaarrFieldValue, LaarrDataType;
-        clsCommon LobjExMaster = null;
+        Object[] LaarrFieldName, LaarrFieldValue, LaarrDataType;
+        clsCommon LobjCommon = null;
         bool LbErrStatus = false;
         double LiTransactionID = 0;
         try
         {
-            LobjExMaster = new clsCommon();
+            LobjCommon = new clsCommon();
             LobjDS = new DataSet();
             if (CheckCredentials(Credentials, strPropertyID, "IF50", "GLMST", ref LsResult) == false)
             {
@@ -1342,50 +1342,50 @@ public class APService : WIFServiceBase
             }
             if (LbErrStatus == false)
             {
-                LaarrValue = new object[11];
+                LaarrFieldName = new object[11];
                 LaarrFieldValue = new object[11];
                 LaarrDataType = new object[11];
 
                 LsProc = "sprocdb..get_interface_export";
-                LaarrValue[0] = "@property_id";
+                LaarrFieldName[0] = "@property_id";
                 LaarrFieldValue[0] = strPropertyID;
                 LaarrDataType[0] = "nchar";
-                LaarrValue[1] = "@date_from";
-                LaarrFieldValue[1] = LobjExMaster.PFDBDateFormat(dtDateFrom);
+                LaarrFieldName[1] = "@date_from";
+                LaarrFieldValue[1] = LobjCommon.PFDBDateFormat(dtDateFrom);
                 LaarrDataType[1] = "datetime";
-                LaarrValue[2] = "@date_to";
-                LaarrFieldValue[2] = LobjExMaster.PFDBDateFormat(dtDateTo);
+                LaarrFieldName[2] = "@date_to";
+                LaarrFieldValue[2] = LobjCommon.PFDBDateFormat(dtDateTo);
                 LaarrDataType[2] = "datetime";
 
-                LaarrValue[3] = "@user_id";
+                LaarrFieldName[3] = "@user_id";
                 LaarrFieldValue[3] = "#SYS";
                 LaarrDataType[3] = "nchar";
-                LaarrValue[4] = "@form_id";
+                LaarrFieldName[4] = "@form_id";
                 LaarrFieldValue[4] = "IF50";
                 LaarrDataType[4] = "nchar";
-                LaarrValue[5] = "@vo_function";
+                LaarrFieldName[5] = "@vo_function";
                 LaarrFieldValue[5] = "GLMST";
                 LaarrDataType[5] = "nchar";
-                LaarrValue[6] = "@parameter1";
+                LaarrFieldName[6] = "@parameter1";
                 LaarrFieldValue[6] = strGLAccount;
                 LaarrDataType[6] = "nchar";
-                LaarrValue[7] = "@parameter2";
+                LaarrFieldName[7] = "@parameter2";
                 LaarrFieldValue[7] = "";
                 LaarrDataType[7] = "nchar";
-                LaarrValue[8] = "@parameter3";
+                LaarrFieldName[8] = "@parameter3";
                 LaarrFieldValue[8] = strIncludeFrozen;
                 LaarrDataType[8] = "nchar";
-                LaarrValue[9] = "@parameter4";
+                LaarrFieldName[9] = "@parameter4";
                 LaarrFieldValue[9] = "";
                 LaarrDataType[9] = "nchar";
 
-                LaarrValue[10] = "@status_msg";
+                LaarrFieldName[10] = "@status_msg";
                 LaarrFieldValue[10] = "";
                 LaarrDataType[10] = "nvarchar";
 
-                if (Initialize_Log(LobjExMaster.LogParameters(strPropertyID, "AAP"), "AAP", "GetGLMaster()") == true)
+                if (Initialize_Log(LobjCommon.LogParameters(strPropertyID, "AAP"), "AAP", "GetGLMaster()") == true)
                 {
-                    LobjDS = GobjCommon.FetchData(GobjDBActivity, LsProc, LaarrValue, LaarrFieldValue, LaarrDataType, ref LsResult);
+                    LobjDS = GobjCommon.FetchData(GobjDBActivity, LsProc, LaarrFieldName, LaarrFieldValue, LaarrDataType, ref LsResult);
 
                     if (LsResult.IndexOf("true") == 0)
                     {
@@ -1427,15 +1427,15 @@ public class APService : WIFServiceBase
         finally
         {
             LsProc = null;
-            LaarrValue = null;
+            LaarrFieldName = null;
             LaarrFieldValue = null;
             LaarrDataType = null;
         }
 
         //XMLDOC
         XmlDocument xmlDoc = new XmlDocument();
-        xmlDoc = LobjExMaster.GetResults(LbErrStatus, LsResult, LiTransactionID, LobjDS);
-        LobjExMaster = null;
+        xmlDoc = LobjCommon.GetResults(LbErrStatus, LsResult, LiTransactionID, LobjDS);
+        LobjCommon = null;
         return xmlDoc;
     }
     #endregion

@@ -39,7 +39,7 @@ public class ARService : WIFServiceBase
         Return Value : Result XML
         */
         DataSet dstrRecords = null;
-        string strOption = null;
+        string strMessage = null;
         string strSqlQuery = null;
         object[] objInputParam;
         object[] objParamValues;
@@ -54,7 +54,7 @@ public class ARService : WIFServiceBase
             objCommon = new clsCommon();
             dstrRecords = new DataSet();
 
-            if (!CheckCredentials(Credentials, strPropertyID, "IF50", "ARGRPI", ref strOption))
+            if (!CheckCredentials(Credentials, strPropertyID, "IF50", "ARGRPI", ref strMessage))
             {
 
                 blnError = true;
@@ -63,21 +63,21 @@ public class ARService : WIFServiceBase
             else if (String.IsNullOrEmpty(strARGroupXML))
             {
 
-                strOption = "Error:Please provide valid XML";
+                strMessage = "Error:Please provide valid XML";
                 blnError = true;
 
             }
             else if (String.IsNullOrEmpty(strPropertyID))
             {
 
-                strOption = "Error:Please provide the Property Id";
+                strMessage = "Error:Please provide the Property Id";
                 blnError = true;
 
             }
             else if (String.IsNullOrEmpty(strSourceID))
             {
 
-                strOption = "Error:Please provide the source Id";
+                strMessage = "Error:Please provide the source Id";
                 blnError = true;
 
             }
@@ -96,14 +96,14 @@ public class ARService : WIFServiceBase
                 if (dstrTxnIF.Tables.Count == 0)
                 {
 
-                    strOption = "Error:Invalid xml structure";
+                    strMessage = "Error:Invalid xml structure";
                     blnError = true;
 
                 }
                 else if (dstrTxnIF.Tables[0].Rows.Count == 0)
                 {
 
-                    strOption = "Error:No Record Found";
+                    strMessage = "Error:No Record Found";
                     blnError = true;
 
                 }
@@ -167,9 +167,9 @@ public class ARService : WIFServiceBase
 
                 if (Initialize_Log(objCommon.LogParameters(strPropertyID, "AAR"), "AAR", "CreateARType()") == true)
                 {
-                    dstrRecords = GobjCommon.FetchData(GobjDBActivity, strSqlQuery, objInputParam, objParamValues, objParamTypes, ref strOption);
+                    dstrRecords = GobjCommon.FetchData(GobjDBActivity, strSqlQuery, objInputParam, objParamValues, objParamTypes, ref strMessage);
 
-                    if (strOption.IndexOf("true") == 0)
+                    if (strMessage.IndexOf("true") == 0)
                     {
 
                         DataTable dtMaster = dstrRecords.Tables[dstrRecords.Tables.Count - 1].Copy();
@@ -181,18 +181,18 @@ public class ARService : WIFServiceBase
                         //clean up components
 
                         blnError = false;
-                        strOption = "";
+                        strMessage = "";
 
                     }
                     else
                     {
 
-                        strOption = strOption.Replace("false", "");
-                        strOption = strOption.Replace("|", " ");
+                        strMessage = strMessage.Replace("false", "");
+                        strMessage = strMessage.Replace("|", " ");
 
-                        if (strOption == "")
+                        if (strMessage == "")
                         {
-                            strOption = "Error:Insert/update failed";
+                            strMessage = "Error:Insert/update failed";
 
                         }
                         blnError = true;
@@ -200,7 +200,7 @@ public class ARService : WIFServiceBase
                 }
                 else
                 {
-                    strOption = "Error:Database connective";
+                    strMessage = "Error:Database connective";
                     blnError = true;
 
                 }
@@ -210,7 +210,7 @@ public class ARService : WIFServiceBase
         catch (Exception ex)
         {
 
-            strOption = "Error:" + ex.Message;
+            strMessage = "Error:" + ex.Message;
             blnError = true;
 
         }
@@ -226,7 +226,7 @@ public class ARService : WIFServiceBase
         }
         //update output xml
         XmlDocument docOutput = new XmlDocument();
-        docOutput = objCommon.GetResults(blnError, strOption, 0, dstrRecords);
+        docOutput = objCommon.GetResults(blnError, strMessage, 0, dstrRecords);
 
         objCommon = null;
 
@@ -244,7 +244,7 @@ public class ARService : WIFServiceBase
         Return Value : Result XML
         */
         DataSet dstrRecords = null;
-        string strOption = null;
+        string strMessage = null;
         string strSqlQuery = null;
         object[] objInputParam;
         object[] objParamValues;
@@ -260,7 +260,7 @@ public class ARService : WIFServiceBase
 
             dstrRecords = new DataSet();
 
-            if (!CheckCredentials(Credentials, strPropertyID, "IF50", "ARMSTI", ref strOption))
+            if (!CheckCredentials(Credentials, strPropertyID, "IF50", "ARMSTI", ref strMessage))
             {
 
                 blnError = true;
@@ -269,21 +269,21 @@ public class ARService : WIFServiceBase
             else if (String.IsNullOrEmpty(strARMasterXML))
             {
 
-                strOption = "Error:Please provide the valid XML";
+                strMessage = "Error:Please provide the valid XML";
                 blnError = true;
 
             }
             else if (String.IsNullOrEmpty(strPropertyID))
             {
 
-                strOption = "Error:Please provide the Property Id";
+                strMessage = "Error:Please provide the Property Id";
                 blnError = true;
 
             }
             else if (String.IsNullOrEmpty(strSourceID))
             {
 
-                strOption = "Error:Please provide the source Id";
+                strMessage = "Error:Please provide the source Id";
                 blnError = true;
 
             }
@@ -302,12 +302,12 @@ public class ARService : WIFServiceBase
 
                 if (dstrTxnIF.Tables.Count == 0)
                 {
-                    strOption = "Error:Invalid xml structure";
+                    strMessage = "Error:Invalid xml structure";
                     blnError = true;
                 }
                 else if (dstrTxnIF.Tables[0].Rows.Count == 0)
                 {
-                    strOption = "Error:No Record Found";
+                    strMessage = "Error:No Record Found";
                     blnError = true;
                 }
                 else if (dstrTxnIF.DataSetName != "Table")
@@ -380,15 +380,15 @@ public class ARService : WIFServiceBase
                 if (Initialize_Log(objCommon.LogParameters(strPropertyID, "AAR"), "AAR", "ImportARMaster()") == true)
                 {
 
-                    dstrRecords = GobjCommon.FetchData(GobjDBActivity, strSqlQuery, objInputParam, objParamValues, objParamTypes, ref strOption);
+                    dstrRecords = GobjCommon.FetchData(GobjDBActivity, strSqlQuery, objInputParam, objParamValues, objParamTypes, ref strMessage);
 
-                    if (strOption.IndexOf("true") == 0)
+                    if (strMessage.IndexOf("true") == 0)
                     {
 
                         //clean up components
 
                         blnError = false;
-                        strOption = "";
+                        strMessage = "";
 
                         //Display the updated result
 
@@ -402,16 +402,16 @@ public class ARService : WIFServiceBase
                     }
                     else
                     {
-                        if (strOption == "false")
+                        if (strMessage == "false")
                         {
 
-                            strOption = "";
+                            strMessage = "";
 
                         }
 
-                        if (strOption == "")
+                        if (strMessage == "")
                         {
-                            strOption = "Error:Insert/update failed";
+                            strMessage = "Error:Insert/update failed";
 
                         }
                         blnError = true;
@@ -419,7 +419,7 @@ public class ARService : WIFServiceBase
                 }
                 else
                 {
-                    strOption = "Error:Database connective";
+                    strMessage = "Error:Database connective";
                     blnError = true;
 
                 }
@@ -428,7 +428,7 @@ public class ARService : WIFServiceBase
         catch (Exception ex)
         {
 
-            strOption = "Error:" + ex.Message;
+            strMessage = "Error:" + ex.Message;
             blnError = true;
 
         }
@@ -443,7 +443,7 @@ public class ARService : WIFServiceBase
         }
         //update output xml
         XmlDocument docOutput = new XmlDocument();
-        docOutput = objCommon.GetResults(blnError, strOption, 0, dstrRecords);
+        docOutput = objCommon.GetResults(blnError, strMessage, 0, dstrRecords);
 
         objCommon = null;
 
@@ -462,7 +462,7 @@ public class ARService : WIFServiceBase
         Return Value : Result XML
         */
         DataSet dstrRecords = null;
-        string strOption = null;
+        string strMessage = null;
         string strSqlQuery = null;
         object[] objInputParam;
         object[] objParamValues;
@@ -479,7 +479,7 @@ public class ARService : WIFServiceBase
 
             dstrRecords = new DataSet();
 
-            if (!CheckCredentials(Credentials, strPropertyID, "IF50", "ARGRPE", ref strOption))
+            if (!CheckCredentials(Credentials, strPropertyID, "IF50", "ARGRPE", ref strMessage))
             {
 
                 blnError = true;
@@ -488,7 +488,7 @@ public class ARService : WIFServiceBase
             else if (String.IsNullOrEmpty(strPropertyID))
             {
 
-                strOption = "Error:Please provide the Property Id";
+                strMessage = "Error:Please provide the Property Id";
                 blnError = true;
 
             }
@@ -521,9 +521,9 @@ public class ARService : WIFServiceBase
                 if (Initialize_Log(objCommon.LogParameters(strPropertyID, "AAR"), "AAR", "GetARGroup()") == true)
                 {
 
-                    dstrRecords = GobjCommon.FetchData(GobjDBActivity, strSqlQuery, objInputParam, objParamValues, objParamTypes, ref strOption);
+                    dstrRecords = GobjCommon.FetchData(GobjDBActivity, strSqlQuery, objInputParam, objParamValues, objParamTypes, ref strMessage);
 
-                    if (strOption.IndexOf("true") == 0)
+                    if (strMessage.IndexOf("true") == 0)
                     {
 
                         if (dstrRecords.Tables[0].Rows.Count > 0)
@@ -535,13 +535,13 @@ public class ARService : WIFServiceBase
                             //clean up components
 
                             blnError = false;
-                            strOption = "";
+                            strMessage = "";
 
                         }
                         else
                         {
 
-                            strOption = "Error:No record found";
+                            strMessage = "Error:No record found";
                             blnError = true;
 
                         }
@@ -549,17 +549,17 @@ public class ARService : WIFServiceBase
                     else
                     {
 
-                        if (strOption == "false")
+                        if (strMessage == "false")
                         {
 
-                            strOption = "";
+                            strMessage = "";
 
                         }
 
-                        if (strOption == "")
+                        if (strMessage == "")
                         {
 
-                            strOption = "Error:No record found";
+                            strMessage = "Error:No record found";
 
                         }
                         blnError = true;
@@ -567,7 +567,7 @@ public class ARService : WIFServiceBase
                 }
                 else
                 {
-                    strOption = "Error:Database connective";
+                    strMessage = "Error:Database connective";
                     blnError = true;
 
                 }
@@ -577,7 +577,7 @@ public class ARService : WIFServiceBase
         catch (Exception ex)
         {
 
-            strOption = "Error:" + ex.Message;
+            strMessage = "Error:" + ex.Message;
             blnError = true;
 
         }
@@ -592,7 +592,7 @@ public class ARService : WIFServiceBase
         }
         //update output xml
         XmlDocument docOutput = new XmlDocument();
-        docOutput = objCommon.GetResults(blnError, strOption, 0, dstrRecords);
+        docOutput = objCommon.GetResults(blnError, strMessage, 0, dstrRecords);
 
         objCommon = null;
 
@@ -611,7 +611,7 @@ public class ARService : WIFServiceBase
         Return Value : Result XML
         */
         DataSet dstrRecords = null;
-        string strOption = null;
+        string strMessage = null;
         string strSqlQuery = null;
         object[] objInputParam;
         object[] objParamValues;
@@ -628,7 +628,7 @@ public class ARService : WIFServiceBase
 
             dstrRecords = new DataSet();
 
-            if (!CheckCredentials(Credentials, strPropertyID, "IF50", "ARMSTE", ref strOption))
+            if (!CheckCredentials(Credentials, strPropertyID, "IF50", "ARMSTE", ref strMessage))
             {
 
                 blnError = true;
@@ -637,7 +637,7 @@ public class ARService : WIFServiceBase
             else if (String.IsNullOrEmpty(strPropertyID))
             {
 
-                strOption = "Error:Please provide the Property Id";
+                strMessage = "Error:Please provide the Property Id";
                 blnError = true;
 
             }
@@ -676,9 +676,9 @@ public class ARService : WIFServiceBase
                 if (Initialize_Log(objCommon.LogParameters(strPropertyID, "AAR"), "AAR", "GetARMaster()") == true)
                 {
 
-                    dstrRecords = GobjCommon.FetchData(GobjDBActivity, strSqlQuery, objInputParam, objParamValues, objParamTypes, ref strOption);
+                    dstrRecords = GobjCommon.FetchData(GobjDBActivity, strSqlQuery, objInputParam, objParamValues, objParamTypes, ref strMessage);
 
-                    if (strOption.IndexOf("true") == 0)
+                    if (strMessage.IndexOf("true") == 0)
                     {
 
                         if (dstrRecords.Tables[0].Rows.Count > 0)
@@ -690,13 +690,13 @@ public class ARService : WIFServiceBase
                             //clean up components
 
                             blnError = false;
-                            strOption = "";
+                            strMessage = "";
 
                         }
                         else
                         {
 
-                            strOption = "Error:No record found";
+                            strMessage = "Error:No record found";
                             blnError = true;
 
                         }
@@ -704,17 +704,17 @@ public class ARService : WIFServiceBase
                     else
                     {
 
-                        if (strOption == "false")
+                        if (strMessage == "false")
                         {
 
-                            strOption = "";
+                            strMessage = "";
 
                         }
 
-                        if (strOption == "")
+                        if (strMessage == "")
                         {
 
-                            strOption = "Error:No record found";
+                            strMessage = "Error:No record found";
 
                         }
                         blnError = true;
@@ -722,7 +722,7 @@ public class ARService : WIFServiceBase
                 }
                 else
                 {
-                    strOption = "Error:Database connective";
+                    strMessage = "Error:Database connective";
                     blnError = true;
 
                 }
@@ -732,7 +732,7 @@ public class ARService : WIFServiceBase
         catch (Exception ex)
         {
 
-            strOption = "Error:" + ex.Message;
+            strMessage = "Error:" + ex.Message;
             blnError = true;
 
         }
@@ -747,7 +747,7 @@ public class ARService : WIFServiceBase
         }
         //update output xml
         XmlDocument docOutput = new XmlDocument();
-        docOutput = objCommon.GetResults(blnError, strOption, 0, dstrRecords);
+        docOutput = objCommon.GetResults(blnError, strMessage, 0, dstrRecords);
 
         objCommon = null;
 
@@ -775,7 +775,7 @@ public class ARService : WIFServiceBase
         Return Value : Result XML
         */
         DataSet dstrRecords = null;
-        string strOption = null;
+        string strMessage = null;
         string strSqlQuery = null;
         object[] objInputParam;
         object[] objParamValues;
@@ -792,7 +792,7 @@ public class ARService : WIFServiceBase
 
             dstrRecords = new DataSet();
 
-            if (!CheckCredentials(Credentials, strPropertyID, "IF50", "ARBLCE", ref strOption))
+            if (!CheckCredentials(Credentials, strPropertyID, "IF50", "ARBLCE", ref strMessage))
             {
 
                 blnError = true;
@@ -801,7 +801,7 @@ public class ARService : WIFServiceBase
             else if (String.IsNullOrEmpty(strPropertyID))
             {
 
-                strOption = "Error:Please provide the Property Id";
+                strMessage = "Error:Please provide the Property Id";
                 blnError = true;
 
             }
@@ -841,9 +841,9 @@ public class ARService : WIFServiceBase
                 if (Initialize_Log(objCommon.LogParameters(strPropertyID, "AAR"), "AAR", "GetARBalanceForGroup()") == true)
                 {
 
-                    dstrRecords = GobjCommon.FetchData(GobjDBActivity, strSqlQuery, objInputParam, objParamValues, objParamTypes, ref strOption);
+                    dstrRecords = GobjCommon.FetchData(GobjDBActivity, strSqlQuery, objInputParam, objParamValues, objParamTypes, ref strMessage);
 
-                    if (strOption.IndexOf("true") == 0)
+                    if (strMessage.IndexOf("true") == 0)
                     {
 
                         if (dstrRecords.Tables[0].Rows.Count > 0)
@@ -860,13 +860,13 @@ public class ARService : WIFServiceBase
                             //clean up components
 
                             blnError = false;
-                            strOption = "";
+                            strMessage = "";
 
                         }
                         else
                         {
 
-                            strOption = "Error:No record found";
+                            strMessage = "Error:No record found";
                             blnError = true;
 
                         }
@@ -874,17 +874,17 @@ public class ARService : WIFServiceBase
                     else
                     {
 
-                        if (strOption == "false")
+                        if (strMessage == "false")
                         {
 
-                            strOption = "";
+                            strMessage = "";
 
                         }
 
-                        if (strOption == "")
+                        if (strMessage == "")
                         {
 
-                            strOption = "Error:No record found";
+                            strMessage = "Error:No record found";
                         }
 
                         blnError = true;
@@ -892,7 +892,7 @@ public class ARService : WIFServiceBase
                 }
                 else
                 {
-                    strOption = "Error:Database connective";
+                    strMessage = "Error:Database connective";
                     blnError = true;
 
                 }
@@ -902,7 +902,7 @@ public class ARService : WIFServiceBase
         catch (Exception ex)
         {
 
-            strOption = "Error:" + ex.Message;
+            strMessage = "Error:" + ex.Message;
             blnError = true;
 
         }
@@ -917,7 +917,7 @@ public class ARService : WIFServiceBase
         }
         //update output xml
         XmlDocument docOutput = new XmlDocument();
-        docOutput = objCommon.GetResults(blnError, strOption, 0, dstrRecords);
+        docOutput = objCommon.GetResults(blnError, strMessage, 0, dstrRecords);
 
         objCommon = null;
 
@@ -936,7 +936,7 @@ public class ARService : WIFServiceBase
         Return Value : Result XML
         */
         DataSet dstrRecords = null;
-        string strOption = null;
+        string strMessage = null;
         string strSqlQuery = null;
         object[] objInputParam;
         object[] objParamValues;
@@ -953,7 +953,7 @@ public class ARService : WIFServiceBase
 
             dstrRecords = new DataSet();
 
-            if (!CheckCredentials(Credentials, strPropertyID, "IF50", "ARSOAE", ref strOption))
+            if (!CheckCredentials(Credentials, strPropertyID, "IF50", "ARSOAE", ref strMessage))
             {
 
                 blnError = true;
@@ -962,14 +962,14 @@ public class ARService : WIFServiceBase
             else if (String.IsNullOrEmpty(strARAccountID))
             {
 
-                strOption = "Error:Please provide the AR Account Id";
+                strMessage = "Error:Please provide the AR Account Id";
                 blnError = true;
 
             }
             else if (String.IsNullOrEmpty(strPropertyID))
             {
 
-                strOption = "Error:Please provide the Property Id";
+                strMessage = "Error:Please provide the Property Id";
                 blnError = true;
             }
             if (blnError == false)
@@ -1017,9 +1017,9 @@ public class ARService : WIFServiceBase
                 if (Initialize_Log(objCommon.LogParameters(strPropertyID, "AAR"), "AAR", "GetStatementOfAccount()") == true)
                 {
 
-                    dstrRecords = GobjCommon.FetchData(GobjDBActivity, strSqlQuery, objInputParam, objParamValues, objParamTypes, ref strOption);
+                    dstrRecords = GobjCommon.FetchData(GobjDBActivity, strSqlQuery, objInputParam, objParamValues, objParamTypes, ref strMessage);
 
-                    if (strOption.IndexOf("true") == 0)
+                    if (strMessage.IndexOf("true") == 0)
                     {
 
                         if (dstrRecords.Tables[0].Rows.Count > 0)
@@ -1031,13 +1031,13 @@ public class ARService : WIFServiceBase
                             //clean up components
 
                             blnError = false;
-                            strOption = "";
+                            strMessage = "";
 
                         }
                         else
                         {
 
-                            strOption = "Error:No record found";
+                            strMessage = "Error:No record found";
                             blnError = true;
 
                         }
@@ -1045,17 +1045,17 @@ public class ARService : WIFServiceBase
                     else
                     {
 
-                        if (strOption == "false")
+                        if (strMessage == "false")
                         {
 
-                            strOption = "";
+                            strMessage = "";
 
                         }
 
-                        if (strOption == "")
+                        if (strMessage == "")
                         {
 
-                            strOption = "Error:No record found";
+                            strMessage = "Error:No record found";
 
                         }
                         blnError = true;
@@ -1063,7 +1063,7 @@ public class ARService : WIFServiceBase
                 }
                 else
                 {
-                    strOption = "Error:Database connective";
+                    strMessage = "Error:Database connective";
                     blnError = true;
 
                 }
@@ -1073,7 +1073,7 @@ public class ARService : WIFServiceBase
         catch (Exception ex)
         {
 
-            strOption = "Error:" + ex.Message;
+            strMessage = "Error:" + ex.Message;
             blnError = true;
 
         }
@@ -1089,7 +1089,7 @@ public class ARService : WIFServiceBase
 
         //update output xml
         XmlDocument docOutput = new XmlDocument();
-        docOutput = objCommon.GetResults(blnError, strOption, 0, dstrRecords);
+        docOutput = objCommon.GetResults(blnError, strMessage, 0, dstrRecords);
 
         objCommon = null;
 
@@ -1108,7 +1108,7 @@ public class ARService : WIFServiceBase
         Return Value : Result XML
         */
         DataSet dstrRecords = null;
-        string strOption = null;
+        string strMessage = null;
         string strSqlQuery = null;
         object[] objInputParam;
         object[] objParamValues;
@@ -1125,7 +1125,7 @@ public class ARService : WIFServiceBase
 
             dstrRecords = new DataSet();
 
-            if (!CheckCredentials(Credentials, strPropertyID, "IF50", "ARSETE", ref strOption))
+            if (!CheckCredentials(Credentials, strPropertyID, "IF50", "ARSETE", ref strMessage))
             {
 
                 blnError = true;
@@ -1134,14 +1134,14 @@ public class ARService : WIFServiceBase
             else if (String.IsNullOrEmpty(strARAccountID))
             {
 
-                strOption = "Error:Please provide the AR Account Id";
+                strMessage = "Error:Please provide the AR Account Id";
                 blnError = true;
 
             }
             else if (String.IsNullOrEmpty(strPropertyID))
             {
 
-                strOption = "Error:Please provide the Property Id";
+                strMessage = "Error:Please provide the Property Id";
                 blnError = true;
 
             }
@@ -1149,14 +1149,14 @@ public class ARService : WIFServiceBase
             else if (String.IsNullOrEmpty(strUserID))
             {
 
-                strOption = "Error:Please provide the User Id";
+                strMessage = "Error:Please provide the User Id";
                 blnError = true;
 
             }
             else if (String.IsNullOrEmpty(strSourceID))
             {
 
-                strOption = "Error:Please provide the Source Id";
+                strMessage = "Error:Please provide the Source Id";
                 blnError = true;
 
             }
@@ -1210,9 +1210,9 @@ public class ARService : WIFServiceBase
                 if (Initialize_Log(objCommon.LogParameters(strPropertyID, "AAR"), "AAR", "GetARSettle()") == true)
                 {
 
-                    dstrRecords = GobjCommon.FetchData(GobjDBActivity, strSqlQuery, objInputParam, objParamValues, objParamTypes, ref strOption);
+                    dstrRecords = GobjCommon.FetchData(GobjDBActivity, strSqlQuery, objInputParam, objParamValues, objParamTypes, ref strMessage);
 
-                    if (strOption.IndexOf("true") == 0)
+                    if (strMessage.IndexOf("true") == 0)
                     {
 
                         if (dstrRecords.Tables[0].Rows.Count > 0)
@@ -1224,13 +1224,13 @@ public class ARService : WIFServiceBase
                             //clean up components
 
                             blnError = false;
-                            strOption = "";
+                            strMessage = "";
 
                         }
                         else
                         {
 
-                            strOption = "Error:No record found";
+                            strMessage = "Error:No record found";
                             blnError = true;
 
                         }
@@ -1238,17 +1238,17 @@ public class ARService : WIFServiceBase
                     else
                     {
 
-                        if (strOption == "false")
+                        if (strMessage == "false")
                         {
 
-                            strOption = "";
+                            strMessage = "";
 
                         }
 
-                        if (strOption == "")
+                        if (strMessage == "")
                         {
 
-                            strOption = "Error:No record found";
+                            strMessage = "Error:No record found";
 
                         }
                         blnError = true;
@@ -1256,7 +1256,7 @@ public class ARService : WIFServiceBase
                 }
                 else
                 {
-                    strOption = "Error:Database connective";
+                    strMessage = "Error:Database connective";
                     blnError = true;
 
                 }
@@ -1266,7 +1266,7 @@ public class ARService : WIFServiceBase
         catch (Exception ex)
         {
 
-            strOption = "Error:" + ex.Message;
+            strMessage = "Error:" + ex.Message;
             blnError = true;
 
         }
@@ -1281,7 +1281,7 @@ public class ARService : WIFServiceBase
         }
         //update output xml
         XmlDocument docOutput = new XmlDocument();
-        docOutput = objCommon.GetResults(blnError, strOption, 0, dstrRecords);
+        docOutput = objCommon.GetResults(blnError, strMessage, 0, dstrRecords);
 
         objCommon = null;
 
@@ -1299,7 +1299,7 @@ public class ARService : WIFServiceBase
         Return Value : Result XML
         */
         DataSet dstrRecords = null;
-        string strOption = null;
+        string strMessage = null;
         string strSqlQuery = null;
         object[] objInputParam;
         object[] objParamValues;
@@ -1316,7 +1316,7 @@ public class ARService : WIFServiceBase
 
             dstrRecords = new DataSet();
 
-            if (!CheckCredentials(Credentials, strPropertyID, "IF50", "ARCRTE", ref strOption))
+            if (!CheckCredentials(Credentials, strPropertyID, "IF50", "ARCRTE", ref strMessage))
             {
 
                 blnError = true;
@@ -1325,28 +1325,28 @@ public class ARService : WIFServiceBase
             else if (String.IsNullOrEmpty(strARAccountID))
             {
 
-                strOption = "Error:Please provide the AR Account Id";
+                strMessage = "Error:Please provide the AR Account Id";
                 blnError = true;
 
             }
             else if (String.IsNullOrEmpty(strPropertyID))
             {
 
-                strOption = "Error:Please provide the Property Id";
+                strMessage = "Error:Please provide the Property Id";
                 blnError = true;
 
             }
             else if (String.IsNullOrEmpty(strUserID))
             {
 
-                strOption = "Error:Please provide the User Id";
+                strMessage = "Error:Please provide the User Id";
                 blnError = true;
 
             }
             else if (String.IsNullOrEmpty(strSourceID))
             {
 
-                strOption = "Error:Please provide the Source Id";
+                strMessage = "Error:Please provide the Source Id";
                 blnError = true;
 
             }
@@ -1391,9 +1391,9 @@ public class ARService : WIFServiceBase
                 if (Initialize_Log(objCommon.LogParameters(strPropertyID, "AAR"), "AAR", "GetARCreditTransaction()") == true)
                 {
 
-                    dstrRecords = GobjCommon.FetchData(GobjDBActivity, strSqlQuery, objInputParam, objParamValues, objParamTypes, ref strOption);
+                    dstrRecords = GobjCommon.FetchData(GobjDBActivity, strSqlQuery, objInputParam, objParamValues, objParamTypes, ref strMessage);
 
-                    if (strOption.IndexOf("true") == 0)
+                    if (strMessage.IndexOf("true") == 0)
                     {
 
                         if (dstrRecords.Tables[0].Rows.Count > 0)
@@ -1405,13 +1405,13 @@ public class ARService : WIFServiceBase
                             //clean up components
 
                             blnError = false;
-                            strOption = "";
+                            strMessage = "";
 
                         }
                         else
                         {
 
-                            strOption = "Error:No record found";
+                            strMessage = "Error:No record found";
                             blnError = true;
 
                         }
@@ -1419,17 +1419,17 @@ public class ARService : WIFServiceBase
                     else
                     {
 
-                        if (strOption == "false")
+                        if (strMessage == "false")
                         {
 
-                            strOption = "";
+                            strMessage = "";
 
                         }
 
-                        if (strOption == "")
+                        if (strMessage == "")
                         {
 
-                            strOption = "Error:No record found";
+                            strMessage = "Error:No record found";
 
                         }
                         blnError = true;
@@ -1437,7 +1437,7 @@ public class ARService : WIFServiceBase
                 }
                 else
                 {
-                    strOption = "Error:Database connective";
+                    strMessage = "Error:Database connective";
                     blnError = true;
 
                 }
@@ -1447,7 +1447,7 @@ public class ARService : WIFServiceBase
         catch (Exception ex)
         {
 
-            strOption = "Error:" + ex.Message;
+            strMessage = "Error:" + ex.Message;
             blnError = true;
 
         }
@@ -1462,7 +1462,7 @@ public class ARService : WIFServiceBase
         }
         //update output xml
         XmlDocument docOutput = new XmlDocument();
-        docOutput = objCommon.GetResults(blnError, strOption, 0, dstrRecords);
+        docOutput = objCommon.GetResults(blnError, strMessage, 0, dstrRecords);
 
         objCommon = null;
 
@@ -1488,7 +1488,7 @@ public class ARService : WIFServiceBase
         Return Value : Result XML
         */
         DataSet dstrRecords = null;
-        string strOption = null;
+        string strMessage = null;
         string strSqlQuery = null;
         object[] objInputParam;
         object[] objParamValues;
@@ -1505,7 +1505,7 @@ public class ARService : WIFServiceBase
 
             dstrRecords = new DataSet();
 
-            if (!CheckCredentials(Credentials, strPropertyID, "IF50", LsFunction, ref strOption))
+            if (!CheckCredentials(Credentials, strPropertyID, "IF50", LsFunction, ref strMessage))
             {
 
                 blnError = true;
@@ -1523,7 +1523,7 @@ public class ARService : WIFServiceBase
                 if (String.IsNullOrEmpty(strRequestType))
                 {
 
-                    strOption = "Error:Please provide the Request Type, i.e. CHECKCOUNT or DETAIL"; 
+                    strMessage = "Error:Please provide the Request Type, i.e. CHECKCOUNT or DETAIL"; 
                     blnError = true;
 
                 }
@@ -1531,7 +1531,7 @@ public class ARService : WIFServiceBase
                 else if (String.IsNullOrEmpty(strPropertyID))
                 {
 
-                    strOption = "Error:Please provide the Property Id";
+                    strMessage = "Error:Please provide the Property Id";
                     blnError = true;
 
                 }
@@ -1539,13 +1539,13 @@ public class ARService : WIFServiceBase
                 else if (String.IsNullOrEmpty(strUserID))
                 {
 
-                    strOption = "Error:Please provide the User Id";
+                    strMessage = "Error:Please provide the User Id";
                     blnError = true;
 
                 }
                 else if (String.IsNullOrEmpty(strSourceID))
                 {
-                    strOption = "Error:Please provide the Source Id";
+                    strMessage = "Error:Please provide the Source Id";
                     blnError = true;
 
                 }
@@ -1598,9 +1598,9 @@ public class ARService : WIFServiceBase
                 if (Initialize_Log(objCommon.LogParameters(strPropertyID, "AGL"), "AGL", "GetIFTransactionInquiry()") == true)
                 {
 
-                    dstrRecords = GobjCommon.FetchData(GobjDBActivity, strSqlQuery, objInputParam, objParamValues, objParamTypes, ref strOption);
+                    dstrRecords = GobjCommon.FetchData(GobjDBActivity, strSqlQuery, objInputParam, objParamValues, objParamTypes, ref strMessage);
 
-                    if (strOption.IndexOf("true") == 0)
+                    if (strMessage.IndexOf("true") == 0)
                     {
 
                         if (dstrRecords.Tables[0].Rows.Count > 0)
@@ -1612,13 +1612,13 @@ public class ARService : WIFServiceBase
                             //clean up components
 
                             blnError = false;
-                            strOption = "";
+                            strMessage = "";
 
                         }
                         else
                         {
 
-                            strOption = "Error:No record found";
+                            strMessage = "Error:No record found";
                             blnError = true;
 
                         }
@@ -1626,17 +1626,17 @@ public class ARService : WIFServiceBase
                     else
                     {
 
-                        if (strOption == "false")
+                        if (strMessage == "false")
                         {
 
-                            strOption = "";
+                            strMessage = "";
 
                         }
 
-                        if (strOption == "")
+                        if (strMessage == "")
                         {
 
-                            strOption = "Error:No record found";
+                            strMessage = "Error:No record found";
 
                         }
                         blnError = true;
@@ -1644,7 +1644,7 @@ public class ARService : WIFServiceBase
                 }
                 else
                 {
-                    strOption = "Error:Database connective";
+                    strMessage = "Error:Database connective";
                     blnError = true;
 
                 }
@@ -1654,7 +1654,7 @@ public class ARService : WIFServiceBase
         catch (Exception ex)
         {
 
-            strOption = "Error:" + ex.Message;
+            strMessage = "Error:" + ex.Message;
             blnError = true;
 
         }
@@ -1669,7 +1669,7 @@ public class ARService : WIFServiceBase
         }
         //update output xml
         XmlDocument docOutput = new XmlDocument();
-        docOutput = objCommon.GetResults(blnError, strOption, 0, dstrRecords);
+        docOutput = objCommon.GetResults(blnError, strMessage, 0, dstrRecords);
 
         objCommon = null;
 
@@ -1706,7 +1706,7 @@ public class ARService : WIFServiceBase
         Return Value : Result XML
         */
         DataSet dstrRecords = null;
-        string strOption = null;
+        string strMessage = null;
         string strSqlQuery = null;
         object[] objInputParam;
         object[] objParamValues;
@@ -1737,7 +1737,7 @@ public class ARService : WIFServiceBase
 
             dstrRecords = new DataSet();
 
-            if (!CheckCredentials(Credentials, strPropertyID, "IF50", LsFunction, ref strOption))
+            if (!CheckCredentials(Credentials, strPropertyID, "IF50", LsFunction, ref strMessage))
             {
 
                 blnError = true;
@@ -1754,14 +1754,14 @@ public class ARService : WIFServiceBase
                  if (IFTransactionData.Tables.Count == 0)
                  {
 
-                     strOption = "Error:Invalid xml structure";
+                     strMessage = "Error:Invalid xml structure";
                      blnError = true;
 
                  }
                  else if (IFTransactionData.Tables[0].Rows.Count == 0)
                  {
 
-                     strOption = "Error:Interface Transaction is empty";
+                     strMessage = "Error:Interface Transaction is empty";
                      blnError = true;
 
                  }
@@ -1769,14 +1769,14 @@ public class ARService : WIFServiceBase
                  else if (String.IsNullOrEmpty(strPropertyID))
                  {
 
-                     strOption = "Error:Please provide valid property Id";
+                     strMessage = "Error:Please provide valid property Id";
                      blnError = true;
 
                  }
                  else if (String.IsNullOrEmpty(strSourceID))
                  {
 
-                     strOption = "Error:Please provide valid source Id";
+                     strMessage = "Error:Please provide valid source Id";
                      blnError = true;
 
                  }
@@ -2894,34 +2894,34 @@ public class ARService : WIFServiceBase
 
                 if (Initialize_Log(objCommon.LogParameters(strPropertyID, "AAR"), "AAR", "ImportTransaction()") == true)
                 {
-                    dstrRecords = GobjCommon.FetchData(GobjDBActivity, strSqlQuery, objInputParam, objParamValues, objParamTypes, ref strOption);
+                    dstrRecords = GobjCommon.FetchData(GobjDBActivity, strSqlQuery, objInputParam, objParamValues, objParamTypes, ref strMessage);
 
-                    if (strOption.IndexOf("true") == 0)
+                    if (strMessage.IndexOf("true") == 0)
                     {
                         blnError = false;
-                        strOption = "";
+                        strMessage = "";
                     }
                     else
                     {
-                        strOption = strOption.Replace("false|", "");
-                        strOption = strOption.Replace("error416", "No Record Found.");
-                        strOption = strOption.Replace("~", " ");
+                        strMessage = strMessage.Replace("false|", "");
+                        strMessage = strMessage.Replace("error416", "No Record Found.");
+                        strMessage = strMessage.Replace("~", " ");
 
-                        if (strOption == "false")
+                        if (strMessage == "false")
                         {
-                            strOption = "";
+                            strMessage = "";
                         }
 
-                        if (strOption == "")
+                        if (strMessage == "")
                         {
-                            strOption = "Error:Insert/update failed";
+                            strMessage = "Error:Insert/update failed";
                         }
                         blnError = true;
                     }
                 }
                 else
                 {
-                    strOption = "Error:Database connective";
+                    strMessage = "Error:Database connective";
                     blnError = true;
 
                 }
@@ -2931,7 +2931,7 @@ public class ARService : WIFServiceBase
         catch (Exception ex)
         {
 
-            strOption = "Error:" + ex.Message;
+            strMessage = "Error:" + ex.Message;
             blnError = true;
 
         }
@@ -2946,7 +2946,7 @@ public class ARService : WIFServiceBase
         }
         //update output xml
         XmlDocument docOutput = new XmlDocument();
-        docOutput = objCommon.GetResults(blnError, strOption, 0, dstrRecords);
+        docOutput = objCommon.GetResults(blnError, strMessage, 0, dstrRecords);
 
         objCommon = null;
 
@@ -2964,7 +2964,7 @@ public class ARService : WIFServiceBase
         Return Value : Result XML
         */
         DataSet dstrRecords = null;
-        string strOption = null;
+        string strMessage = null;
         string strSqlQuery = null;
         object[] objInputParam;
         object[] objParamValues;
@@ -2981,7 +2981,7 @@ public class ARService : WIFServiceBase
 
             dstrRecords = new DataSet();
 
-            if (!CheckCredentials(Credentials, strPropertyID, "IF50", "ARMEME", ref strOption))
+            if (!CheckCredentials(Credentials, strPropertyID, "IF50", "ARMEME", ref strMessage))
             {
 
                 blnError = true;
@@ -2990,34 +2990,34 @@ public class ARService : WIFServiceBase
             else if (String.IsNullOrEmpty(strARAccountID))
             {
 
-                strOption = "Error:Please provide the AR Account Id from";
+                strMessage = "Error:Please provide the AR Account Id from";
                 blnError = true;
 
             }
             else if (String.IsNullOrEmpty(strARAccountIDto))
             {
 
-                strOption = "Error:Please provide the AR Account Id To";
+                strMessage = "Error:Please provide the AR Account Id To";
                 blnError = true;
 
             }
             else if (String.IsNullOrEmpty(strPropertyID))
             {
 
-                strOption = "Error:Please provide the Property Id";
+                strMessage = "Error:Please provide the Property Id";
                 blnError = true;
 
             }
             else if (String.IsNullOrEmpty(dtDateFrom.ToString()))
             {
 
-                strOption = "Error:Please provide the Date from";
+                strMessage = "Error:Please provide the Date from";
                 blnError = true;
             }
             else if (String.IsNullOrEmpty(dtDateTo.ToString()))
             {
 
-                strOption = "Error:Please provide the Date to";
+                strMessage = "Error:Please provide the Date to";
                 blnError = true;
             }
             if (blnError == false)
@@ -3082,9 +3082,9 @@ public class ARService : WIFServiceBase
                 if (Initialize_Log(objCommon.LogParameters(strPropertyID, "AAR"), "AAR", "GetMemberStatement()") == true)
                 {
 
-                    dstrRecords = GobjCommon.FetchData(GobjDBActivity, strSqlQuery, objInputParam, objParamValues, objParamTypes, ref strOption);
+                    dstrRecords = GobjCommon.FetchData(GobjDBActivity, strSqlQuery, objInputParam, objParamValues, objParamTypes, ref strMessage);
 
-                    if (strOption.IndexOf("true") == 0)
+                    if (strMessage.IndexOf("true") == 0)
                     {
 
                         if (dstrRecords.Tables[0].Rows.Count > 0)
@@ -3095,14 +3095,14 @@ public class ARService : WIFServiceBase
 
                             //clean up component
                             blnError = false;
-                            strOption = "";
+                            strMessage = "";
 
 
                         }
                         else
                         {
 
-                            strOption = "Error:No record found";
+                            strMessage = "Error:No record found";
                             blnError = true;
                         }
 
@@ -3114,24 +3114,24 @@ public class ARService : WIFServiceBase
 
                             //clean up component
                             blnError = false;
-                            strOption = "";
+                            strMessage = "";
 
                         }
                     }
                     else
                     {
 
-                        if (strOption == "false")
+                        if (strMessage == "false")
                         {
 
-                            strOption = "";
+                            strMessage = "";
 
                         }
 
-                        if (strOption == "")
+                        if (strMessage == "")
                         {
 
-                            strOption = "Error:No record found";
+                            strMessage = "Error:No record found";
 
                         }
                         blnError = true;
@@ -3139,7 +3139,7 @@ public class ARService : WIFServiceBase
                 }
                 else
                 {
-                    strOption = "Error:Database connective";
+                    strMessage = "Error:Database connective";
                     blnError = true;
 
                 }
@@ -3149,7 +3149,7 @@ public class ARService : WIFServiceBase
         catch (Exception ex)
         {
 
-            strOption = "Error:" + ex.Message;
+            strMessage = "Error:" + ex.Message;
             blnError = true;
 
         }
@@ -3165,7 +3165,7 @@ public class ARService : WIFServiceBase
 
         //update output xml
         XmlDocument docOutput = new XmlDocument();
-        docOutput = objCommon.GetResults(blnError, strOption, 0, dstrRecords);
+        docOutput = objCommon.GetResults(blnError, strMessage, 0, dstrRecords);
 
         objCommon = null;
 
@@ -3183,7 +3183,7 @@ public class ARService : WIFServiceBase
         Return Value : Result XML
         */
         DataSet dstrRecords = null;
-        string strOption = null;
+        string strMessage = null;
         string strSqlQuery = null;
         object[] objInputParam;
         object[] objParamValues;
@@ -3200,7 +3200,7 @@ public class ARService : WIFServiceBase
 
             dstrRecords = new DataSet();
 
-            if (!CheckCredentials(Credentials, strPropertyID, "IF50", "ARMEME", ref strOption))
+            if (!CheckCredentials(Credentials, strPropertyID, "IF50", "ARMEME", ref strMessage))
             {
 
                 blnError = true;
@@ -3209,34 +3209,34 @@ public class ARService : WIFServiceBase
             else if (String.IsNullOrEmpty(strARAccountID))
             {
 
-                strOption = "Error:Please provide the AR Account Id from";
+                strMessage = "Error:Please provide the AR Account Id from";
                 blnError = true;
 
             }
             else if (String.IsNullOrEmpty(strARAccountIDto))
             {
 
-                strOption = "Error:Please provide the AR Account Id To";
+                strMessage = "Error:Please provide the AR Account Id To";
                 blnError = true;
 
             }
             else if (String.IsNullOrEmpty(strPropertyID))
             {
 
-                strOption = "Error:Please provide the Property Id";
+                strMessage = "Error:Please provide the Property Id";
                 blnError = true;
 
             }
             else if (String.IsNullOrEmpty(dtDateFrom.ToString()))
             {
 
-                strOption = "Error:Please provide the Date from";
+                strMessage = "Error:Please provide the Date from";
                 blnError = true;
             }
             else if (String.IsNullOrEmpty(dtDateTo.ToString()))
             {
 
-                strOption = "Error:Please provide the Date to";
+                strMessage = "Error:Please provide the Date to";
                 blnError = true;
             }
             if (blnError == false)
@@ -3301,9 +3301,9 @@ public class ARService : WIFServiceBase
                 if (Initialize_Log(objCommon.LogParameters(strPropertyID, "AAR"), "AAR", "GetMemberStatement()") == true)
                 {
 
-                    dstrRecords = GobjCommon.FetchData(GobjDBActivity, strSqlQuery, objInputParam, objParamValues, objParamTypes, ref strOption);
+                    dstrRecords = GobjCommon.FetchData(GobjDBActivity, strSqlQuery, objInputParam, objParamValues, objParamTypes, ref strMessage);
 
-                    if (strOption.IndexOf("true") == 0)
+                    if (strMessage.IndexOf("true") == 0)
                     {
 
                         if (dstrRecords.Tables[0].Rows.Count > 0)
@@ -3314,14 +3314,14 @@ public class ARService : WIFServiceBase
 
                             //clean up component
                             blnError = false;
-                            strOption = "";
+                            strMessage = "";
 
 
                         }
                         else
                         {
 
-                            strOption = "Error:No record found";
+                            strMessage = "Error:No record found";
                             blnError = true;
                         }
 
@@ -3333,24 +3333,24 @@ public class ARService : WIFServiceBase
 
                             //clean up component
                             blnError = false;
-                            strOption = "";
+                            strMessage = "";
 
                         }
                     }
                     else
                     {
 
-                        if (strOption == "false")
+                        if (strMessage == "false")
                         {
 
-                            strOption = "";
+                            strMessage = "";
 
                         }
 
-                        if (strOption == "")
+                        if (strMessage == "")
                         {
 
-                            strOption = "Error:No record found";
+                            strMessage = "Error:No record found";
 
                         }
                         blnError = true;
@@ -3358,7 +3358,7 @@ public class ARService : WIFServiceBase
                 }
                 else
                 {
-                    strOption = "Error:Database connective";
+                    strMessage = "Error:Database connective";
                     blnError = true;
 
                 }
@@ -3368,7 +3368,7 @@ public class ARService : WIFServiceBase
         catch (Exception ex)
         {
 
-            strOption = "Error:" + ex.Message;
+            strMessage = "Error:" + ex.Message;
             blnError = true;
 
         }
@@ -3384,7 +3384,7 @@ public class ARService : WIFServiceBase
 
         //update output xml
         XmlDocument docOutput = new XmlDocument();
-        docOutput = objCommon.GetResults(blnError, strOption, 0, dstrRecords);
+        docOutput = objCommon.GetResults(blnError, strMessage, 0, dstrRecords);
 
         objCommon = null;
 

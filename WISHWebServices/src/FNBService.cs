@@ -22,7 +22,7 @@ using System.Xml.Serialization;
         [SoapHeader("Credentials")]
         public XmlDocument ProcessBOM(string strSalesDataXML, string strPropertyID, string strUserID, string strCaller)
         {
-            DataSet LdstStock = null;
+            DataSet LdstResult = null;
             string LstrErrorMsg=null;
             string lstrSPName=null;
             bool LblnErrs=false;
@@ -34,7 +34,7 @@ using System.Xml.Serialization;
             try
             {
                 LobjCommon = new clsCommon();
-                LdstStock = new DataSet();
+                LdstResult = new DataSet();
                 //Validate the input parameters
                 if (!CheckCredentials(Credentials, strPropertyID, "IF50", "FBDPLI",ref LstrErrorMsg)) 
                 {
@@ -119,13 +119,13 @@ using System.Xml.Serialization;
 
                     if (Initialize_Log(LobjCommon.LogParameters(strPropertyID,"FNB"), "FNB", "ProcessBOM()"))
                     {
-                        LdstStock = GobjCommon.FetchData(GobjDBActivity, lstrSPName, LobjParams, LobjParamValues, LobjParamTypes, ref LstrErrorMsg);
+                        LdstResult = GobjCommon.FetchData(GobjDBActivity, lstrSPName, LobjParams, LobjParamValues, LobjParamTypes, ref LstrErrorMsg);
                         if (LstrErrorMsg.IndexOf("true") == 0)
                         {
-                            DataTable dtResult = LdstStock.Tables[LdstStock.Tables.Count - 1].Copy();
+                            DataTable dtResult = LdstResult.Tables[LdstResult.Tables.Count - 1].Copy();
                             dtResult.TableName = "master";
-                            LdstStock = new DataSet();
-                            LdstStock.Tables.Add(dtResult); 
+                            LdstResult = new DataSet();
+                            LdstResult.Tables.Add(dtResult); 
                             LblnErrs = false;
                             LstrErrorMsg = "";
                         }
@@ -164,7 +164,7 @@ using System.Xml.Serialization;
             }
 
             XmlDocument xmlDocumentWithData = new XmlDocument();
-            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstStock);
+            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstResult);
             LobjCommon = null;
             return (xmlDocumentWithData);
         }
@@ -174,7 +174,7 @@ using System.Xml.Serialization;
         [SoapHeader("Credentials")]
         public XmlDocument CreateDeptLink(string strrest_code, string strrest_description, string strfbt_flag, string strPropertyID, string strUserID, string strmode, string strcall_from)
         {
-            DataSet LdstStock = null;
+            DataSet LdstResult = null;
             string LstrErrorMsg = null;
             string lstrSPName = null;
             bool LblnErrs = false;
@@ -186,7 +186,7 @@ using System.Xml.Serialization;
             try
             {
                 LobjCommon = new clsCommon();
-                LdstStock = new DataSet();
+                LdstResult = new DataSet();
                 //Validate the input parameters
                 if (!CheckCredentials(Credentials, strPropertyID, "IF50", "FBDPLI", ref LstrErrorMsg))
                 {
@@ -267,7 +267,7 @@ using System.Xml.Serialization;
 
                     if (Initialize_Log(LobjCommon.LogParameters(strPropertyID, "FNB"), "FNB", "CreateDeptLink()"))
                     {
-                        LdstStock = GobjCommon.FetchData(GobjDBActivity, lstrSPName, LobjParams, LobjParamValues, LobjParamTypes, ref LstrErrorMsg);
+                        LdstResult = GobjCommon.FetchData(GobjDBActivity, lstrSPName, LobjParams, LobjParamValues, LobjParamTypes, ref LstrErrorMsg);
                         if (LstrErrorMsg.IndexOf("true") == 0)
                         {
                            
@@ -309,7 +309,7 @@ using System.Xml.Serialization;
             }
 
             XmlDocument xmlDocumentWithData = new XmlDocument();
-            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstStock);
+            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstResult);
             LobjCommon = null;
             return (xmlDocumentWithData);
         }
@@ -319,7 +319,7 @@ using System.Xml.Serialization;
         [SoapHeader("Credentials")]
         public XmlDocument CreateUpdateItem(string stritem_id_pos, string stritem_desc_pos, string strfbt_flag, string strPropertyID, string strUserID, string strdate_business, string strcall_from)
         {
-            DataSet LdstStock = null;
+            DataSet LdstResult = null;
             string LstrErrorMsg = null;
             string lstrSPName = null;
             bool LblnErrs = false;
@@ -331,7 +331,7 @@ using System.Xml.Serialization;
             try
             {
                 LobjCommon = new clsCommon();
-                LdstStock = new DataSet();
+                LdstResult = new DataSet();
                 //Validate the input parameters
                 if (!CheckCredentials(Credentials, strPropertyID, "IF50", "FBITMI", ref LstrErrorMsg))
                 {
@@ -419,7 +419,7 @@ using System.Xml.Serialization;
 
                     if (Initialize_Log(LobjCommon.LogParameters(strPropertyID, "FNB"), "FNB", "CreateUpdateItem()"))
                     {
-                        LdstStock = GobjCommon.FetchData(GobjDBActivity, lstrSPName, LobjParams, LobjParamValues, LobjParamTypes, ref LstrErrorMsg);
+                        LdstResult = GobjCommon.FetchData(GobjDBActivity, lstrSPName, LobjParams, LobjParamValues, LobjParamTypes, ref LstrErrorMsg);
                         if (LstrErrorMsg.IndexOf("true") == 0)
                         {
                             
@@ -461,7 +461,7 @@ using System.Xml.Serialization;
             }
 
             XmlDocument xmlDocumentWithData = new XmlDocument();
-            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstStock);
+            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstResult);
             LobjCommon = null;
             return (xmlDocumentWithData);
         }
@@ -471,7 +471,7 @@ using System.Xml.Serialization;
         [SoapHeader("Credentials")]
         public XmlDocument CreateUpdateRecipeGroup(string strpos_group_id, string strpos_group_desc, string strfbt_flag_pos, string strmode, string struser_id_pos, string strproperty_id_pos, string strcall_from)
         {
-            DataSet LdstStock = null;
+            DataSet LdstResult = null;
             string LstrErrorMsg = null;
             string lstrSPName = null;
             bool LblnErrs = false;
@@ -483,7 +483,7 @@ using System.Xml.Serialization;
             try
             {
                 LobjCommon = new clsCommon();
-                LdstStock = new DataSet();
+                LdstResult = new DataSet();
                 //Validate the input parameters
                 if (!CheckCredentials(Credentials, strproperty_id_pos, "IF50", "FBREGI", ref LstrErrorMsg))
                 {
@@ -566,7 +566,7 @@ using System.Xml.Serialization;
 
                     if (Initialize_Log(LobjCommon.LogParameters(strproperty_id_pos, "FNB"), "FNB", "CreateUpdateRecipeGroup()"))
                     {
-                        LdstStock = GobjCommon.FetchData(GobjDBActivity, lstrSPName, LobjParams, LobjParamValues, LobjParamTypes, ref LstrErrorMsg);
+                        LdstResult = GobjCommon.FetchData(GobjDBActivity, lstrSPName, LobjParams, LobjParamValues, LobjParamTypes, ref LstrErrorMsg);
                         if (LstrErrorMsg.IndexOf("true") == 0)
                         {
 
@@ -608,7 +608,7 @@ using System.Xml.Serialization;
             }
 
             XmlDocument xmlDocumentWithData = new XmlDocument();
-            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstStock);
+            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstResult);
             LobjCommon = null;
             return (xmlDocumentWithData);
         }
@@ -619,7 +619,7 @@ using System.Xml.Serialization;
         [SoapHeader("Credentials")]
         public XmlDocument GetPotentialcost(string strRereshCost, string strPropertyID, string strPosItemCode, string strUserID)
         {
-            DataSet LdstStock = null;
+            DataSet LdstResult = null;
             string LstrErrorMsg = null;
             string lstrSPName = null;
             bool LblnErrs = false;
@@ -631,7 +631,7 @@ using System.Xml.Serialization;
             try
             {
                 LobjCommon = new clsCommon();
-                LdstStock = new DataSet();
+                LdstResult = new DataSet();
                 //Validate the input parameters
                 if (!CheckCredentials(Credentials, strPropertyID, "IF50", "FBPTCP", ref LstrErrorMsg))
                 {
@@ -687,16 +687,16 @@ using System.Xml.Serialization;
 
                     if (Initialize_Log(LobjCommon.LogParameters(strPropertyID.Trim(), "FNB"), "FNB", "GetPotentialcost()"))
                     {
-                        LdstStock = GobjCommon.FetchData(GobjDBActivity, lstrSPName, LobjParams, LobjParamValues, LobjParamTypes, ref LstrErrorMsg);
+                        LdstResult = GobjCommon.FetchData(GobjDBActivity, lstrSPName, LobjParams, LobjParamValues, LobjParamTypes, ref LstrErrorMsg);
                         if (LstrErrorMsg.IndexOf("true") == 0)
                         {
-                            if (LdstStock.Tables[0].Rows.Count > 0)
+                            if (LdstResult.Tables[0].Rows.Count > 0)
                             {
-                                LdstStock.Tables[0].TableName = "POTENTIALCOST"; 
-                                LdstStock.Tables[0].Columns["pos_item_code"].ColumnName = "pos_item_code";
-                                LdstStock.Tables[0].Columns["potential_cost"].ColumnName = "potential_cost";
-                                LdstStock.Tables[0].Columns["status"].ColumnName = "status"; 
-                                LdstStock.AcceptChanges();
+                                LdstResult.Tables[0].TableName = "POTENTIALCOST"; 
+                                LdstResult.Tables[0].Columns["pos_item_code"].ColumnName = "pos_item_code";
+                                LdstResult.Tables[0].Columns["potential_cost"].ColumnName = "potential_cost";
+                                LdstResult.Tables[0].Columns["status"].ColumnName = "status"; 
+                                LdstResult.AcceptChanges();
                                 LblnErrs = false;
                                 LstrErrorMsg = "";
                             }
@@ -748,7 +748,7 @@ using System.Xml.Serialization;
             }
 
             XmlDocument xmlDocumentWithData = new XmlDocument();
-            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstStock);
+            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstResult);
             LobjCommon = null;
             return (xmlDocumentWithData);
         }
@@ -759,7 +759,7 @@ using System.Xml.Serialization;
 
         public XmlDocument ImportRestaurant(string strXMLData, string strPropertyID, string strCorporate, string strUserId)
         {
-            DataSet LdstStock = null;
+            DataSet LdstResult = null;
             string LstrErrorMsg = null;
             string lstrSPName = null;
             bool LblnErrs = false;
@@ -771,7 +771,7 @@ using System.Xml.Serialization;
             try
             {
                 LobjCommon = new clsCommon();
-                LdstStock = new DataSet();
+                LdstResult = new DataSet();
                 //Validate the input parameters
                 if (!CheckCredentials(Credentials, strPropertyID, "IF50", "FBRESI", ref LstrErrorMsg))
                 {
@@ -842,7 +842,7 @@ using System.Xml.Serialization;
 
                     if (Initialize_Log(LobjCommon.LogParameters(strPropertyID, "FNB"), "FNB", "ImportRestaurant()"))
                     {
-                        LdstStock = GobjCommon.FetchData(GobjDBActivity, lstrSPName, LobjParams, LobjParamValues, LobjParamTypes, ref LstrErrorMsg);
+                        LdstResult = GobjCommon.FetchData(GobjDBActivity, lstrSPName, LobjParams, LobjParamValues, LobjParamTypes, ref LstrErrorMsg);
                         if (LstrErrorMsg.IndexOf("true") == 0)
                         {
                             LblnErrs = false;
@@ -883,7 +883,7 @@ using System.Xml.Serialization;
             }
 
             XmlDocument xmlDocumentWithData = new XmlDocument();
-            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstStock);
+            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstResult);
             LobjCommon = null;
             return (xmlDocumentWithData);
         }
@@ -894,7 +894,7 @@ using System.Xml.Serialization;
 
         public XmlDocument ImportPOSItemGroup(string strXMLData, string strPropertyID, string strCorporate, string strUserId)
         {
-            DataSet LdstStock = null;
+            DataSet LdstResult = null;
             string LstrErrorMsg = null;
             string lstrSPName = null;
             bool LblnErrs = false;
@@ -906,7 +906,7 @@ using System.Xml.Serialization;
             try
             {
                 LobjCommon = new clsCommon();
-                LdstStock = new DataSet();
+                LdstResult = new DataSet();
                 //Validate the input parameters
                 if (!CheckCredentials(Credentials, strPropertyID, "IF50", "FBPIGI", ref LstrErrorMsg))
                 {
@@ -977,7 +977,7 @@ using System.Xml.Serialization;
 
                     if (Initialize_Log(LobjCommon.LogParameters(strPropertyID, "FNB"), "FNB", "ImportRestaurant()"))
                     {
-                        LdstStock = GobjCommon.FetchData(GobjDBActivity, lstrSPName, LobjParams, LobjParamValues, LobjParamTypes, ref LstrErrorMsg);
+                        LdstResult = GobjCommon.FetchData(GobjDBActivity, lstrSPName, LobjParams, LobjParamValues, LobjParamTypes, ref LstrErrorMsg);
                         if (LstrErrorMsg.IndexOf("true") == 0)
                         {
                             LblnErrs = false;
@@ -1018,7 +1018,7 @@ using System.Xml.Serialization;
             }
 
             XmlDocument xmlDocumentWithData = new XmlDocument();
-            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstStock);
+            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstResult);
             LobjCommon = null;
             return (xmlDocumentWithData);
         }
@@ -1029,7 +1029,7 @@ using System.Xml.Serialization;
 
         public XmlDocument ImportPOSItemMaster(string strXMLData, string strPropertyID, string strCorporate, string strUserId)
         {
-            DataSet LdstStock = null;
+            DataSet LdstResult = null;
             string LstrErrorMsg = null;
             string lstrSPName = null;
             bool LblnErrs = false;
@@ -1041,7 +1041,7 @@ using System.Xml.Serialization;
             try
             {
                 LobjCommon = new clsCommon();
-                LdstStock = new DataSet();
+                LdstResult = new DataSet();
                 //Validate the input parameters
                 if (!CheckCredentials(Credentials, strPropertyID, "IF50", "FBPIMI", ref LstrErrorMsg))
                 {
@@ -1112,7 +1112,7 @@ using System.Xml.Serialization;
 
                     if (Initialize_Log(LobjCommon.LogParameters(strPropertyID, "FNB"), "FNB", "ImportRestaurant()"))
                     {
-                        LdstStock = GobjCommon.FetchData(GobjDBActivity, lstrSPName, LobjParams, LobjParamValues, LobjParamTypes, ref LstrErrorMsg);
+                        LdstResult = GobjCommon.FetchData(GobjDBActivity, lstrSPName, LobjParams, LobjParamValues, LobjParamTypes, ref LstrErrorMsg);
                         if (LstrErrorMsg.IndexOf("true") == 0)
                         {
                             LblnErrs = false;
@@ -1153,7 +1153,7 @@ using System.Xml.Serialization;
             }
 
             XmlDocument xmlDocumentWithData = new XmlDocument();
-            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstStock);
+            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstResult);
             LobjCommon = null;
             return (xmlDocumentWithData);
         }
@@ -1164,7 +1164,7 @@ using System.Xml.Serialization;
 
         public XmlDocument ImportPOSMenu(string strXMLData, string strPropertyID, string strCorporate, string strUserId)
         {
-            DataSet LdstStock = null;
+            DataSet LdstResult = null;
             string LstrErrorMsg = null;
             string lstrSPName = null;
             bool LblnErrs = false;
@@ -1176,7 +1176,7 @@ using System.Xml.Serialization;
             try
             {
                 LobjCommon = new clsCommon();
-                LdstStock = new DataSet();
+                LdstResult = new DataSet();
                 //Validate the input parameters
                 if (!CheckCredentials(Credentials, strPropertyID, "IF50", "FBMNUI", ref LstrErrorMsg))
                 {
@@ -1247,7 +1247,7 @@ using System.Xml.Serialization;
 
                     if (Initialize_Log(LobjCommon.LogParameters(strPropertyID, "FNB"), "FNB", "ImportRestaurant()"))
                     {
-                        LdstStock = GobjCommon.FetchData(GobjDBActivity, lstrSPName, LobjParams, LobjParamValues, LobjParamTypes, ref LstrErrorMsg);
+                        LdstResult = GobjCommon.FetchData(GobjDBActivity, lstrSPName, LobjParams, LobjParamValues, LobjParamTypes, ref LstrErrorMsg);
                         if (LstrErrorMsg.IndexOf("true") == 0)
                         {
                             LblnErrs = false;
@@ -1288,7 +1288,7 @@ using System.Xml.Serialization;
             }
 
             XmlDocument xmlDocumentWithData = new XmlDocument();
-            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstStock);
+            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstResult);
             LobjCommon = null;
             return (xmlDocumentWithData);
         }
@@ -1298,7 +1298,7 @@ using System.Xml.Serialization;
 
         public XmlDocument ImportPOSKOT(string strXMLData, string strPropertyID, string strCorporate, string strUserId)
         {
-            DataSet LdstStock = null;
+            DataSet LdstResult = null;
             string LstrErrorMsg = null;
             string lstrSPName = null;
             bool LblnErrs = false;
@@ -1310,7 +1310,7 @@ using System.Xml.Serialization;
             try
             {
                 LobjCommon = new clsCommon();
-                LdstStock = new DataSet();
+                LdstResult = new DataSet();
                 //Validate the input parameters
                 if (!CheckCredentials(Credentials, strPropertyID, "IF50", "FBKOTI", ref LstrErrorMsg))
                 {
@@ -1381,7 +1381,7 @@ using System.Xml.Serialization;
 
                     if (Initialize_Log(LobjCommon.LogParameters(strPropertyID, "FNB"), "FNB", "ImportRestaurant()"))
                     {
-                        LdstStock = GobjCommon.FetchData(GobjDBActivity, lstrSPName, LobjParams, LobjParamValues, LobjParamTypes, ref LstrErrorMsg);
+                        LdstResult = GobjCommon.FetchData(GobjDBActivity, lstrSPName, LobjParams, LobjParamValues, LobjParamTypes, ref LstrErrorMsg);
                         if (LstrErrorMsg.IndexOf("true") == 0)
                         {
                             LblnErrs = false;
@@ -1422,7 +1422,7 @@ using System.Xml.Serialization;
             }
 
             XmlDocument xmlDocumentWithData = new XmlDocument();
-            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstStock);
+            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstResult);
             LobjCommon = null;
             return (xmlDocumentWithData);
         }
@@ -1433,7 +1433,7 @@ using System.Xml.Serialization;
 
         public XmlDocument ImportPOSItemMenuRestaurantLink(string strXMLData, string strPropertyID, string strCorporate, string strUserId)
         {
-            DataSet LdstStock = null;
+            DataSet LdstResult = null;
             string LstrErrorMsg = null;
             string lstrSPName = null;
             bool LblnErrs = false;
@@ -1445,7 +1445,7 @@ using System.Xml.Serialization;
             try
             {
                 LobjCommon = new clsCommon();
-                LdstStock = new DataSet();
+                LdstResult = new DataSet();
                 //Validate the input parameters
                 if (!CheckCredentials(Credentials, strPropertyID, "IF50", "FBPIMI", ref LstrErrorMsg))
                 {
@@ -1516,7 +1516,7 @@ using System.Xml.Serialization;
 
                     if (Initialize_Log(LobjCommon.LogParameters(strPropertyID, "FNB"), "FNB", "ImportRestaurant()"))
                     {
-                        LdstStock = GobjCommon.FetchData(GobjDBActivity, lstrSPName, LobjParams, LobjParamValues, LobjParamTypes, ref LstrErrorMsg);
+                        LdstResult = GobjCommon.FetchData(GobjDBActivity, lstrSPName, LobjParams, LobjParamValues, LobjParamTypes, ref LstrErrorMsg);
                         if (LstrErrorMsg.IndexOf("true") == 0)
                         {
                             LblnErrs = false;
@@ -1557,7 +1557,7 @@ using System.Xml.Serialization;
             }
 
             XmlDocument xmlDocumentWithData = new XmlDocument();
-            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstStock);
+            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstResult);
             LobjCommon = null;
             return (xmlDocumentWithData);
         }
@@ -1568,7 +1568,7 @@ using System.Xml.Serialization;
 
         public XmlDocument ImportPOSMealType(string strXMLData, string strPropertyID, string strCorporate, string strUserId)
         {
-            DataSet LdstStock = null;
+            DataSet LdstResult = null;
             string LstrErrorMsg = null;
             string lstrSPName = null;
             bool LblnErrs = false;
@@ -1580,7 +1580,7 @@ using System.Xml.Serialization;
             try
             {
                 LobjCommon = new clsCommon();
-                LdstStock = new DataSet();
+                LdstResult = new DataSet();
                 //Validate the input parameters
                 if (!CheckCredentials(Credentials, strPropertyID, "IF50", "FBPMTI", ref LstrErrorMsg))
                 {
@@ -1651,7 +1651,7 @@ using System.Xml.Serialization;
 
                     if (Initialize_Log(LobjCommon.LogParameters(strPropertyID, "FNB"), "FNB", "ImportRestaurant()"))
                     {
-                        LdstStock = GobjCommon.FetchData(GobjDBActivity, lstrSPName, LobjParams, LobjParamValues, LobjParamTypes, ref LstrErrorMsg);
+                        LdstResult = GobjCommon.FetchData(GobjDBActivity, lstrSPName, LobjParams, LobjParamValues, LobjParamTypes, ref LstrErrorMsg);
                         if (LstrErrorMsg.IndexOf("true") == 0)
                         {
                             LblnErrs = false;
@@ -1692,7 +1692,7 @@ using System.Xml.Serialization;
             }
 
             XmlDocument xmlDocumentWithData = new XmlDocument();
-            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstStock);
+            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstResult);
             LobjCommon = null;
             return (xmlDocumentWithData);
         }
@@ -1703,7 +1703,7 @@ using System.Xml.Serialization;
 
         public XmlDocument ImportFNBSales(string strXMLData, string strPropertyID, string strUserId)
         {
-            DataSet LdstStock = null;
+            DataSet LdstResult = null;
             string LstrErrorMsg = null;
             string lstrSPName = null;
             bool LblnErrs = false;
@@ -1715,7 +1715,7 @@ using System.Xml.Serialization;
             try
             {
                 LobjCommon = new clsCommon();
-                LdstStock = new DataSet();
+                LdstResult = new DataSet();
                 //Validate the input parameters
                 if (!CheckCredentials(Credentials, strPropertyID, "IF50", "FBSALI", ref LstrErrorMsg))
                 {
@@ -1778,7 +1778,7 @@ using System.Xml.Serialization;
 
                     if (Initialize_Log(LobjCommon.LogParameters(strPropertyID, "FNB"), "FNB", "ImportRestaurant()"))
                     {
-                        LdstStock = GobjCommon.FetchData(GobjDBActivity, lstrSPName, LobjParams, LobjParamValues, LobjParamTypes, ref LstrErrorMsg);
+                        LdstResult = GobjCommon.FetchData(GobjDBActivity, lstrSPName, LobjParams, LobjParamValues, LobjParamTypes, ref LstrErrorMsg);
                         if (LstrErrorMsg.IndexOf("true") == 0)
                         {
                             LblnErrs = false;
@@ -1819,7 +1819,7 @@ using System.Xml.Serialization;
             }
 
             XmlDocument xmlDocumentWithData = new XmlDocument();
-            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstStock);
+            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstResult);
             LobjCommon = null;
             return (xmlDocumentWithData);
         }
@@ -2051,7 +2051,7 @@ using System.Xml.Serialization;
         [SoapHeader("Credentials")]
         public XmlDocument ProcessReceiptData(string strSalesDataXML, string strPropertyID, string strUserID, string WhichPOS)
         {
-            DataSet LdstStock = null;
+            DataSet LdstResult = null;
             string LstrErrorMsg = null;
             clsCommon LobjCommon = null;
             bool LblnErrs = false;
@@ -2060,7 +2060,7 @@ using System.Xml.Serialization;
             try
             {
                 LobjCommon = new clsCommon();
-                LdstStock = new DataSet();
+                LdstResult = new DataSet();
                 //Validate the input parameters
                 if (!CheckCredentials(Credentials, strPropertyID, "IF50", "FBRCPP", ref LstrErrorMsg))
                 {
@@ -2151,7 +2151,7 @@ using System.Xml.Serialization;
 
                         if (Initialize_Log(LobjCommon.LogParameters(strPropertyID,"FNB"), "FNB", "GetPOSItem()"))
                         {
-                            LdstStock = GobjCommon.FetchData(GobjDBActivity, lstrSPName, paramNames, paramValues, paramTypes, ref LstrErrorMsg);
+                            LdstResult = GobjCommon.FetchData(GobjDBActivity, lstrSPName, paramNames, paramValues, paramTypes, ref LstrErrorMsg);
                             if (LstrErrorMsg.IndexOf("true") == 0)
                             {
                                 LblnErrs = false;
@@ -2183,7 +2183,7 @@ using System.Xml.Serialization;
             }
 
             XmlDocument xmlDocumentWithData = new XmlDocument();
-            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstStock);
+            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstResult);
 
             LobjCommon = null;
 
@@ -2195,7 +2195,7 @@ using System.Xml.Serialization;
         [SoapHeader("Credentials")]
         public XmlDocument ProcessSale(string SalesDataXML, string StartDate, string EndDate, string PropertyID, string UserID, string OutletId, string WhichPOS)
         {
-            DataSet LdstStock = null;
+            DataSet LdstResult = null;
             string LstrErrorMsg = null;
             clsCommon LobjCommon = null;
             bool LblnErrs = false;
@@ -2204,7 +2204,7 @@ using System.Xml.Serialization;
             try
             {
                 LobjCommon = new clsCommon();
-                LdstStock = new DataSet();
+                LdstResult = new DataSet();
                 object[] paramNames;
                 object[] paramValues;
                 object[] paramTypes;
@@ -2312,7 +2312,7 @@ using System.Xml.Serialization;
                     
                     if (Initialize_Log(LobjCommon.LogParameters(PropertyID,"FNB"), "FNB", "GetPOSItem()"))
                     {
-                        LdstStock = GobjCommon.FetchData(GobjDBActivity, lstrSPName, paramNames, paramValues, paramTypes, ref LstrErrorMsg);
+                        LdstResult = GobjCommon.FetchData(GobjDBActivity, lstrSPName, paramNames, paramValues, paramTypes, ref LstrErrorMsg);
                         if (LstrErrorMsg.IndexOf("true") == 0)
                         {
                             LblnErrs = false;
@@ -2343,7 +2343,7 @@ using System.Xml.Serialization;
             }
 
             XmlDocument xmlDocumentWithData = new XmlDocument();
-            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg,0, LdstStock);
+            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg,0, LdstResult);
 
             LobjCommon = null;
 
@@ -2354,7 +2354,7 @@ using System.Xml.Serialization;
         [SoapHeader("Credentials")]
         public XmlDocument QSRProcessSale(string SalesDataXML, string StartDate, string EndDate, string PropertyID, string UserID, string OutletId, string WhichPOS)
         {
-            DataSet LdstStock = null;
+            DataSet LdstResult = null;
             string LstrErrorMsg = null;
             clsCommon LobjCommon = null;
             bool LblnErrs = false;
@@ -2363,7 +2363,7 @@ using System.Xml.Serialization;
             try
             {
                 LobjCommon = new clsCommon();
-                LdstStock = new DataSet();
+                LdstResult = new DataSet();
                 object[] paramNames;
                 object[] paramValues;
                 object[] paramTypes;
@@ -2467,7 +2467,7 @@ using System.Xml.Serialization;
 
                     if (Initialize_Log(LobjCommon.LogParameters(PropertyID, "FNB"), "FNB", "GetPOSItem()"))
                     {
-                        LdstStock = GobjCommon.FetchData(GobjDBActivity, lstrSPName, paramNames, paramValues, paramTypes, ref LstrErrorMsg);
+                        LdstResult = GobjCommon.FetchData(GobjDBActivity, lstrSPName, paramNames, paramValues, paramTypes, ref LstrErrorMsg);
                         if (LstrErrorMsg.IndexOf("true") == 0)
                         {
                             LblnErrs = false;
@@ -2498,7 +2498,7 @@ using System.Xml.Serialization;
             }
 
             XmlDocument xmlDocumentWithData = new XmlDocument();
-            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstStock);
+            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstResult);
 
             LobjCommon = null;
 
@@ -2511,7 +2511,7 @@ using System.Xml.Serialization;
         [SoapHeader("Credentials")]
         public XmlDocument PostVarianceStock(string strSalesDataXML, string strPropertyID, string strUserID)
         {
-            DataSet LdstStock = null;
+            DataSet LdstResult = null;
             string LstrErrorMsg = null;
             clsCommon LobjCommon = null;
             bool LblnErrs = false;
@@ -2520,7 +2520,7 @@ using System.Xml.Serialization;
             try
             {
                 LobjCommon = new clsCommon();
-                LdstStock = new DataSet();
+                LdstResult = new DataSet();
 
                 //Validate the input parameters
                 if (!CheckCredentials(Credentials, strPropertyID, "IF50", "FBVSTP", ref LstrErrorMsg))
@@ -2609,7 +2609,7 @@ using System.Xml.Serialization;
 
                         if (Initialize_Log(LobjCommon.LogParameters(strPropertyID,"FNB"), "FNB", "PostVarianceStock()"))
                         {
-                            LdstStock = GobjCommon.FetchData(GobjDBActivity, lstrSPName, paramNames, paramValues, paramTypes, ref LstrErrorMsg);
+                            LdstResult = GobjCommon.FetchData(GobjDBActivity, lstrSPName, paramNames, paramValues, paramTypes, ref LstrErrorMsg);
                             if (LstrErrorMsg.IndexOf("true") == 0)
                             {
                                 LblnErrs = false;
@@ -2641,7 +2641,7 @@ using System.Xml.Serialization;
             }
 
             XmlDocument xmlDocumentWithData = new XmlDocument();
-            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstStock);
+            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstResult);
 
             LobjCommon = null;
 
@@ -2652,7 +2652,7 @@ using System.Xml.Serialization;
         [SoapHeader("Credentials")]
         public XmlDocument ImportRequisition(string strXMLData, string strPropertyID, string strUserId,string WhichPOS)
         {
-            DataSet LdstStock = null;
+            DataSet LdstResult = null;
             string LstrErrorMsg = null;
             string lstrSPName = null;
             bool LblnErrs = false;
@@ -2664,7 +2664,7 @@ using System.Xml.Serialization;
             try
             {
                 LobjCommon = new clsCommon();
-                LdstStock = new DataSet();
+                LdstResult = new DataSet();
                 //Validate the input parameters
                 if (!CheckCredentials(Credentials, strPropertyID, "IF50", "FBREQI", ref LstrErrorMsg))
                 {
@@ -2721,12 +2721,12 @@ using System.Xml.Serialization;
 
                     if (Initialize_Log(LobjCommon.LogParameters(strPropertyID.Trim(), "FNB"), "FNB", "ImportRequisition()"))
                     {
-                        LdstStock = GobjCommon.FetchData(GobjDBActivity, lstrSPName, LobjParams, LobjParamValues, LobjParamTypes, ref LstrErrorMsg);
+                        LdstResult = GobjCommon.FetchData(GobjDBActivity, lstrSPName, LobjParams, LobjParamValues, LobjParamTypes, ref LstrErrorMsg);
                         if (LstrErrorMsg.IndexOf("true") == 0)
                         {
-                            if (LdstStock.Tables[0].Rows.Count > 0)
+                            if (LdstResult.Tables[0].Rows.Count > 0)
                             {
-                                LdstStock.Tables[0].TableName = "Table";
+                                LdstResult.Tables[0].TableName = "Table";
                                 LblnErrs = false;
                                 LstrErrorMsg = "";
                             }
@@ -2777,7 +2777,7 @@ using System.Xml.Serialization;
             }
 
             XmlDocument xmlDocumentWithData = new XmlDocument();
-            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstStock);
+            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstResult);
             LobjCommon = null;
             return (xmlDocumentWithData);
         }
@@ -2786,7 +2786,7 @@ using System.Xml.Serialization;
         [SoapHeader("Credentials")]
         public XmlDocument GetPOSItemStockStatus(string strPosItemXML, string strPropertyID, string strUserID,string strOutlet_id,string WhichPOS)
         {
-            DataSet LdstStock = null;
+            DataSet LdstResult = null;
             string LstrErrorMsg = null;
             clsCommon LobjCommon = null;
             bool LblnErrs = false;
@@ -2795,7 +2795,7 @@ using System.Xml.Serialization;
             try
             {
                 LobjCommon = new clsCommon();
-                LdstStock = new DataSet();
+                LdstResult = new DataSet();
 
                 //Validate the input parameters
                 if (!CheckCredentials(Credentials, strPropertyID, "IF50", "FBVSTP", ref LstrErrorMsg))
@@ -2889,7 +2889,7 @@ using System.Xml.Serialization;
 
                         if (Initialize_Log(LobjCommon.LogParameters(strPropertyID,"FNB"), "FNB", "GetPOSItemStockStatus()"))
                         {
-                            LdstStock = GobjCommon.FetchData(GobjDBActivity, lstrSPName, paramNames, paramValues, paramTypes, ref LstrErrorMsg);
+                            LdstResult = GobjCommon.FetchData(GobjDBActivity, lstrSPName, paramNames, paramValues, paramTypes, ref LstrErrorMsg);
                             if (LstrErrorMsg.IndexOf("true") == 0)
                             {
                                 LblnErrs = false;
@@ -2921,7 +2921,7 @@ using System.Xml.Serialization;
             }
 
             XmlDocument xmlDocumentWithData = new XmlDocument();
-            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstStock);
+            xmlDocumentWithData = LobjCommon.GetResults(LblnErrs, LstrErrorMsg, 0, LdstResult);
 
             LobjCommon = null;
 

@@ -38,7 +38,7 @@ public class GLService : WIFServiceBase
     {
         DataSet LdsResult = null;
         string LsSQL = null, strMsg = null;
-        object[] LobjOutValues, LobjInValues, LobjInTypes;
+        object[] LobjInNames, LobjInValues, LobjInTypes;
         clsCommon LobjCommon = null;
         bool LbErr = false;
         try
@@ -60,7 +60,7 @@ public class GLService : WIFServiceBase
             if (!LbErr)
             {
 
-                LobjOutValues = new object[4];
+                LobjInNames = new object[4];
                 LobjInValues = new object[4];
                 LobjInTypes = new object[4];
 
@@ -70,24 +70,24 @@ public class GLService : WIFServiceBase
                 // as the first generic parameter.
                 LobjInValues[0] = "40";
                 LobjInTypes[0] = "int";
-                LobjOutValues[0] = "@program_id";
+                LobjInNames[0] = "@program_id";
 
                 LobjInValues[1] = "";
                 LobjInTypes[1] = "char";
-                LobjOutValues[1] = "@program_code";
+                LobjInNames[1] = "@program_code";
 
                 LobjInValues[2] = strPropertyID;
                 LobjInTypes[2] = "varchar";
-                LobjOutValues[2] = "@property_id";
+                LobjInNames[2] = "@property_id";
 
                 LobjInValues[3] = strIncludeFrozen;
                 LobjInTypes[3] = "char";
-                LobjOutValues[3] = "@parameter1";
+                LobjInNames[3] = "@parameter1";
 
                 // Must run before FetchData, since it sets up GobjCommon and GobjDBActivity.
                 if (Initialize_Log(LobjCommon.LogParameters(strPropertyID, "AGL"), "AGL", "ExportGLMaster()"))
                 {
-                    LdsResult = GobjCommon.FetchData(GobjDBActivity, LsSQL, LobjOutValues, LobjInValues, LobjInTypes, ref strMsg);
+                    LdsResult = GobjCommon.FetchData(GobjDBActivity, LsSQL, LobjInNames, LobjInValues, LobjInTypes, ref strMsg);
 
                     if (strMsg.IndexOf("true") == 0)
                     {
@@ -150,7 +150,7 @@ public class GLService : WIFServiceBase
         {
 
             LsSQL = null;
-            LobjOutValues = null;
+            LobjInNames = null;
             LobjInValues = null;
             LobjInTypes = null;
         }
@@ -183,7 +183,7 @@ public class GLService : WIFServiceBase
     {
         DataSet LdsResult = null;
         string LsSQL = null, strMsg = null;
-        object[] LobjOutValues, LobjInValues, LobjInTypes;
+        object[] LobjInNames, LobjInValues, LobjInTypes;
         clsCommon LobjCommon = null;
         bool LbErr = false;
         try
@@ -202,7 +202,7 @@ public class GLService : WIFServiceBase
             if (!LbErr)
             {
 
-                LobjOutValues = new object[3];
+                LobjInNames = new object[3];
                 LobjInValues = new object[3];
                 LobjInTypes = new object[3];
 
@@ -210,22 +210,22 @@ public class GLService : WIFServiceBase
 
                 LobjInValues[0] = dtDateBusiness;
                 LobjInTypes[0] = "datetime";
-                LobjOutValues[0] = "@date_business";
+                LobjInNames[0] = "@date_business";
 
                 LobjInValues[1] = strPropertyID;
                 LobjInTypes[1] = "varchar";
-                LobjOutValues[1] = "@property_id";
+                LobjInNames[1] = "@property_id";
 
                 // strUserID is passed exactly as given and is separate from the DBUserName in the
                 // header.
                 LobjInValues[2] = strUserID;
                 LobjInTypes[2] = "varchar";
-                LobjOutValues[2] = "@user_id";
+                LobjInNames[2] = "@user_id";
 
 
                 if (Initialize_Log(LobjCommon.LogParameters(strPropertyID, "AGL"), "AGL", "ExportGLPeriod()"))
                 {
-                    LdsResult = GobjCommon.FetchData(GobjDBActivity, LsSQL, LobjOutValues, LobjInValues, LobjInTypes, ref strMsg);
+                    LdsResult = GobjCommon.FetchData(GobjDBActivity, LsSQL, LobjInNames, LobjInValues, LobjInTypes, ref strMsg);
 
                     if (strMsg.IndexOf("true") == 0)
                     {
@@ -276,7 +276,7 @@ public class GLService : WIFServiceBase
         {
 
             LsSQL = null;
-            LobjOutValues = null;
+            LobjInNames = null;
             LobjInValues = null;
             LobjInTypes = null;
         }

@@ -92,7 +92,7 @@ public class WIFServiceBase : System.Web.Services.WebService
     {
         DataSet LdsResult = null;
         string LsSQL = null;
-        object[] LobjOutValues, LobjInValues, LobjInTypes;
+        object[] LobjInNames, LobjInValues, LobjInTypes;
         clsCommon LobjCommon = null;
         string strMsg = ""; 
         bool LbErr = false;
@@ -112,42 +112,42 @@ public class WIFServiceBase : System.Web.Services.WebService
             if (!LbErr)
             {
 
-                LobjOutValues = new object[5];
+                LobjInNames = new object[5];
                 LobjInValues = new object[5];
                 LobjInTypes = new object[5];
 
-                // Parameter names in LobjOutValues pair by position with the values in
+                // Parameter names in LobjInNames pair by position with the values in
                 // LobjInValues and the types in LobjInTypes, so the three arrays must keep the
                 // same length and order.
                 LsSQL = "sprocdb..gbuser_login_validate";
 
                 LobjInValues[0] = strUserID;
                 LobjInTypes[0] = "varchar";
-                LobjOutValues[0] = "@user_id";
+                LobjInNames[0] = "@user_id";
 
                 LobjInValues[1] = strUserPassword;
                 LobjInTypes[1] = "varchar";
-                LobjOutValues[1] = "@password";
+                LobjInNames[1] = "@password";
 
                 // The same property id is passed both as the default property and as the property.
                 LobjInValues[2] = strPropertyID;
                 LobjInTypes[2] = "varchar";
-                LobjOutValues[2] = "@default_property";
+                LobjInNames[2] = "@default_property";
 
                 LobjInValues[3] = strPropertyID;
                 LobjInTypes[3] = "varchar";
-                LobjOutValues[3] = "@property_id";
+                LobjInNames[3] = "@property_id";
 
                 LobjInValues[4] = strVoForm;
                 LobjInTypes[4] = "varchar";
-                LobjOutValues[4] = "@vo_form";
+                LobjInNames[4] = "@vo_form";
 
 
                 // Initialize_Log replaces GobjCommon and GobjDBActivity, so the FetchData call
                 // below uses the connection opened for this property.
                 if (Initialize_Log(LobjCommon.LogParameters(strPropertyID, "AGL"), "AGL", "UserTemplatePermission()"))
                 {
-                    LdsResult = GobjCommon.FetchData(GobjDBActivity, LsSQL, LobjOutValues, LobjInValues, LobjInTypes, ref strMsg);
+                    LdsResult = GobjCommon.FetchData(GobjDBActivity, LsSQL, LobjInNames, LobjInValues, LobjInTypes, ref strMsg);
 
                     // FetchData reports success with a message that begins with "true".
                     if (strMsg.IndexOf("true") == 0)
@@ -207,7 +207,7 @@ public class WIFServiceBase : System.Web.Services.WebService
 
 
             LsSQL = null;
-            LobjOutValues = null;
+            LobjInNames = null;
             LobjInValues = null;
             LobjInTypes = null;
             strMsg = null;
