@@ -25,7 +25,7 @@ namespace BELVANO.GLDAL
         public DataSet LoadBrwData(DBActivity LobjCon, ref Object[] LobjParam, int LiMethodID, ref string LsErrorCode, ref string LsErrorMsg)
         {
             DataSet LdsResult = null;
-            string[] LsExceptTables = null ;
+            string[] LsTableNames = null ;
             try
             {
                 FobjCommon.WriteLog("LoadBrwData()");
@@ -143,7 +143,7 @@ namespace BELVANO.GLDAL
                 // on the same object throws NullReferenceException.
                 FobjCommon = null;
                 LobjCon = null;
-                LsExceptTables = null;
+                LsTableNames = null;
             }
             return LdsResult;
         }
@@ -154,7 +154,7 @@ namespace BELVANO.GLDAL
         public System.Data.DataSet LoadDlgData(BELVANO.WISHDB.DBActivity LobjCon, ref object[] LobjParam, int LiMethodID, ref string LsErrorCode, ref string LsErrorMsg)
         {
             DataSet LdsResult = null;
-            string[] LsExceptTables = null;
+            string[] LsTableNames = null;
             try
             {
                 FobjCommon.WriteLog("LoadDlgData()");
@@ -180,18 +180,18 @@ namespace BELVANO.GLDAL
                 FobjCommon.Execute(ref LobjCon, ref LdsResult); 
                 // Names are applied in the order the procedure returns its result sets; a new or
                 // reordered set in the procedure must be mirrored here.
-                LsExceptTables = new string[10];
-                LsExceptTables[0] = "JVDetail";
-                LsExceptTables[1] = "JVLog";
-                LsExceptTables[2] = "JVGroupCode";
-                LsExceptTables[3] = "JVAllowColumn";
-                LsExceptTables[4] = "secondary_control";
-                LsExceptTables[5] = "TransAllow";
-                LsExceptTables[6] = "TransType";
-                LsExceptTables[7] = "CheckBankTrans";
-                LsExceptTables[8] = "CheckTrigger";
-                LsExceptTables[9] = "VoFunction";
-                LdsResult = FobjCommon.ReNameLockTable(LdsResult, LsExceptTables);
+                LsTableNames = new string[10];
+                LsTableNames[0] = "JVDetail";
+                LsTableNames[1] = "JVLog";
+                LsTableNames[2] = "JVGroupCode";
+                LsTableNames[3] = "JVAllowColumn";
+                LsTableNames[4] = "secondary_control";
+                LsTableNames[5] = "TransAllow";
+                LsTableNames[6] = "TransType";
+                LsTableNames[7] = "CheckBankTrans";
+                LsTableNames[8] = "CheckTrigger";
+                LsTableNames[9] = "VoFunction";
+                LdsResult = FobjCommon.ReNameLockTable(LdsResult, LsTableNames);
             }
             catch (System.Exception objException)
             {
@@ -202,7 +202,7 @@ namespace BELVANO.GLDAL
             {
                 FobjCommon = null;
                 LobjCon = null;
-                LsExceptTables = null;
+                LsTableNames = null;
             }
             return LdsResult;
         }

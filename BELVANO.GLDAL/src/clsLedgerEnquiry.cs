@@ -45,7 +45,7 @@ namespace BELVANO.GLDAL
         public DataSet LoadBrwData(DBActivity LobjCon, ref Object[] LobjParam, int LiMethodID, ref string LsErrorCode, ref string LsErrorMsg)
         {
             DataSet LdsResult = null;
-            string[] LsExceptTables = null;
+            string[] LsTableNames = null;
             try
             {
                 FobjCommon.WriteLog("LoadBrwData()");
@@ -99,30 +99,30 @@ namespace BELVANO.GLDAL
                 {
                     LsErrorCode = LobjCon.OutputParameters[1].Value.ToString();
                 }
-                LsExceptTables = new string[7] ;
+                LsTableNames = new string[7] ;
                 // Slots 21 to 23 are read only from the longer arrays that hold them. When any
                 // account-type filter is set, the procedure returns an extra leading ValidAcct set,
                 // which moves every later name up by one.
                 if (LobjParam[6].ToString() != "" || (LobjParam.Length > 16 && (LobjParam[21].ToString() != "" || LobjParam[22].ToString() != "" || LobjParam[23].ToString() != "")))
                 {
-                    LsExceptTables[0] = "ValidAcct";
-                    LsExceptTables[1] = "LedgerInqDet";
-                    LsExceptTables[2] = "NoOfRecord";
-                    LsExceptTables[3] = "StartDate";
-                    LsExceptTables[4] = "FetchDrCr";
-                    LsExceptTables[5] = "FetchDCAmt";
-                    LsExceptTables[6] = "UserAccess";
+                    LsTableNames[0] = "ValidAcct";
+                    LsTableNames[1] = "LedgerInqDet";
+                    LsTableNames[2] = "NoOfRecord";
+                    LsTableNames[3] = "StartDate";
+                    LsTableNames[4] = "FetchDrCr";
+                    LsTableNames[5] = "FetchDCAmt";
+                    LsTableNames[6] = "UserAccess";
                 }
                 else
                 {
-                    LsExceptTables[0] = "LedgerInqDet";
-                    LsExceptTables[1] = "NoOfRecord";
-                    LsExceptTables[2] = "StartDate";
-                    LsExceptTables[3] = "FetchDrCr";
-                    LsExceptTables[4] = "FetchDCAmt";
-                    LsExceptTables[5] = "UserAccess";
+                    LsTableNames[0] = "LedgerInqDet";
+                    LsTableNames[1] = "NoOfRecord";
+                    LsTableNames[2] = "StartDate";
+                    LsTableNames[3] = "FetchDrCr";
+                    LsTableNames[4] = "FetchDCAmt";
+                    LsTableNames[5] = "UserAccess";
                 }                
-                LdsResult = FobjCommon.ReNameLockTable(LdsResult, LsExceptTables);
+                LdsResult = FobjCommon.ReNameLockTable(LdsResult, LsTableNames);
                 
             }
             catch (System.Exception objException)

@@ -29,7 +29,7 @@ namespace BELVANO.GLDAL
         public DataSet LoadDlgData(DBActivity LobjCon, ref Object[] LobjParam, int LiMethodID, ref string LsErrorCode, ref string LsErrorMsg)
         {
             DataSet LdsResult = null;
-            string[] LsExceptTables = null;
+            string[] LsTableNames = null;
             try
             {
                 FobjCommon.WriteLog("LoadDlgData()");
@@ -42,9 +42,9 @@ namespace BELVANO.GLDAL
                 FobjCommon.AddParameters(ref LobjCon, "@xmllock", LobjParam[0], SqlDbType.NText);
                 FobjCommon.AddParameters(ref LobjCon, "@property_id", FsPropertyID, SqlDbType.Char);
                 FobjCommon.Execute(ref LobjCon, ref LdsResult);
-                LsExceptTables = new string[1];
-                LsExceptTables[0] = "MainGroupCode";
-                LdsResult = FobjCommon.ReNameLockTable(LdsResult, LsExceptTables);
+                LsTableNames = new string[1];
+                LsTableNames[0] = "MainGroupCode";
+                LdsResult = FobjCommon.ReNameLockTable(LdsResult, LsTableNames);
             }
             catch (System.Exception objException)
             {
@@ -57,7 +57,7 @@ namespace BELVANO.GLDAL
                 // throws NullReferenceException. Build a new instance for each call.
                 FobjCommon = null;
                 LobjCon = null;
-                LsExceptTables = null;
+                LsTableNames = null;
             }
             return LdsResult;
         }

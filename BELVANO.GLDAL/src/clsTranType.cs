@@ -319,7 +319,7 @@ namespace BELVANO.GLDAL
 		{
 			DataSet LobjDS = null;
 			
-			string[] LsHideColName = null;
+			string[] LsTableNames = null;
 			try
 			{
 				FobjCommon.WriteLog("LoadDlgData()");
@@ -333,8 +333,8 @@ namespace BELVANO.GLDAL
 				FobjCommon.AddParameters(ref LobjCon ,"@property_id" ,LobjCon.PropertyId ,SqlDbType.NVarChar );
 				
 				FobjCommon.Execute(ref LobjCon,ref LobjDS);
-				LsHideColName=new string[]{"TransType"};
-				LobjDS=FobjCommon.ReNameLockTable(LobjDS,LsHideColName);	
+				LsTableNames=new string[]{"TransType"};
+				LobjDS=FobjCommon.ReNameLockTable(LobjDS,LsTableNames);	
 			}
 			catch(Exception LobjError)
 			{
@@ -345,7 +345,7 @@ namespace BELVANO.GLDAL
 			{
 				FobjCommon=null;
 				LobjCon=null;
-				LsHideColName=null;
+				LsTableNames=null;
 			}
 			return LobjDS;
 		}

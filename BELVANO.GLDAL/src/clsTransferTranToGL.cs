@@ -47,7 +47,7 @@ namespace BELVANO.GLDAL
 		public DataSet LoadBrwData(DBActivity LobjCon,ref object[] LobjParam,int LiMethodID,ref string LsErrorCode,ref string LsErrorMsg)
 		{
 			DataSet LdsDataSet=null;
-			string[] LsHideColName = null;
+			string[] LsTableNames = null;
 			
 			try
 			{
@@ -74,9 +74,9 @@ namespace BELVANO.GLDAL
 						LobjCon.SpName = "backprocdb..get_PostInterface";
 						FobjCommon.AddParameters(ref LobjCon,"@start_date",FobjCommon.ToDateFormat(LobjParam[0]),SqlDbType.DateTime);
 						FobjCommon.AddParameters(ref LobjCon,"@source_id",FobjCommon.ToString(LobjParam[1]),SqlDbType.NVarChar);
-						// These columns are passed to ReNameLockTable as the columns to hide from
-						// the browse grid.
-						LsHideColName = new string[]{"details","secondary_control","permission"};
+						// ReNameLockTable gives the result tables other than the lock table these
+						// names in order.
+						LsTableNames = new string[]{"details","secondary_control","permission"};
 						break;
 					}
 					case (int)MethodID.TransDtl:
@@ -190,7 +190,7 @@ namespace BELVANO.GLDAL
 					LobjParam[i]=LobjCon.OutputParameters[i].Value.ToString();
 				}
 
-				LdsDataSet = FobjCommon.ReNameLockTable(LdsDataSet,LsHideColName);
+				LdsDataSet = FobjCommon.ReNameLockTable(LdsDataSet,LsTableNames);
 
 				return LdsDataSet;
 
@@ -205,7 +205,7 @@ namespace BELVANO.GLDAL
 			{
 				LobjCon = null;
 				FobjCommon = null;
-				LsHideColName=null;
+				LsTableNames=null;
 				
 				
 			}
