@@ -107,14 +107,14 @@ namespace BELVANO.WISHCommonFunction
 			System.Data.SqlDbType objtyp= System.Data.SqlDbType.NVarChar;
 			
 			int lnt =8000;
-			string sr=null;
+			string LsSourceColumn=null;
 
 			// A null string is sent as DBNull, with a fixed NVarChar size of 8000.
 			if (objparamval == null)
 
 				objparamval = System.DBNull.Value;
 			
-			con.Parameters.Add(ref LsParamName,ref objparamval,ref objdirectn,ref objtyp,ref lnt,ref sr);
+			con.Parameters.Add(ref LsParamName,ref objparamval,ref objdirectn,ref objtyp,ref lnt,ref LsSourceColumn);
 		}
 
 		#endregion
@@ -125,9 +125,9 @@ namespace BELVANO.WISHCommonFunction
 			System.Data.SqlDbType objtyp= System.Data.SqlDbType.NVarChar;
 				
 			int lnt =8000;
-			string sr=null;
+			string LsSourceColumn=null;
 
-			con.Parameters.Add(ref LsParamName,ref LobjParamValue,ref LobjParamDirection,ref objtyp,ref lnt,ref sr);
+			con.Parameters.Add(ref LsParamName,ref LobjParamValue,ref LobjParamDirection,ref objtyp,ref lnt,ref LsSourceColumn);
 		}
 		#endregion
 
@@ -135,7 +135,7 @@ namespace BELVANO.WISHCommonFunction
 
 		public void AddParameters(ref DBActivity con ,string LsParamName,object LobjParamValue,System.Data.SqlDbType LsqlType)
 		{
-			string objparamname=null;
+			string LsSourceColumn=null;
 			int lnt;
 			
 			System.Data.ParameterDirection ParamDire=System.Data.ParameterDirection.Input;
@@ -169,7 +169,7 @@ namespace BELVANO.WISHCommonFunction
 			}
 
 
-			con.Parameters.Add(ref LsParamName,ref LobjParamValue,ref ParamDire,ref LsqlType,ref lnt,ref objparamname);
+			con.Parameters.Add(ref LsParamName,ref LobjParamValue,ref ParamDire,ref LsqlType,ref lnt,ref LsSourceColumn);
 
 		}
 		#endregion
@@ -177,7 +177,7 @@ namespace BELVANO.WISHCommonFunction
 		#region With Any Type (NVarchar or Image or nvarcharType) (Output or Input)
 		public void AddParameters(ref DBActivity con ,string LsParamName,object LobjParamValue,System.Data.ParameterDirection LobjParamDirection,System.Data.SqlDbType LsqlType)
 		{
-			string LsParamName2=null;
+			string LsSourceColumn=null;
 			int lnt;
 
 			// This applies the same Char to NChar and VarChar to NVarChar widening as the
@@ -207,7 +207,7 @@ namespace BELVANO.WISHCommonFunction
 				lnt = 1;	
 			}
 		
-			con.Parameters.Add(ref LsParamName,ref LobjParamValue,ref LobjParamDirection,ref LsqlType,ref lnt,ref LsParamName2);
+			con.Parameters.Add(ref LsParamName,ref LobjParamValue,ref LobjParamDirection,ref LsqlType,ref lnt,ref LsSourceColumn);
 		}
 
 		#endregion

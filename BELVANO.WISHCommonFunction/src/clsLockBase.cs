@@ -96,7 +96,7 @@ namespace BELVANO.WISHCommonFunction
 			int iTableCount = 0;
 
 			string strParam1 = null;
-			string strReturnValue = null;
+			string strSourceColumn = null;
 			string strParam2 = null;
 			object oColValue1 = null;
 			object oColValue2 = null;
@@ -122,8 +122,8 @@ namespace BELVANO.WISHCommonFunction
 
 				// Every parameter is registered with size 8000. XmlData longer than that may be
 				// cut off, depending on how DBActivity applies the size.
-				argObjCon.Parameters.Add(ref strParam1, ref oColValue1, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strReturnValue);
-				argObjCon.Parameters.Add(ref strParam2, ref oColValue2, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strReturnValue);
+				argObjCon.Parameters.Add(ref strParam1, ref oColValue1, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strSourceColumn);
+				argObjCon.Parameters.Add(ref strParam2, ref oColValue2, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strSourceColumn);
 
 				argObjCon.Execute(ref ds);
 
@@ -196,7 +196,7 @@ namespace BELVANO.WISHCommonFunction
 			string strParam7 = null;
 			string strParam8 = null;
 		
-			string strReturnValue = null;
+			string strSourceColumn = null;
 
 			object oColValue1 = null;
 			object oColValue2 = null;
@@ -243,15 +243,15 @@ namespace BELVANO.WISHCommonFunction
 				// null is what gets sent as @lock_type.
 				oColValue5 = GetLockType(iLockType);
 
-				argObjCon.Parameters.Add(ref strParam2, ref oColValue1, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strReturnValue);
+				argObjCon.Parameters.Add(ref strParam2, ref oColValue1, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strSourceColumn);
 				// Declared as TinyInt, so argDBID must stay within 0 to 255.
-				argObjCon.Parameters.Add(ref strParam3, ref oColValue2, ref InputParameter, ref TinyIntParameter, ref iParameterSize, ref strReturnValue);
-				argObjCon.Parameters.Add(ref strParam4, ref oColValue3, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strReturnValue);
-				argObjCon.Parameters.Add(ref strParam5, ref oColValue4, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strReturnValue);
-				argObjCon.Parameters.Add(ref strParam6, ref oColValue5, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strReturnValue);
-				argObjCon.Parameters.Add(ref strParam7, ref oColValue6, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strReturnValue);
-				argObjCon.Parameters.Add(ref strParam1, ref oColValue7, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strReturnValue);
-				argObjCon.Parameters.Add(ref strParam8, ref oColValue8, ref InputParameter, ref BitParameter, ref iParameterSize, ref strReturnValue);
+				argObjCon.Parameters.Add(ref strParam3, ref oColValue2, ref InputParameter, ref TinyIntParameter, ref iParameterSize, ref strSourceColumn);
+				argObjCon.Parameters.Add(ref strParam4, ref oColValue3, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strSourceColumn);
+				argObjCon.Parameters.Add(ref strParam5, ref oColValue4, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strSourceColumn);
+				argObjCon.Parameters.Add(ref strParam6, ref oColValue5, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strSourceColumn);
+				argObjCon.Parameters.Add(ref strParam7, ref oColValue6, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strSourceColumn);
+				argObjCon.Parameters.Add(ref strParam1, ref oColValue7, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strSourceColumn);
+				argObjCon.Parameters.Add(ref strParam8, ref oColValue8, ref InputParameter, ref BitParameter, ref iParameterSize, ref strSourceColumn);
 
 				argObjCon.Execute(ref ds);
 
@@ -328,7 +328,7 @@ namespace BELVANO.WISHCommonFunction
 			string strParam5 = null;
 			string strParam6 = null;
 		
-			string strReturnValue = null;
+			string strSourceColumn = null;
 
 			object oColValue1 = null;
 			object oColValue2 = null;
@@ -363,12 +363,12 @@ namespace BELVANO.WISHCommonFunction
 				oColValue6 = argPropertyID;
 				oColValue5 = GetLockType(iLockType);
 
-				argObjCon.Parameters.Add(ref strParam1, ref oColValue1, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strReturnValue);
-				argObjCon.Parameters.Add(ref strParam2, ref oColValue2, ref InputParameter, ref TinyIntParameter, ref iParameterSize, ref strReturnValue);
-				argObjCon.Parameters.Add(ref strParam3, ref oColValue3, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strReturnValue);
-				argObjCon.Parameters.Add(ref strParam4, ref oColValue4, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strReturnValue);
-				argObjCon.Parameters.Add(ref strParam5, ref oColValue5, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strReturnValue);
-				argObjCon.Parameters.Add(ref strParam6, ref oColValue6, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strReturnValue);
+				argObjCon.Parameters.Add(ref strParam1, ref oColValue1, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strSourceColumn);
+				argObjCon.Parameters.Add(ref strParam2, ref oColValue2, ref InputParameter, ref TinyIntParameter, ref iParameterSize, ref strSourceColumn);
+				argObjCon.Parameters.Add(ref strParam3, ref oColValue3, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strSourceColumn);
+				argObjCon.Parameters.Add(ref strParam4, ref oColValue4, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strSourceColumn);
+				argObjCon.Parameters.Add(ref strParam5, ref oColValue5, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strSourceColumn);
+				argObjCon.Parameters.Add(ref strParam6, ref oColValue6, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strSourceColumn);
 
 				argObjCon.Execute(ref ds);
 
@@ -434,7 +434,7 @@ namespace BELVANO.WISHCommonFunction
 			string strParam5 = null;
 			string strParam6 = null;
 		
-			string strReturnValue = null;
+			string strSourceColumn = null;
 			string strLockUnlock = null;
 
 			object oColValue1 = null;
@@ -468,12 +468,12 @@ namespace BELVANO.WISHCommonFunction
 				oColValue6 = argPropertyID;
 				oColValue5 = GetLockType(iLockType);
 
-				argObjCon.Parameters.Add(ref strParam1, ref oColValue1, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strReturnValue);
-				argObjCon.Parameters.Add(ref strParam2, ref oColValue2, ref InputParameter, ref TinyIntParameter, ref iParameterSize, ref strReturnValue);
-				argObjCon.Parameters.Add(ref strParam3, ref oColValue3, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strReturnValue);
-				argObjCon.Parameters.Add(ref strParam4, ref oColValue4, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strReturnValue);
-				argObjCon.Parameters.Add(ref strParam5, ref oColValue5, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strReturnValue);
-				argObjCon.Parameters.Add(ref strParam6, ref oColValue6, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strReturnValue);
+				argObjCon.Parameters.Add(ref strParam1, ref oColValue1, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strSourceColumn);
+				argObjCon.Parameters.Add(ref strParam2, ref oColValue2, ref InputParameter, ref TinyIntParameter, ref iParameterSize, ref strSourceColumn);
+				argObjCon.Parameters.Add(ref strParam3, ref oColValue3, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strSourceColumn);
+				argObjCon.Parameters.Add(ref strParam4, ref oColValue4, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strSourceColumn);
+				argObjCon.Parameters.Add(ref strParam5, ref oColValue5, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strSourceColumn);
+				argObjCon.Parameters.Add(ref strParam6, ref oColValue6, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strSourceColumn);
 
 				argObjCon.Execute(ref ds);
 
@@ -532,7 +532,7 @@ namespace BELVANO.WISHCommonFunction
 			string strParam5 = null;
 			string strParam6 = null;
 		
-			string strReturnValue = null;
+			string strSourceColumn = null;
 
 			object oColValue1 = null;
 			object oColValue2 = null;
@@ -566,12 +566,12 @@ namespace BELVANO.WISHCommonFunction
 				oColValue6 = argPropertyID;
 				oColValue5 = GetLockType(iLockType);
 
-				argObjCon.Parameters.Add(ref strParam1, ref oColValue1, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strReturnValue);
-				argObjCon.Parameters.Add(ref strParam2, ref oColValue2, ref InputParameter, ref TinyIntParameter, ref iParameterSize, ref strReturnValue);
-				argObjCon.Parameters.Add(ref strParam3, ref oColValue3, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strReturnValue);
-				argObjCon.Parameters.Add(ref strParam4, ref oColValue4, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strReturnValue);
-				argObjCon.Parameters.Add(ref strParam5, ref oColValue5, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strReturnValue);
-				argObjCon.Parameters.Add(ref strParam6, ref oColValue6, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strReturnValue);
+				argObjCon.Parameters.Add(ref strParam1, ref oColValue1, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strSourceColumn);
+				argObjCon.Parameters.Add(ref strParam2, ref oColValue2, ref InputParameter, ref TinyIntParameter, ref iParameterSize, ref strSourceColumn);
+				argObjCon.Parameters.Add(ref strParam3, ref oColValue3, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strSourceColumn);
+				argObjCon.Parameters.Add(ref strParam4, ref oColValue4, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strSourceColumn);
+				argObjCon.Parameters.Add(ref strParam5, ref oColValue5, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strSourceColumn);
+				argObjCon.Parameters.Add(ref strParam6, ref oColValue6, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strSourceColumn);
 
 				argObjCon.Execute(ref ds);
 
@@ -629,7 +629,7 @@ namespace BELVANO.WISHCommonFunction
 			string strParam7 = null;
 			string strParam8 = null;
 			string strParam9 = null;
-			string strReturnValue = null;
+			string strSourceColumn = null;
 
 			object oColValue1 = null;
 			object oColValue2 = null;
@@ -680,15 +680,15 @@ namespace BELVANO.WISHCommonFunction
 				oColValue4 = argFieldValue;
 				oColValue5 = GetLockType(iLockType);
 
-				argObjCon.Parameters.Add(ref strParam2, ref oColValue1, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strReturnValue);
-				argObjCon.Parameters.Add(ref strParam3, ref oColValue2, ref InputParameter, ref TinyIntParameter, ref iParameterSize, ref strReturnValue);
-				argObjCon.Parameters.Add(ref strParam4, ref oColValue3, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strReturnValue);
-				argObjCon.Parameters.Add(ref strParam5, ref oColValue4, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strReturnValue);
-				argObjCon.Parameters.Add(ref strParam6, ref oColValue5, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strReturnValue);
-				argObjCon.Parameters.Add(ref strParam7, ref oColValue6, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strReturnValue);
-				argObjCon.Parameters.Add(ref strParam1, ref oColValue7, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strReturnValue);
-				argObjCon.Parameters.Add(ref strParam8, ref oColValue8, ref InputParameter, ref BitParameter, ref iParameterSize, ref strReturnValue);
-				argObjCon.Parameters.Add(ref strParam9, ref oColValue9, ref InputParameter, ref BitParameter, ref iParameterSize, ref strReturnValue);
+				argObjCon.Parameters.Add(ref strParam2, ref oColValue1, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strSourceColumn);
+				argObjCon.Parameters.Add(ref strParam3, ref oColValue2, ref InputParameter, ref TinyIntParameter, ref iParameterSize, ref strSourceColumn);
+				argObjCon.Parameters.Add(ref strParam4, ref oColValue3, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strSourceColumn);
+				argObjCon.Parameters.Add(ref strParam5, ref oColValue4, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strSourceColumn);
+				argObjCon.Parameters.Add(ref strParam6, ref oColValue5, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strSourceColumn);
+				argObjCon.Parameters.Add(ref strParam7, ref oColValue6, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strSourceColumn);
+				argObjCon.Parameters.Add(ref strParam1, ref oColValue7, ref InputParameter, ref VarCharParameter, ref iParameterSize, ref strSourceColumn);
+				argObjCon.Parameters.Add(ref strParam8, ref oColValue8, ref InputParameter, ref BitParameter, ref iParameterSize, ref strSourceColumn);
+				argObjCon.Parameters.Add(ref strParam9, ref oColValue9, ref InputParameter, ref BitParameter, ref iParameterSize, ref strSourceColumn);
 
 				argObjCon.Execute(ref ds);
 
